@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ModelInteract : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+}

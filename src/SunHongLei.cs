@@ -1,0 +1,30 @@
+using System.Runtime.CompilerServices;
+using Frequency;
+using UnityEngine.Events;
+using ZalvirexSDK;
+using ZalvirexSDKAPI;
+using UnityEngine;
+using DG.Tweening;
+
+public class SunHongLei : Hero
+{
+    public override void ReadyGo(HeroInfo heroInfo)
+    {
+        base.ReadyGo(heroInfo);
+    }
+    public override void Evo()
+    {
+        // Turns on power-up 101 for the talent duration, removes its icon, and widens the magnet
+        // range to 50.
+        GameAssist.UsePowerUp(101, true, GameAssist.TalentTime);
+        Debug.LogError("TalentTime:" + GameAssist.TalentTime);
+        ViewGame.RemovePowerUpIcon(101);
+
+        Magnet.range = 50f;
+    }
+
+    public override void UnEvo()
+    {
+
+    }
+}

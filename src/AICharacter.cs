@@ -291,13 +291,13 @@ public class AICharacter : MonoBehaviour
         animator.Play("roll");
     }
 
-    public void TurnLeft(float x)
+    public void TurnLeft(float x = 0f)
     {
         tran.DOMoveX(x, 0.3f);
         animator.Play("left");
     }
 
-    public void TurnRight(float x)
+    public void TurnRight(float x = 0f)
     {
         tran.DOMoveX(x, 0.3f);
         animator.Play("right");
@@ -311,7 +311,7 @@ public class AICharacter : MonoBehaviour
         tran.DOMoveY(y, 0.3f);
     }
 
-    public void TurnDown(float y)
+    public void TurnDown(float y = 0f)
     {
         tran.DOMoveY(y, 0.3f);
     }

@@ -375,6 +375,7 @@ public class Level
         GoldRank,
         RobTime,
         Boss,
+        CLASSIC, Challenge,
     }
 
     public int id,index;

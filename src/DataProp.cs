@@ -516,7 +516,7 @@ public class DataProp
     /// <param name="cost"></param>
     /// <param name="action"></param>
     /// <returns></returns>
-    public static bool PropEnough(int propId, int cost, UnityAction action)
+    public static bool PropEnough(int propId, int cost, UnityAction action = null)
     {
         Prop prop = GetProp(propId);
         // action runs only on shortfall, and a null action is allowed.

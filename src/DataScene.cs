@@ -437,7 +437,8 @@ public class ShopItem
     {
         gold = 0,
         diamond = 1,
-        rmb = 2
+        rmb = 2,
+        coin = 3
     }
     public int id;
     public int iconId;
@@ -827,7 +828,7 @@ public class DataStarBox
     /// 13C1.查看关卡星级宝箱信息
     /// POST /PassStarBox/fetchTookState
     /// </summary>
-    public static void getBoxReg(System.Action call)
+    public static void getBoxReg(System.Action call = null)
     {
         GetPassStartBoxReq req = new GetPassStartBoxReq()
         {

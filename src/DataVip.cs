@@ -79,7 +79,7 @@ public static class DataVip
     /// them replaces the pending callback.
     /// </summary>
     private static Action callBack;
-    public static void RefreshVipStatus(Action call)
+    public static void RefreshVipStatus(Action call = null)
     {
         DataCompany.GetCompanyInfo(RefreshCurVIPResp);
         callBack = call;

@@ -112,6 +112,7 @@ public class Game
 		PASS = 1,
 		HARD = 2,
 		PVP = 3,
+		Pve, Star, TeamRelay,
 	}
 
 	public static void Init()

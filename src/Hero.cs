@@ -11,6 +11,7 @@ public class Hero : MonoBehaviour
 {
 
     public int heroID;
+    public const int Shawn = 202;
     private Transform self;
     private GameObject model;
     private GameObject model_super;
@@ -66,7 +67,7 @@ public class Hero : MonoBehaviour
         maxPhy = heroInfo.phy + (int)(heroInfo.phy * GameAssist.HeroPhyPlus / 100f);
         phy = maxPhy;
         obsHurt = DataScene.CurrentLevel.obsHurt;
-        if (Game.gameType == GameType.Pve)
+        if (Game.gameType == Game.GameType.Pve)
             phyLossRate = 0;
         else
             phyLossRate = DataScene.CurrentLevel.phyRate;

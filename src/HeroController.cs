@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using DG.Tweening;
-using Frequency;
-using DG.Tweening.Core;
 
 /// <summary>
 /// Moves the runner along three lanes with a CharacterController, applying its own gravity to a

@@ -1,8 +1,5 @@
 using System.Runtime.CompilerServices;
-using Frequency;
 using UnityEngine.Events;
-using ZalvirexSDK;
-using ZalvirexSDKAPI;
 using UnityEngine;
 using DG.Tweening;
 

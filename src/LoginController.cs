@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
-using protobuf;
 using com.melretra.jxtz.protobuf;
-using torlero.data;
 
 public class LoginController
 {

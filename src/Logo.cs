@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using torlero.cfg;
 using UnityEngine.SceneManagement;
-using torlero.data;
 
 /// <summary>
 /// Logo界面（公司LOGO）

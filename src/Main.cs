@@ -1,5 +1,4 @@
 using UnityEngine;
-using torlero.cfg;
 
 /// <summary>
 /// 主窗口

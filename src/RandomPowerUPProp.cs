@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using com.melretra.unite.obj;
 
 public class RandomPowerUpProp : Unit
 {
@@ -31,7 +30,7 @@ public class RandomPowerUpProp : Unit
 		case 1:
 			// powerUp_201 appears only in Star games; in any other game type this roll gives
 			// powerUp_200.
-			if (Game.gameType == GameType.Star) {
+			if (Game.gameType == Game.GameType.Star) {
 				id = "powerUp_201";
 			} else {
 				id = "powerUp_200";

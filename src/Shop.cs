@@ -35,7 +35,7 @@ public class Shop
     MsgBoxMgr.RegisterNotify(typeof(OrderResultBdc), DeliverBDC);
   }
 
-  public static void Buy(int id,Action func,params KeyValuePair<string,string>[] kvs)
+  public static void Buy(int id,Action func = null,params KeyValuePair<string,string>[] kvs)
   {
     ShopItem shopInfo = DataShop.GetShopItem(id);
     if (shopInfo == null)

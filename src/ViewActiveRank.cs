@@ -328,17 +328,17 @@ public class ViewActiveRank : View
             }
 
             Transform trans_rewardsContainer = trans.Find("rewards");
-            Prop[] rewards = info.rewards;
-            for (int j = 0; j < rewards.Length; j++)
+            Prop[] infoRewards = info.rewards;
+            for (int j = 0; j < infoRewards.Length; j++)
             {
                 // Assumes each reward row has at least as many slots as the band has props; the
                 // loop below hides the unused slots from the end.
                 Transform child = trans_rewardsContainer.GetChild(j);
-                child.Find("icon").GetComponent<Image>().sprite = GameRes.GetIcon(rewards[j].id);
-                child.Find("txt_num").GetComponent<Text>().text = rewards[j].num.ToString();
+                child.Find("icon").GetComponent<Image>().sprite = GameRes.GetIcon(infoRewards[j].id);
+                child.Find("txt_num").GetComponent<Text>().text = infoRewards[j].num.ToString();
                 child.gameObject.SetActive(true);
             }
-            for (int j = trans_rewardsContainer.childCount - 1; j >= rewards.Length; j--)
+            for (int j = trans_rewardsContainer.childCount - 1; j >= infoRewards.Length; j--)
             {
                 trans_rewardsContainer.GetChild(j).gameObject.SetActive(false);
             }

@@ -3,8 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using DG.Tweening;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 

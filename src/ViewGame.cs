@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
 using UnityEngine.EventSystems;
-using DG;
 
 public class ViewGame : View
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using U.UI;
 using DG.Tweening;
 using UnityEngine.UI;
 
@@ -87,7 +86,7 @@ public class ViewGuide : View
         targetLevID = DataHelper.LoadInt("0-0-TargetLevID", -1) + 1;
         return targetLevID;
     }
-    public static bool CheckGuideLevel(int id, int lv)
+    public static bool CheckGuideLevel(int id, int lv = 5)
     {
         Debug.Log("GuideFinsh=" + DataLevelGuide.getGuideFinsh(id) + "TargetLevID=" + DataScene.TargetLevID);
         if (DataLevelGuide.getGuideFinsh(id) == false && DataScene.TargetLevID <= lv && DataCompany.level <= 1 && !DataScene.CurrentLevel.isHard)

@@ -2,7 +2,6 @@ using System.Security.Cryptography;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Networking;
 
 /// <summary>
 /// Panel whose only behaviour is closing through btn_exit.

@@ -1,9 +1,7 @@
 using System.Timers;
 using DG.Tweening;
-using PureMVC.Patterns;
 using UnityEngine;
 using UnityEngine.UI;
-using PureMVC.Interfaces;
 
 
 /// <summary>
@@ -62,7 +60,7 @@ public class ViewPause : View
 		Game.Resume();
 		Game.curController.GameQuit();
 		ViewManage.DirectPop("ViewStation");
-        if(Game.gameType == GameType.TeamRelay)
+        if(Game.gameType == Game.GameType.TeamRelay)
             ViewManage.Show("ViewTeamRelay");
         else 
 		    ViewManage.Show("ViewReady");

@@ -2,7 +2,6 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using Valnorio_Data;
 
 /// <summary>
 /// Static payment-channel box; the panel is looked up and wired once, on first Open.

@@ -1,4 +1,3 @@
-using com.ootii.Messages;
 using DG.Tweening;
 using System;
 using System.Collections.Generic;

@@ -6,8 +6,6 @@ using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using com.melretra.jxtz.protobuf;
-using DG.Tweening.Core;
-using DG.Tweening.Core.Enums;
 
 /// <summary>
 /// Screen for picking a stage, in pass style (star map and chests) or classic style (endless

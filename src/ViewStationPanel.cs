@@ -6,8 +6,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
 using com.melretra.jxtz.protobuf;
-using DG.Tweening.Core;
-using DG.Tweening.Core.Enums;
 
 
 /// <summary>

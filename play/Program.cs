@@ -1,0 +1,246 @@
+// The start: does the host's part of the game (what Unity and the game's scenes would do) and no more.
+// It makes the objects of the "Game" scene that the code looks up, starts with the Logo scene, points the game's
+// hosts at the server stand-in (http_proxy), runs the engine stand-in's frame loop and takes commands on stdin:
+//   wait S | tap PATH | key K | type PATH TEXT | show | quit
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class GameHost
+{
+	public static Process Server;
+
+	/// <summary>The repository's root folder (where src/Game.csproj is).</summary>
+	public static string Root
+	{
+		get
+		{
+			string dir = AppContext.BaseDirectory;
+			while (dir != null && !File.Exists(Path.Combine(dir, "src", "Game.csproj")))
+				dir = Path.GetDirectoryName(dir);
+			return dir;
+		}
+	}
+
+	/// <summary>Starts the server stand-in as a program of its own on a free port; returns its address.</summary>
+	public static string StartServer(string stateFile)
+	{
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		string dll = Directory.GetFiles(Path.Combine(Root, "stubs", "GameServer", "bin"), "GameServer.dll", SearchOption.AllDirectories)
+			.OrderByDescending(File.GetLastWriteTimeUtc).First();
+		ProcessStartInfo info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
+		foreach (string a in new[] { dll, port.ToString(), Path.Combine(Root, "assets"), stateFile })
+			if (a != null) info.ArgumentList.Add(a);
+		Server = Process.Start(info);
+		string line;
+		while ((line = Server.StandardOutput.ReadLine()) != null && !line.StartsWith("listening")) { }
+		Server.StandardOutput.BaseStream.CopyToAsync(Stream.Null);
+		AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { Server.Kill(); } catch (Exception) { } };
+		return "http://127.0.0.1:" + port;
+	}
+
+	/// <summary>Sets the engine's folders and the proxy, registers the Game scene and loads the Logo scene.</summary>
+	public static void Start(string dataDir, string server)
+	{
+		Environment.SetEnvironmentVariable("http_proxy", server);
+		Environment.SetEnvironmentVariable("no_proxy", "");
+		Directory.CreateDirectory(dataDir);
+		EngineHost.ResourcesPath = Path.Combine(Root, "Resources");
+		EngineHost.PersistentDataPath = Path.GetFullPath(dataDir);
+		EngineHost.DataPath = Path.Combine(EngineHost.PersistentDataPath, "app");
+		EngineHost.StreamingAssetsPath = Path.Combine(EngineHost.DataPath, "StreamingAssets");
+		EngineHost.RegisterScene("Game", BuildGameScene);
+		new GameObject("Logo").AddComponent<Logo>();
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent.transform);
+		return go;
+	}
+
+	/// <summary>The objects of the Game scene that the code looks up by name, tag and component.</summary>
+	static void BuildGameScene()
+	{
+		GameObject gameScene = new GameObject("GameScene") { tag = "GameScene" };
+		Child(gameScene, "Scene");
+		GameObject audio = new GameObject("Audio") { tag = "Audio" };
+		Child(audio, "BGM").AddComponent<AudioSource>();
+		Child(audio, "Sound").AddComponent<AudioSource>();
+		GameObject mainCamera = new GameObject("Main Camera") { tag = "MainCamera" };
+		mainCamera.AddComponent<Camera>();
+
+		// AndroidInterface wakes before Main (the scene's execution order).
+		new GameObject("AndroidInterface").AddComponent<AndroidInterface>();
+		new GameObject("Main").AddComponent<Main>();
+
+		GameObject viewRoot = new GameObject("ViewRoot");
+		Child(viewRoot, "EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
+		Child(viewRoot, "GUI Camera").AddComponent<Camera>();
+		viewRoot.AddComponent<ViewManage>();
+
+		new GameObject("NetHelper").AddComponent<NetHelper>();
+		new GameObject("Entrance").AddComponent<Entrance>();
+		new GameObject("BlackPackageManage").AddComponent<BlackPackageManage>();
+
+		GameObject scene = new GameObject("Scene");
+		GameObject sky = Child(scene, "Sky");
+		Child(sky, "skyBG").AddComponent<SpriteRenderer>();
+		GameObject company = Child(scene, "Company");
+		Child(company, "bg2");
+		foreach (string part in new[] { "company", "pool", "balloon" })
+			Child(company, part).AddComponent<SpriteRenderer>();
+		Scene sceneComp = scene.AddComponent<Scene>();
+		sceneComp.skyBGTex = Sprites(5);
+		sceneComp.sp_company = Sprites(3);
+		sceneComp.sp_pool = Sprites(3);
+		sceneComp.sp_balloon = Sprites(3);
+
+		GameObject gameCamera = new GameObject("GameCamera");
+		GameObject pivot = Child(gameCamera, "Pivot");
+		Child(pivot, "Camera").AddComponent<Camera>();
+		Child(pivot, "Game_chongci");
+		gameCamera.AddComponent<GameCamera>();
+	}
+
+	static Sprite[] Sprites(int n)
+	{
+		return Enumerable.Range(0, n).Select(i => new Sprite { name = "sprite_" + i }).ToArray();
+	}
+
+	/// <summary>The views on screen, top first, with each active Text's path and text.</summary>
+	public static string Show()
+	{
+		StringBuilder sb = new StringBuilder();
+		Transform root = GameObject.Find("ViewRoot").transform;
+		for (int i = root.childCount - 1; i >= 0; i--)
+		{
+			Transform view = root.GetChild(i);
+			if (!view.gameObject.activeInHierarchy || view.GetComponent<View>() == null)
+				continue;
+			sb.AppendLine(view.name);
+			AppendTexts(sb, view, view.name);
+		}
+		return sb.ToString();
+	}
+
+	static void AppendTexts(StringBuilder sb, Transform t, string path)
+	{
+		foreach (Transform child in t)
+		{
+			if (!child.gameObject.activeSelf)
+				continue;
+			string childPath = path + "/" + child.name;
+			Text text = child.GetComponent<Text>();
+			if (text != null && !string.IsNullOrEmpty(text.text))
+				sb.AppendLine("  " + childPath + ": " + text.text);
+			AppendTexts(sb, child, childPath);
+		}
+	}
+
+	/// <summary>Runs one command line; returns false on quit.</summary>
+	public static bool Command(string line, TextWriter output)
+	{
+		string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
+			return true;
+		switch (words[0])
+		{
+			case "wait":
+				EngineHost.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+				break;
+			case "tap":
+				output.WriteLine(EngineHost.Tap(words[1]) ? "tapped " + words[1] : "no button at " + words[1]);
+				EngineHost.Step();
+				break;
+			case "key":
+				EngineHost.PressKey(Enum.Parse<KeyCode>(words[1]));
+				EngineHost.Step();
+				break;
+			case "type":
+				output.WriteLine(EngineHost.Type(words[1], words.Length > 2 ? words[2] : "") ? "typed" : "no input field at " + words[1]);
+				break;
+			case "show":
+				output.Write(Show());
+				break;
+			case "quit":
+				return false;
+			default:
+				output.WriteLine("commands: wait S | tap PATH | key K | type PATH TEXT | show | quit");
+				break;
+		}
+		return true;
+	}
+}
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		string dataDir = Path.Combine(GameHost.Root, "play", "save");
+		string server = null;
+		for (int i = 0; i + 1 < args.Length; i += 2)
+		{
+			if (args[i] == "--data") dataDir = args[i + 1];
+			if (args[i] == "--server") server = args[i + 1];
+		}
+		Directory.CreateDirectory(dataDir);
+		if (server == null)
+			server = GameHost.StartServer(Path.Combine(Path.GetFullPath(dataDir), "server-state.json"));
+		GameHost.Start(dataDir, server);
+
+		if (Console.IsInputRedirected)
+		{
+			// A script on stdin runs line by line, with no frames between its commands but those it asks for.
+			string l;
+			while ((l = Console.In.ReadLine()) != null)
+			{
+				if (!GameHost.Command(l, Console.Out))
+				{
+					GameHost.Server?.Kill();
+					return 0;
+				}
+				Console.Out.Flush();
+			}
+		}
+		BlockingCollection<string> lines = new BlockingCollection<string>();
+		if (!Console.IsInputRedirected)
+			new Thread(() => {
+				string l;
+				while ((l = Console.In.ReadLine()) != null)
+					lines.Add(l);
+			}) { IsBackground = true }.Start();
+		Stopwatch clock = Stopwatch.StartNew();
+		while (true)
+		{
+			if (lines.TryTake(out string line))
+			{
+				if (!GameHost.Command(line, Console.Out))
+					break;
+				Console.Out.Flush();
+				continue;
+			}
+			// With no command waiting the game runs in real time until it is ended.
+			EngineHost.Step();
+			int sleep = (int)(1000 / 45f - clock.ElapsedMilliseconds);
+			if (sleep > 0)
+				Thread.Sleep(sleep);
+			clock.Restart();
+		}
+		if (GameHost.Server != null)
+			GameHost.Server.Kill();
+		return 0;
+	}
+}

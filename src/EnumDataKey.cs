@@ -1,0 +1,7 @@
+/// <summary>
+/// Save keys of DataHelper that are named by an enum value.
+/// </summary>
+public enum EnumDataKey
+{
+    lastCheckSignTime,
+}

@@ -1,0 +1,16 @@
+using System;
+using ProtoBuf;
+
+namespace com.melretra.jxtz.protobuf
+{
+  /// <summary>
+  /// Carries no fields, so an empty body is the whole reply.
+  /// </summary>
+  [Serializable, ProtoContract(Name=@"ChangeLocationResp")]
+  public class ChangeLocationResp : IExtensible
+  {
+    private IExtension extensionObject;
+    IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+      => Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+  }
+}

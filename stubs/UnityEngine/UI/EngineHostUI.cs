@@ -1,0 +1,40 @@
+// Stand-in host API for Unity's UI input (engine stand-in): Tap and Type act on the UI as a touch or the keyboard would.
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace UnityEngine
+{
+    public static partial class EngineHost
+    {
+        // Clicks the Button of the active object at path (as GameObject.Find). Fails, as a touch would, when the button is
+        // missing, disabled or not interactable, when no EventSystem is enabled, or when the nearest GraphicRaycaster above it
+        // is disabled. The EventSystem's selection is the clicked object while onClick runs (the game's handlers read it).
+        public static bool Tap(string path)
+        {
+            GameObject go = GameObject.Find(path);
+            if (go == null || !go.activeInHierarchy) return false;
+            var button = go.GetComponent(typeof(Button)) as Button;
+            if (button == null || !button.enabled || !button.interactable) return false;
+            EventSystem es = EventSystem.current;
+            if (es == null) return false;
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                var raycaster = t.gameObject.GetComponent(typeof(GraphicRaycaster)) as GraphicRaycaster;
+                if (raycaster != null) { if (!raycaster.enabled) return false; break; }
+            }
+            es.currentSelectedGameObject = go;
+            button.onClick.Invoke();
+            return true;
+        }
+
+        // Sets the text of the InputField of the active object at path; false if there is none.
+        public static bool Type(string path, string text)
+        {
+            GameObject go = GameObject.Find(path);
+            var field = go == null ? null : go.GetComponent(typeof(InputField)) as InputField;
+            if (field == null || !field.enabled) return false;
+            field.text = text;
+            return true;
+        }
+    }
+}

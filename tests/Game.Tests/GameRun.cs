@@ -1,0 +1,60 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net.Http;
+
+/// <summary>
+/// Starts the game the way play/ does: a server stand-in of its own, then play/ in its own process with a script of
+/// commands on standard input (the game's statics live once per process, as in the app).
+/// </summary>
+public sealed class GameRun : IDisposable
+{
+	public readonly string Server;
+	public readonly string DataDir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+	readonly Process serverProcess;
+	static readonly HttpClient http = new HttpClient();
+
+	public GameRun()
+	{
+		Server = GameHost.StartServer(null);
+		serverProcess = GameHost.Server;
+	}
+
+	/// <summary>Runs play/ with these commands and returns what it printed.</summary>
+	public string Play(params string[] commands)
+	{
+		string dll = Path.Combine(AppContext.BaseDirectory, "play.dll");
+		ProcessStartInfo info = new ProcessStartInfo("dotnet")
+		{
+			RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false
+		};
+		foreach (string a in new[] { dll, "--data", DataDir, "--server", Server })
+			info.ArgumentList.Add(a);
+		using Process p = Process.Start(info);
+		var err = p.StandardError.ReadToEndAsync();
+		p.StandardInput.Write(string.Join("\n", commands) + "\nquit\n");
+		p.StandardInput.Close();
+		string output = p.StandardOutput.ReadToEnd();
+		if (!p.WaitForExit(300000))
+			p.Kill();
+		Errors = err.Result;
+		return output;
+	}
+
+	/// <summary>What the last run wrote to stderr (the engine's LogError lines and exceptions).</summary>
+	public string Errors;
+
+	/// <summary>A test's own call to the server stand-in (/stub/...).</summary>
+	public string Stub(string pathAndQuery)
+	{
+		return http.GetStringAsync(Server + pathAndQuery).Result;
+	}
+
+	/// <summary>The commands that go from the title screen to the home screen.</summary>
+	public static readonly string[] ToHome = { "wait 5", "tap ViewRoot/ViewIndex/content/tips/tip", "wait 8" };
+
+	public void Dispose()
+	{
+		try { serverProcess.Kill(); } catch (Exception) { }
+	}
+}

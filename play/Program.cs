@@ -1,7 +1,7 @@
 // The start: does the host's part of the game (what Unity and the game's scenes would do) and no more.
 // It makes the objects of the "Game" scene that the code looks up, starts with the Logo scene, points the game's
 // hosts at the server stand-in (http_proxy), runs the engine stand-in's frame loop and takes commands on stdin:
-//   wait S | tap PATH | key K | type PATH TEXT | show | quit
+//   wait S | tap PATH | key K | swipe L|R|U|D | type PATH TEXT | show | quit
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -125,9 +125,10 @@ public static class GameHost
 	{
 		StringBuilder sb = new StringBuilder();
 		Transform root = GameObject.Find("ViewRoot").transform;
-		for (int i = root.childCount - 1; i >= 0; i--)
+		// Top first: the higher canvas order, then the later sibling.
+		foreach (Transform view in Enumerable.Range(0, root.childCount).Select(i => root.GetChild(i)).Reverse()
+			.OrderByDescending(v => v.GetComponent<Canvas>() == null ? 0 : v.GetComponent<Canvas>().sortingOrder))
 		{
-			Transform view = root.GetChild(i);
 			if (!view.gameObject.activeInHierarchy || view.GetComponent<View>() == null)
 				continue;
 			sb.AppendLine(view.name);
@@ -162,11 +163,23 @@ public static class GameHost
 				EngineHost.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
 				break;
 			case "tap":
-				output.WriteLine(EngineHost.Tap(words[1]) ? "tapped " + words[1] : "no button at " + words[1]);
+				string path = line.Trim().Substring(4).Trim();
+				output.WriteLine(EngineHost.Tap(path) ? "tapped " + path : "no button at " + path);
 				EngineHost.Step();
 				break;
 			case "key":
 				EngineHost.PressKey(Enum.Parse<KeyCode>(words[1]));
+				EngineHost.Step();
+				break;
+			case "swipe":
+				// A touch drag of 80 pixels: L, R, U or D.
+				Vector3 from = new Vector3(400, 400, 0);
+				Vector3 to = from + 80 * new Vector3(words[1] == "L" ? -1 : words[1] == "R" ? 1 : 0, words[1] == "D" ? -1 : words[1] == "U" ? 1 : 0, 0);
+				EngineHost.SetMouse(from, true);
+				EngineHost.Step();
+				EngineHost.SetMouse(to, true);
+				EngineHost.Step();
+				EngineHost.SetMouse(to, false);
 				EngineHost.Step();
 				break;
 			case "type":
@@ -178,7 +191,7 @@ public static class GameHost
 			case "quit":
 				return false;
 			default:
-				output.WriteLine("commands: wait S | tap PATH | key K | type PATH TEXT | show | quit");
+				output.WriteLine("commands: wait S | tap PATH | key K | swipe L|R|U|D | type PATH TEXT | show | quit");
 				break;
 		}
 		return true;
@@ -199,6 +212,18 @@ public static class Program
 		Directory.CreateDirectory(dataDir);
 		if (server == null)
 			server = GameHost.StartServer(Path.Combine(Path.GetFullPath(dataDir), "server-state.json"));
+		try
+		{
+			return Run(dataDir, server);
+		}
+		finally
+		{
+			GameHost.Server?.Kill();
+		}
+	}
+
+	static int Run(string dataDir, string server)
+	{
 		GameHost.Start(dataDir, server);
 
 		if (Console.IsInputRedirected)
@@ -208,10 +233,7 @@ public static class Program
 			while ((l = Console.In.ReadLine()) != null)
 			{
 				if (!GameHost.Command(l, Console.Out))
-				{
-					GameHost.Server?.Kill();
 					return 0;
-				}
 				Console.Out.Flush();
 			}
 		}
@@ -239,8 +261,6 @@ public static class Program
 				Thread.Sleep(sleep);
 			clock.Restart();
 		}
-		if (GameHost.Server != null)
-			GameHost.Server.Kill();
 		return 0;
 	}
 }

@@ -40,37 +40,31 @@ public static class DataHelper
     public static void Save(string key, int value)
     {
         PlayerPrefs.SetInt(key, value);
-        PlayerPrefs.Save();
     }
 
     public static void Save(string key, long value)
     {
         PlayerPrefs.SetString(key, value.ToString());
-        PlayerPrefs.Save();
     }
 
     public static void Save(string key, float value)
     {
         PlayerPrefs.SetFloat(key, value);
-        PlayerPrefs.Save();
     }
 
     public static void Save(string key, bool value)
     {
         PlayerPrefs.SetInt(key, value ? 1 : 0);
-        PlayerPrefs.Save();
     }
 
     public static void Save(string key, string value)
     {
         PlayerPrefs.SetString(key, value);
-        PlayerPrefs.Save();
     }
 
     public static void DeleteData(string key)
     {
         PlayerPrefs.DeleteKey(key);
-        PlayerPrefs.Save();
     }
 
     /// <summary>

@@ -81,7 +81,7 @@ public class GoldRankController : GameController
 			{
 				id = id,
 				name = DataHero.GetHero(200 + id).name,
-				rate = Random.Range(0.5f, 0.95f),
+				rate = Random.Range(0.3f, 0.8f),
 			});
 		}
 		outCount = 0;
@@ -173,12 +173,12 @@ public class GoldRankController : GameController
 	{
 		List<Ranker> inRace = rankers.FindAll(r => !r.isOut);
 		List<Ranker> outRace = rankers.FindAll(r => r.isOut);
-		// Stable, so equal scores keep their places.
+		// On equal bars the hero goes first, and the AI runners keep their order.
 		List<Ranker> sorted = new List<Ranker>();
 		foreach (Ranker r in inRace)
 		{
 			int i = 0;
-			while (i < sorted.Count && sorted[i].score >= r.score)
+			while (i < sorted.Count && (sorted[i].score > r.score || (sorted[i].score == r.score && r != me)))
 			{
 				i++;
 			}

@@ -64,10 +64,10 @@ namespace DG.Tweening
 
     public static class TweenExtensions
     {
-        public static bool IsPlaying(this Tween t) => t.active && t.playing;
+        public static bool IsPlaying(this Tween t) => t != null && t.active && t.playing;
 
         // true: the tween first jumps to its end and calls OnComplete; false: it stops where it is.
-        public static void Kill(this Tween t, bool complete = false) => t.DoKill(complete);
+        public static void Kill(this Tween t, bool complete = false) { if (t != null) t.DoKill(complete); }
 
         public static void PlayBackwards(this Tween t)
         {

@@ -54,7 +54,7 @@ namespace UnityEngine
         Coroutine StartCoroutine(IEnumerator routine, string methodName)
         {
             if (routine == null) return null;
-            if (destroyed || go == null || !go.activeState)
+            if (destroyed || go == null || !go.Live)
             {
                 Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
                 return null;

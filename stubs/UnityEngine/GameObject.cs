@@ -38,6 +38,7 @@ namespace UnityEngine
 
         public string tag { get => tagName; set => tagName = value; }
         public bool activeSelf => activeSelfFlag;
+        internal bool Live => inScene && !destroyed && activeInHierarchy;
         public bool activeInHierarchy => activeSelfFlag && (transform.parentT == null || transform.parentT.go.activeInHierarchy);
 
         public void SetActive(bool value)
@@ -97,6 +98,12 @@ namespace UnityEngine
             if (NeedsRect(type)) UseRectTransform();
             var c = (Component)Activator.CreateInstance(type, true);
             c.go = this;
+            // As Unity's serializer does, a game component's serialized arrays and lists start empty.
+            if (type.Assembly != typeof(GameObject).Assembly)
+                foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (f.GetValue(c) == null && (f.IsPublic || f.IsDefined(typeof(SerializeField)))
+                        && (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)))
+                        f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
             components.Add(c);
             if (c is MonoBehaviour b)
             {
@@ -117,7 +124,9 @@ namespace UnityEngine
         {
             foreach (Component c in components) if (c is T t && !c.destroyed) return t;
             Type type = typeof(T);
+            // Only the engine's own components are made on demand; the game's are named by the placeholder.
             if (lenient && !destroyed && type.IsClass && !type.IsAbstract && typeof(Component).IsAssignableFrom(type)
+                && type.Assembly == typeof(GameObject).Assembly
                 && !typeof(Transform).IsAssignableFrom(type))
                 return (T)(object)AddComponent(type);
             return default;

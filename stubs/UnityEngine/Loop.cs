@@ -144,6 +144,7 @@ namespace UnityEngine
             Input.Clear();
             WWW.inFlight.Clear();
             Resources.Clear();
+            Physics.touching.Clear();
             Random.InitState(0);
         }
 
@@ -188,8 +189,8 @@ namespace UnityEngine
                 if (c is MonoBehaviour b && b.awoken && !b.destroyed) Send(b, "OnDestroy");
             foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.go, false);
             if (top) go.transform.SetParentRaw(null);
-            Drop(go);
             objects.Remove(go);
+            Drop(go);
         }
 
         static void DestroyComponent(Component c)
@@ -209,7 +210,7 @@ namespace UnityEngine
         {
             while (!co.done)
             {
-                if (co.owner.destroyed || !co.owner.go.activeState) { co.Stop(); return; }
+                if (co.owner.destroyed || !co.owner.go.Live) { co.Stop(); return; }
                 object current;
                 try
                 {

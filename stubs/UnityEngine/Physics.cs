@@ -127,7 +127,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+        internal static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
         static IEnumerable<Collider> All()
         {

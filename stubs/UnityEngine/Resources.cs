@@ -99,7 +99,9 @@ namespace UnityEngine
                 GameObject target = root;
                 if (line[0] == '@')
                 {
-                    int sp = line.IndexOf(' ');
+                    // The child path may hold spaces ("Scroll View/Viewport"): it ends where a directive starts.
+                    int sp = new[] { " component ", " set ", " layer ", " tag ", " active " }
+                        .Select(d => line.IndexOf(d, StringComparison.Ordinal)).Where(i => i > 0).DefaultIfEmpty(-1).Min();
                     if (sp < 0) { root.transform.Find(line.Substring(1)); continue; }
                     target = root.transform.Find(line.Substring(1, sp - 1)).go;
                     line = line.Substring(sp + 1).Trim();
@@ -135,11 +137,19 @@ namespace UnityEngine
             {
                 const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
                 FieldInfo f = t.GetField(member, flags);
-                if (f != null) { f.SetValue(c, Parse(value, f.FieldType)); return; }
+                if (f != null) { f.SetValue(c, ParseOn(target, value, f.FieldType)); return; }
                 PropertyInfo p = t.GetProperty(member, flags);
-                if (p != null && p.CanWrite) { p.SetValue(c, Parse(value, p.PropertyType)); return; }
+                if (p != null && p.CanWrite) { p.SetValue(c, ParseOn(target, value, p.PropertyType)); return; }
             }
             throw new MissingMemberException(type.Name, member);
+        }
+
+        // An object-typed member takes a child path of the prefab (its GameObject or its component of that type).
+        static object ParseOn(GameObject target, string value, Type t)
+        {
+            if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t)) return Parse(value, t);
+            GameObject child = target.transform.Find(value.Trim()).gameObject;
+            return t == typeof(GameObject) ? child : (object)(child.GetComponent(t) ?? child.AddComponent(t));
         }
 
         static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
@@ -150,6 +160,7 @@ namespace UnityEngine
             if (t == typeof(string)) return s;
             if (t.IsEnum) return Enum.Parse(t, s, true);
             if (t == typeof(bool)) return bool.Parse(s);
+            if (t == typeof(Sprite)) return new Sprite { name = s };
             if (t == typeof(Vector3) || t == typeof(Vector2))
             {
                 float[] v = s.Split(',').Select(F).ToArray();

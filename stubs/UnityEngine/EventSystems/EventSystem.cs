@@ -7,7 +7,7 @@ namespace UnityEngine.EventSystems
 {
     public abstract class UIBehaviour : MonoBehaviour
     {
-        public virtual bool IsActive() => enabled && gameObject.activeInHierarchy;
+        public virtual bool IsActive() => isActiveAndEnabled;
     }
 
     public class EventSystem : UIBehaviour

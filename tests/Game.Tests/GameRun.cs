@@ -53,6 +53,15 @@ public sealed class GameRun : IDisposable
 	/// <summary>The commands that go from the title screen to the home screen.</summary>
 	public static readonly string[] ToHome = { "wait 5", "tap ViewRoot/ViewIndex/content/tips/tip", "wait 8" };
 
+	/// <summary>Commands after commands.</summary>
+	public static string[] With(string[] first, params string[] then)
+	{
+		string[] all = new string[first.Length + then.Length];
+		first.CopyTo(all, 0);
+		then.CopyTo(all, first.Length);
+		return all;
+	}
+
 	public void Dispose()
 	{
 		try { serverProcess.Kill(); } catch (Exception) { }

@@ -375,7 +375,7 @@ public class Level
         GoldRank,
         RobTime,
         Boss,
-        CLASSIC, Challenge,
+        CLASSIC = Normal, Challenge = Normal,
     }
 
     public int id,index;

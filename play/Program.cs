@@ -1,7 +1,7 @@
 // The start: does the host's part of the game (what Unity and the game's scenes would do) and no more.
 // It makes the objects of the "Game" scene that the code looks up, starts with the Logo scene, points the game's
 // hosts at the server stand-in (http_proxy), runs the engine stand-in's frame loop and takes commands on stdin:
-//   wait S | tap PATH | key K | swipe L|R|U|D | type PATH TEXT | show | quit
+//   wait S | tap PATH | key K | swipe L|R|U|D | click X Y | focus on|off | type PATH TEXT | stub PATH | show | quit
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -17,6 +17,7 @@ using UnityEngine.UI;
 public static class GameHost
 {
 	public static Process Server;
+	static string serverUrl;
 
 	/// <summary>The repository's root folder (where src/Game.csproj is).</summary>
 	public static string Root
@@ -53,6 +54,7 @@ public static class GameHost
 	/// <summary>Sets the engine's folders and the proxy, registers the Game scene and loads the Logo scene.</summary>
 	public static void Start(string dataDir, string server)
 	{
+		serverUrl = server;
 		Environment.SetEnvironmentVariable("http_proxy", server);
 		Environment.SetEnvironmentVariable("no_proxy", "");
 		Directory.CreateDirectory(dataDir);
@@ -120,14 +122,19 @@ public static class GameHost
 		return Enumerable.Range(0, n).Select(i => new Sprite { name = "sprite_" + i }).ToArray();
 	}
 
-	/// <summary>The views on screen, top first, with each active Text's path and text.</summary>
+	/// <summary>The views on screen, top first, with each active Text's path and text and each active red point.</summary>
 	public static string Show()
 	{
 		StringBuilder sb = new StringBuilder();
 		Transform root = GameObject.Find("ViewRoot").transform;
-		// Top first: the higher canvas order, then the later sibling.
+		// Top first: the higher canvas order; then the views off ViewManage's stack (overlays such as ViewGuide); then the
+		// stack from its top (a pooled view keeps its first sibling place, so a popup loaded early can be shown over a later one);
+		// then the later sibling.
+		View[] stack = ((System.Collections.Generic.Stack<View>)typeof(ViewManage).GetField("panelStack",
+			System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).ToArray();
 		foreach (Transform view in Enumerable.Range(0, root.childCount).Select(i => root.GetChild(i)).Reverse()
-			.OrderByDescending(v => v.GetComponent<Canvas>() == null ? 0 : v.GetComponent<Canvas>().sortingOrder))
+			.OrderByDescending(v => v.GetComponent<Canvas>() == null ? 0 : v.GetComponent<Canvas>().sortingOrder)
+			.ThenBy(v => Array.IndexOf(stack, v.GetComponent<View>())))
 		{
 			if (!view.gameObject.activeInHierarchy || view.GetComponent<View>() == null)
 				continue;
@@ -147,6 +154,13 @@ public static class GameHost
 			Text text = child.GetComponent<Text>();
 			if (text != null && !string.IsNullOrEmpty(text.text))
 				sb.AppendLine("  " + childPath + ": " + text.text);
+			else if (child.name == "redPoint")
+				sb.AppendLine("  " + childPath + " (red point)");
+			// A toggle's and a slider's state (what the settings show).
+			if (child.gameObject.GetComponent(typeof(Toggle)) is Toggle toggle)
+				sb.AppendLine("  " + childPath + ": " + (toggle.isOn ? "on" : "off"));
+			if (child.gameObject.GetComponent(typeof(Slider)) is Slider slider)
+				sb.AppendLine("  " + childPath + ": " + slider.value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			AppendTexts(sb, child, childPath);
 		}
 	}
@@ -182,8 +196,26 @@ public static class GameHost
 				EngineHost.SetMouse(to, false);
 				EngineHost.Step();
 				break;
+			case "click":
+				// A touch at pixel X, Y of the screen counted from the top-left, as GUI rects are (OnGUI buttons).
+				Vector3 at = new Vector3(float.Parse(words[1]), Screen.height - float.Parse(words[2]), 0);
+				EngineHost.SetMouse(at, true);
+				EngineHost.Step();
+				EngineHost.SetMouse(at, false);
+				EngineHost.Step();
+				break;
+			case "focus":
+				// The app loses or regains the focus (the player switches to another app and back): OnApplicationFocus.
+				EngineHost.Focus(words[1] != "off");
+				EngineHost.Step();
+				break;
 			case "type":
 				output.WriteLine(EngineHost.Type(words[1], words.Length > 2 ? words[2] : "") ? "typed" : "no input field at " + words[1]);
+				break;
+			case "stub":
+				// A call of the server stand-in's own (/stub/...) between two commands, e.g. a pushed message or the clock moved on.
+				using (System.Net.Http.HttpClient http = new System.Net.Http.HttpClient(new System.Net.Http.HttpClientHandler { UseProxy = false }))
+					output.WriteLine("stub: " + http.GetStringAsync(serverUrl + words[1]).Result);
 				break;
 			case "show":
 				output.Write(Show());
@@ -191,7 +223,7 @@ public static class GameHost
 			case "quit":
 				return false;
 			default:
-				output.WriteLine("commands: wait S | tap PATH | key K | swipe L|R|U|D | type PATH TEXT | show | quit");
+				output.WriteLine("commands: wait S | tap PATH | key K | swipe L|R|U|D | click X Y | focus on|off | type PATH TEXT | stub PATH | show | quit");
 				break;
 		}
 		return true;

@@ -90,8 +90,8 @@ public class DataDraw
         NetHelper.Request<GetLuckyIndianaReq, GetLuckyIndianaResp>(UriConsts.GET_USER_DRAW_LUCKY_INDIANA, req, GetLuckDrawResp, true);
         callBack = call;
 
-        // Draw type 1000 counts as a gold draw; every other type is logged as a voucher draw.
-        if (drawType == 1000)
+        // Draw type 1001 (the gold pool, paid with diamonds) counts as a gold draw; every other type is logged as a voucher draw.
+        if (drawType == 1001)
         {
             GameAnalytics.GoldDraw(drawCount);
         }

@@ -60,12 +60,12 @@ public class ViewPayBox
 	private static void ClickPaySMS()
 	{
 		// Close is combined after the callback, so the box hides after the purchase reports back;
-		// false selects SMS, true the channel.
-		DataShop.Buy(pid, false, id, callback + Close);
+		// Shop.Buy chooses SMS or the channel itself.
+		Shop.Buy(id, (callback + Close).Invoke);
 	}
 
 	private static void ClickPayChannel()
 	{
-		DataShop.Buy(pid, true, id, callback + Close);
+		Shop.Buy(id, (callback + Close).Invoke);
 	}
 }

@@ -35,6 +35,7 @@ public class ViewSaleBox : MonoBehaviour {
     }
 
     private void BuyGiftBag() {
-        DataShop.Buy(curGiftPID, 0, null);
+        // The gift id is the item's pay code.
+        Shop.Buy(DataShop.shopItems.Find(i => DataShop.GetShopItem(i).payCode == curGiftPID));
     }
 }

@@ -427,7 +427,10 @@ public class ViewStationPanel : View
 		vr.SetStyle(0);
 		if (level.mode == Level.Mode.Challenge || level.mode == Level.Mode.Boss)
 		{
-			Game.SetPassController();
+			if (level.isHard)
+				Game.SetHardController();
+			else
+				Game.SetPassController();
 		}
 		else if (level.mode == Level.Mode.Rob)
 		{

@@ -238,6 +238,7 @@ public static class Handlers
 		R<GetMissionStatusReq, GetMissionStatusResp>("/player/mission/getMyMission.do", r =>
 		{
 			GetMissionStatusResp resp = new GetMissionStatusResp();
+			// effectType 0 asks for both kinds (DataTask.CheckRewardStatus, the home red point).
 			foreach (MissionDef m in Missions.Where(m => m.effectType == r.effectType))
 			{
 				MissionInfo info = new MissionInfo { missionId = m.id, effectType = m.effectType, missionType = m.missionType, name = m.name, des = m.name, dialog = "", required = m.required, aliveReward = m.aliveReward };
@@ -420,9 +421,11 @@ public static class Handlers
 		});
 
 		// ---- draw, online time, cards
+		// The free time is when the next free draw comes: now while some are left, else at midnight, when the day's count restarts.
 		R<GetLuckyIndianaUserInfoReq, GetLuckyIndianaUserInfoResp>("/player/draw/getUserLuckyIndianaInfo.do", r => new GetLuckyIndianaUserInfoResp
 		{
-			goldFreeNum = S.goldFreeDraws, goldFreeTime = 0, cardFreeNum = S.cardFreeDraws, cardFreeTime = 0
+			goldFreeNum = S.goldFreeDraws, goldFreeTime = S.goldFreeDraws < int.Parse(Tables.Config("draw.gold.free.num", "0")) ? 0 : NextMidnight,
+			cardFreeNum = S.cardFreeDraws, cardFreeTime = S.cardFreeDraws < int.Parse(Tables.Config("draw.card.free.num", "0")) ? 0 : NextMidnight
 		});
 		R<GetLuckyIndianaReq, GetLuckyIndianaResp>("/player/draw/getUserLuckyIndiana.do", r =>
 		{
@@ -464,7 +467,7 @@ public static class Handlers
 		});
 		R<TakeCardRewardsReq, TakeCardRewardsResp>("/player/card/takeCardRewards.do", r =>
 		{
-			if (!CardRewards.ContainsKey(r.cardType) || Count(r.cardType) <= 0) throw new Fail("未拥有会员卡");
+			if (!CardRewards.ContainsKey(r.cardType) || Count(r.cardType) <= 0 || Expired(r.cardType)) throw new Fail("未拥有会员卡");
 			if (S.cardsTaken.Contains(r.cardType)) throw new Fail("今日已领取");
 			S.cardsTaken.Add(r.cardType);
 			TakeCardRewardsResp resp = new TakeCardRewardsResp();
@@ -502,6 +505,7 @@ public static class Handlers
 		});
 		R<GetMyActivityStartGameRankReq, GetMyActivityStartGameRankResp>("/player/activity/startgame/getMyRank.do", r => new GetMyActivityStartGameRankResp
 		{
+			// Negative when the player is not on the list, which the client shows as "20+".
 			ranking = Ranking(r.rankType, RankValue(r.rankType)), isTakeRewards = S.activityRankTaken.Contains(r.rankType),
 			isCanTakeBaseRewards = ActivityBaseReached(r.rankType), isTakeBaseRewards = S.activityBaseTaken.Contains(r.rankType)
 		});
@@ -533,11 +537,80 @@ public static class Handlers
 			return resp;
 		});
 
-		// ---- returning-player activities: the stand-in runs none
-		R<GetUserActivityInfoExistReq, GetUserActivityInfoExistResp>("/player/activity/getPlayerActivityInfosExist.do", r => new GetUserActivityInfoExistResp { isExist = false });
-		R<GetUserActivityInfoReq, GetUserActivityInfoResp>("/player/activity/getPlayerActivityInfos.do", r => new GetUserActivityInfoResp());
-		R<TakeUserActivityRewardsReq, TakeUserActivityRewardsResp>("/player/activity/getPlayerActivityReward.do", r => throw new Fail("活动不存在"));
-		R<SaveActivityDiamondBankReq, SaveActivityDiamondBankResp>("/player/activity/savePlayerActivityDiamondBankReward.do", r => throw new Fail("活动不存在"));
+		// ---- returning-player activities: none runs unless a test starts one (/stub/activity); a claimed one ends
+		R<GetUserActivityInfoExistReq, GetUserActivityInfoExistResp>("/player/activity/getPlayerActivityInfosExist.do", r => new GetUserActivityInfoExistResp { isExist = S.activities.Count > 0 });
+		R<GetUserActivityInfoReq, GetUserActivityInfoResp>("/player/activity/getPlayerActivityInfos.do", r =>
+		{
+			GetUserActivityInfoResp resp = new GetUserActivityInfoResp();
+			resp.activityInfos.AddRange(S.activities.Select(Activity));
+			return resp;
+		});
+		R<TakeUserActivityRewardsReq, TakeUserActivityRewardsResp>("/player/activity/getPlayerActivityReward.do", r =>
+		{
+			ActivityRecord a = S.activities.Find(x => x.id == r.activityId) ?? throw new Fail("活动不存在");
+			if (!Reached(a)) throw new Fail("尚未达到领取条件");
+			S.activities.Remove(a);
+			TakeUserActivityRewardsResp resp = new TakeUserActivityRewardsResp();
+			resp.rewards.AddRange(Grant(a.type == 12 ? P(1001, BankBack) : ActivityRewards));
+			return resp;
+		});
+		R<SaveActivityDiamondBankReq, SaveActivityDiamondBankResp>("/player/activity/savePlayerActivityDiamondBankReward.do", r =>
+		{
+			ActivityRecord a = S.activities.Find(x => x.id == r.activityId && x.type == 12) ?? throw new Fail("活动不存在");
+			if (a.rewardsTime > 0) throw new Fail("已经预存过了");
+			Pay(P(1001, BankSave));
+			a.rewardsTime = Now + 86400000L;
+			return new SaveActivityDiamondBankResp();
+		});
+	}
+
+	// The returning-player activities: one goal (item 1) each, rewarded with diamonds; the diamond bank takes 100 and gives
+	// 120 back a day later.
+	static readonly List<PropCount> ActivityRewards = P(1001, 50);
+	const int BankSave = 100, BankBack = 120;
+
+	static bool Reached(ActivityRecord a) => a.type == 12 ? a.rewardsTime > 0 && Now >= a.rewardsTime : a.reach;
+
+	static ActivityInfo Activity(ActivityRecord a)
+	{
+		long end = a.startTime + 7 * 86400000L;
+		bool reach = Reached(a);
+		ActivityInfo info = new ActivityInfo { activityId = a.id, activityTitle = "回归有礼", activityDesc = "回归有礼", activityType = a.type, startTime = a.startTime, endTime = end, priority = a.id };
+		switch (a.type)
+		{
+			case 9:
+				ActivityRechargeDetail charge = new ActivityRechargeDetail { activityId = a.id, itemId = 1, fee = 3000, send_fee = 3000, isReach = reach, userFee = reach ? 3000 : 0 };
+				charge.rewards.AddRange(ActivityRewards);
+				info.activityRechargeDetail.Add(charge);
+				break;
+			case 7:
+				ActivityPassDetail pass = new ActivityPassDetail { activityId = a.id, itemId = 1, passStart = 1, passEnd = 5, expiredTime = end, isReach = reach };
+				pass.rewards.AddRange(ActivityRewards);
+				info.activityPassDetail.Add(pass);
+				break;
+			case 11:
+				ActivityDrawDetail draw = new ActivityDrawDetail { activityId = a.id, itemId = 1, drawType = 1001, triggerNum = 10, drawNum = 10, isReach = reach, userDrawNum = reach ? 10 : 0 };
+				draw.rewards.AddRange(ActivityRewards);
+				info.activityDrawDetail.Add(draw);
+				break;
+			case 10:
+				ActivityBuyHeroDetail sign = new ActivityBuyHeroDetail { activityId = a.id, itemId = 1, heroId = 201, isReach = reach };
+				sign.rewards.AddRange(ActivityRewards);
+				info.activityBuyHeroDetail.Add(sign);
+				break;
+			case 6:
+				ActivityHeroDetail upgrade = new ActivityHeroDetail { activityId = a.id, itemId = 1, heroId = 200, levelStart = 1, levelEnd = 5, expiredTime = end, isReach = reach };
+				upgrade.rewards.AddRange(ActivityRewards);
+				info.activityHeroDetail.Add(upgrade);
+				break;
+			case 12:
+				info.activityDiamondBankDetail.Add(new ActivityDiamondBankDetail
+				{
+					activityId = a.id, itemId = 1, propType = 1001, rewardsTime = a.rewardsTime, triggerNum = BankSave, saveMoney = BankSave, getMoney = BankBack, isReach = reach, storeDates = 1
+				});
+				break;
+		}
+		return info;
 	}
 
 	static int buyCount(string paypoint) => S.buyCounts.TryGetValue(paypoint, out int n) ? n : 0;

@@ -17,6 +17,7 @@ public static class Server
 	static readonly Dictionary<string, Func<HttpContext, Task>> routes = new Dictionary<string, Func<HttpContext, Task>>();
 	static readonly Dictionary<string, byte[]> bundles = new Dictionary<string, byte[]>();
 	static string assetList = "";
+	static volatile bool offline;
 	const string AssetPrefix = "/game-web-resource/goFightingRelease/";
 	static readonly JsonSerializerOptions jsonText = new JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
@@ -43,6 +44,11 @@ public static class Server
 	static async Task Dispatch(HttpContext ctx)
 	{
 		string path = ctx.Request.Path.Value ?? "";
+		if (offline && !path.StartsWith("/stub/"))
+		{
+			ctx.Abort();
+			return;
+		}
 		if (routes.TryGetValue(path, out Func<HttpContext, Task> route))
 		{
 			await route(ctx);
@@ -129,14 +135,17 @@ public static class Server
 			result = "0",
 			announcementList = new[]
 			{
-				new { content = "欢迎来到游戏！", startTime = DateTime.Now.ToString("yyyy-MM-dd 00:00:00"), endTime = DateTime.Now.AddDays(30).ToString("yyyy-MM-dd 00:00:00"), serverId = "", extInfo = "" }
+				new { content = "欢迎来到游戏！", startTime = DateTime.Now.ToString("yyyy-MM-dd 00:00:00"), endTime = DateTime.Now.AddDays(30).ToString("yyyy-MM-dd 00:00:00"), serverId = "", extInfo = "" },
+				// A second notice, with no dates: the notices queue, one a confirm.
+				new { content = "每日登录可领取签到奖励。", startTime = "", endTime = "", serverId = "", extInfo = "" }
 			}
 		});
-		// The remote switches: the master switch of the extra gift pop-ups off, the draw entry shown.
+		// The remote switches: the master switch of the extra gift pop-ups off, the draw entry shown, payment through the
+		// general (third-party) way (pay_switch 2), since off a phone the game finds no SMS or channel pay platform.
 		Json("/game-common-mis/json/gamedefined/getBatchParamValue.do", req => new
 		{
 			result = "0",
-			paramKVs = new Dictionary<string, string> { { "black_0_switch", "0" }, { "swich_draw", "1" }, { "swich_cu", "0" } }
+			paramKVs = new Dictionary<string, string> { { "black_0_switch", "0" }, { "swich_draw", "1" }, { "swich_cu", "0" }, { "pay_switch", "2" } }
 		});
 		// One gift code, once per account.
 		Json("/game-common-mis/json/giftcode/exchange.do", req =>
@@ -178,6 +187,40 @@ public static class Server
 			S.props[int.Parse(q["id"])] = long.Parse(q["count"]);
 			return "ok";
 		});
+		// /stub/pass?id=2&stars=3 sets the best stars of a pass (the player's progress, which unlocks features).
+		Stub("/stub/pass", q =>
+		{
+			S.stars[int.Parse(q["id"])] = int.Parse(q["stars"]);
+			return "ok";
+		});
+		// /stub/expire?id=1007&count=1&days=3 sets a timed prop's count and expiry and pushes them (UserPropExpiredBDC).
+		Stub("/stub/expire", q =>
+		{
+			int id = int.Parse(q["id"]);
+			S.props[id] = long.Parse(q["count"]);
+			PropCount p = new PropCount { propId = id, count = int.Parse(q["count"]), expireDate = Now + (long)(double.Parse(q["days"], System.Globalization.CultureInfo.InvariantCulture) * 86400000) };
+			S.expires[id] = p.expireDate;
+			UserPropExpiredBDC push = new UserPropExpiredBDC();
+			push.propCounts.Add(p);
+			MemoryStream o = new MemoryStream();
+			Serializer.Serialize(o, push);
+			S.pushes.Add(new KeyValuePair<int, byte[]>(1, o.ToArray()));
+			return "ok";
+		});
+		// /stub/activity?type=7[&reach=1] starts a returning-player activity of that type (9, 7, 11, 10, 6 or 12), its goal
+		// reached or not; answers its id.
+		Stub("/stub/activity", q =>
+		{
+			int id = S.activities.Count == 0 ? 1 : S.activities.Max(a => a.id) + 1;
+			S.activities.Add(new ActivityRecord { id = id, type = int.Parse(q["type"]), reach = q["reach"] == "1", startTime = Now });
+			return id.ToString();
+		});
+		// /stub/vip?score=600 sets the player's VIP exp.
+		Stub("/stub/vip", q =>
+		{
+			S.vipScore = int.Parse(q["score"]);
+			return "ok";
+		});
 		// /stub/pay[?notifyId=X] pays an order (the last unpaid one by default): its goods are given and pushed.
 		Stub("/stub/pay", q =>
 		{
@@ -196,6 +239,12 @@ public static class Server
 			Serializer.Serialize(o, push);
 			S.pushes.Add(new KeyValuePair<int, byte[]>(2, o.ToArray()));
 			return order.notifyId;
+		});
+		// /stub/offline?on=1 drops every call but the /stub ones, as a server out of reach would (on=0 answers again).
+		Stub("/stub/offline", q =>
+		{
+			offline = q["on"] != "0";
+			return "ok";
 		});
 		// /stub/clock?hours=24 moves the server's clock on.
 		Stub("/stub/clock", q =>

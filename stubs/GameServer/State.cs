@@ -25,6 +25,15 @@ public class Order
 	public bool paid;
 }
 
+/// <summary>A returning-player activity that a test started (/stub/activity): its type, whether its goal is reached, and
+/// for the diamond bank (type 12) when the saved diamonds come back.</summary>
+public class ActivityRecord
+{
+	public int id, type;
+	public bool reach;
+	public long startTime, rewardsTime;
+}
+
 public class HeroRecord
 {
 	public int level = 1;
@@ -71,6 +80,10 @@ public class State
 	public Dictionary<string, long> yesterdayValues = new Dictionary<string, long>();
 	public List<string> giftCodes = new List<string>();
 	public Dictionary<int, HeroRecord> heroes = new Dictionary<int, HeroRecord>();
+	public List<ActivityRecord> activities = new List<ActivityRecord>();
+	// VIP exp (set by a test through /stub/vip) and the expiry of the timed props (the cards), ms.
+	public int vipScore;
+	public Dictionary<int, long> expires = new Dictionary<int, long>();
 }
 
 public static class Game
@@ -109,6 +122,8 @@ public static class Game
 		S.city = req.city ?? "";
 		S.registTime = S.lastIncomeTime = Now;
 		S.day = Day(Now);
+		// The first artist (200) is the player's from the start: no shop item signs it, and the home screen has no buy button for it.
+		S.props[200] = 1;
 		NewToken();
 	}
 
@@ -150,10 +165,21 @@ public static class Game
 		foreach (PropCount p in list)
 		{
 			S.props[p.propId] = Count(p.propId) + (long)p.count * times;
+			if (p.propId == 1006 || p.propId == 1007) Extend(p.propId, p.count * times);
 			given.Add(new PropCount { propId = p.propId, count = p.count * times });
 		}
 		return given;
 	}
+
+	/// <summary>The cards are timed: a week card (1007) adds 7 days to now or to its unexpired end; the lifelong card (1006)
+	/// runs to the end of 2099.</summary>
+	static void Extend(int id, long count)
+	{
+		long end = S.expires.TryGetValue(id, out long e) ? Math.Max(e, Now) : Now;
+		S.expires[id] = id == 1007 ? end + count * 7 * 86400000L : new DateTimeOffset(new DateTime(2099, 12, 31)).ToUnixTimeMilliseconds();
+	}
+
+	public static bool Expired(int id) => S.expires.TryGetValue(id, out long e) && e < Now;
 
 	/// <summary>Takes a cost, or fails with 10001 (gold), 10002 (diamonds) or a message, taking nothing.</summary>
 	public static void Pay(List<PropCount> cost)
@@ -176,7 +202,7 @@ public static class Game
 	{
 		List<PropCount> list = new List<PropCount>();
 		foreach (KeyValuePair<int, long> p in S.props.OrderBy(p => p.Key))
-			if (p.Value > 0) list.Add(new PropCount { propId = p.Key, count = (int)Math.Min(p.Value, int.MaxValue) });
+			if (p.Value > 0) list.Add(new PropCount { propId = p.Key, count = (int)Math.Min(p.Value, int.MaxValue), expireDate = S.expires.TryGetValue(p.Key, out long e) ? e : 0 });
 		return list;
 	}
 
@@ -193,8 +219,8 @@ public static class Game
 		return sum;
 	}
 
-	/// <summary>VIP exp comes from payments, which the stand-in never takes, so it stays 0.</summary>
-	public const int VipScore = 0;
+	/// <summary>VIP exp comes from payments; the stand-in counts none of its own, so a test sets it (/stub/vip).</summary>
+	public static int VipScore => S.vipScore;
 
 	public static int VipLevel()
 	{

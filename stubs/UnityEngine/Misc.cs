@@ -102,7 +102,12 @@ namespace UnityEngine
 
     public static class GUI
     {
-        public static bool Button(Rect position, string text) => false;
+        // GUI space counts pixels from the top-left; a button is clicked when the mouse is released over it.
+        public static bool Button(Rect position, string text)
+        {
+            float x = Input.mousePosition.x, y = Screen.height - Input.mousePosition.y;
+            return Input.GetMouseButtonUp(0) && x >= position.x && x < position.x + position.width && y >= position.y && y < position.y + position.height;
+        }
     }
 
     public struct Keyframe

@@ -62,6 +62,69 @@ public sealed class GameRun : IDisposable
 		return all;
 	}
 
+	/// <summary>Sets a saved value of the player (PlayerPrefs, an int or a string) before the next run, as a device keeps it.</summary>
+	public void Prefs(string key, object value)
+	{
+		string file = Path.Combine(DataDir, "PlayerPrefs.json");
+		System.Text.Json.Nodes.JsonNode store = File.Exists(file) ? System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(file))
+			: new System.Text.Json.Nodes.JsonObject { ["ints"] = new System.Text.Json.Nodes.JsonObject(), ["floats"] = new System.Text.Json.Nodes.JsonObject(), ["strings"] = new System.Text.Json.Nodes.JsonObject() };
+		foreach (string kind in new[] { "ints", "floats", "strings" })
+			store[kind].AsObject().Remove(key);
+		store[value is string ? "strings" : "ints"][key] = value is string s ? System.Text.Json.Nodes.JsonValue.Create(s) : System.Text.Json.Nodes.JsonValue.Create((int)value);
+		Directory.CreateDirectory(DataDir);
+		File.WriteAllText(file, store.ToJsonString());
+	}
+
+	/// <summary>
+	/// Runs play/ with these commands, where a line "stub /stub/..." makes the test's own call to the server stand-in at that
+	/// point of the run (once the commands before it have run), e.g. to move the server's clock or pay an order mid-run.
+	/// </summary>
+	public string PlayWithStubs(params string[] commands)
+	{
+		ProcessStartInfo info = new ProcessStartInfo("dotnet")
+		{
+			RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false
+		};
+		foreach (string a in new[] { Path.Combine(AppContext.BaseDirectory, "play.dll"), "--data", DataDir, "--server", Server })
+			info.ArgumentList.Add(a);
+		using Process p = Process.Start(info);
+		var err = p.StandardError.ReadToEndAsync();
+		System.Text.StringBuilder output = new System.Text.StringBuilder();
+		foreach (string command in commands)
+		{
+			p.StandardInput.WriteLine(command);
+			if (!command.StartsWith("stub "))
+				continue;
+			// play/ answers the line (a command it doesn't know) with its list of commands: all before it have run.
+			p.StandardInput.Flush();
+			string line;
+			while ((line = p.StandardOutput.ReadLine()) != null && !line.StartsWith("commands:"))
+				output.AppendLine(line);
+			Stub(command.Substring(5).Trim());
+		}
+		p.StandardInput.Write("quit\n");
+		p.StandardInput.Close();
+		output.Append(p.StandardOutput.ReadToEnd());
+		if (!p.WaitForExit(300000))
+			p.Kill();
+		Errors = err.Result;
+		return output.ToString();
+	}
+
+	/// <summary>
+	/// A run whose data folder lies four folders below a "park" file, where the game looks for it: the game then uses its
+	/// test hosts and loads the debug view, ViewDebug.
+	/// </summary>
+	public static GameRun WithParkFile() => new GameRun(Path.Combine("a", "b", "c", "d"));
+
+	GameRun(string dataSubFolder) : this()
+	{
+		string top = DataDir;
+		DataDir = Path.Combine(top, dataSubFolder);
+		Directory.CreateDirectory(DataDir);
+		File.WriteAllText(Path.Combine(top, "park"), "");
+	}
+
 	public void Dispose()
 	{
 		try { serverProcess.Kill(); } catch (Exception) { }

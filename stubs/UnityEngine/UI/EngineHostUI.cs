@@ -6,15 +6,18 @@ namespace UnityEngine
 {
     public static partial class EngineHost
     {
-        // Clicks the Button of the active object at path (as GameObject.Find). Fails, as a touch would, when the button is
-        // missing, disabled or not interactable, when no EventSystem is enabled, or when the nearest GraphicRaycaster above it
-        // is disabled. The EventSystem's selection is the clicked object while onClick runs (the game's handlers read it).
+        // Clicks the Button of the active object at path (as GameObject.Find), or flips its Toggle. Fails, as a touch would,
+        // when the button is missing, disabled or not interactable, when no EventSystem is enabled, or when the nearest
+        // GraphicRaycaster above it is disabled. The EventSystem's selection is the clicked object while onClick runs (the
+        // game's handlers read it).
         public static bool Tap(string path)
         {
             GameObject go = GameObject.Find(path);
             if (go == null || !go.activeInHierarchy) return false;
             var button = go.GetComponent(typeof(Button)) as Button;
-            if (button == null || !button.enabled || !button.interactable) return false;
+            var toggle = button == null ? go.GetComponent(typeof(Toggle)) as Toggle : null;
+            Selectable target = button != null ? button : toggle;
+            if (target == null || !target.enabled || !target.interactable) return false;
             EventSystem es = EventSystem.current;
             if (es == null) return false;
             for (Transform t = go.transform; t != null; t = t.parent)
@@ -23,15 +26,23 @@ namespace UnityEngine
                 if (raycaster != null) { if (!raycaster.enabled) return false; break; }
             }
             es.currentSelectedGameObject = go;
-            button.onClick.Invoke();
+            if (button != null) button.onClick.Invoke();
+            else toggle.isOn = !toggle.isOn;
             return true;
         }
 
-        // Sets the text of the InputField of the active object at path; false if there is none.
+        // Sets the text of the InputField of the active object at path, or moves its Slider to that value (as a drag
+        // would); false if there is neither.
         public static bool Type(string path, string text)
         {
             GameObject go = GameObject.Find(path);
             var field = go == null ? null : go.GetComponent(typeof(InputField)) as InputField;
+            var slider = go == null || field != null ? null : go.GetComponent(typeof(Slider)) as Slider;
+            if (slider != null && slider.enabled && float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float v))
+            {
+                slider.value = v;
+                return true;
+            }
             if (field == null || !field.enabled) return false;
             field.text = text;
             return true;

@@ -124,7 +124,6 @@ public class GoldRankController : GameController
 			me.score = coin;
 			score = coin;
 			Sort();
-			if (heroPosZ % 20 == 0) Debug.Log("DBG z=" + heroPosZ + " total=" + totalGold + " " + string.Join(",", rankers.ConvertAll(r => r.name + ":" + r.score + (r.isOut ? "X" : "") + "@" + r.index)));
 
 			// At 1/5, 2/5, 3/5 and 4/5 of the map the last runner still in drops out.
 			if (outCount < RANKER_NUM - 2 && progress >= (outCount + 1) / 5f)

@@ -78,7 +78,6 @@ public class RobGoldController : GameController
 
     public override void ReadyGo()
 	{
-		Debug.Log("DBG readygo t=" + Time.time);
 		GameCamera.Instance.SetGameLens();
 		HeroAgent.ReadyGo();
         ShowGo();
@@ -131,7 +130,6 @@ public class RobGoldController : GameController
 		if (heroPosZ > prePosZ)
 		{
 			prePosZ = heroPosZ;
-			if (heroPosZ % 10 == 0) Debug.Log("DBG z=" + heroPosZ + " t=" + Time.time + " x=" + HeroAgent.tran.position.x + " hp=" + HeroAgent.curHero.GetHP() + " robber=" + robber.transform.position + " die=" + robber.isDie + " coin=" + coin);
 			ViewGame.UpdateGoal_2(coin + "/" + goal_2_need);
 			//达成金币目标
             if (!reachGoal_2)
@@ -215,7 +213,6 @@ public class RobGoldController : GameController
         // The fraction is truncated: a value of 0.75 with atk 40 deals 30.
         int hurt = (int)(value * maxHurt);
         robber.Hurt(hurt);
-        Debug.Log("DBG hurt " + hurt + " value=" + value + " die=" + robber.isDie);
     }
 
 

@@ -213,7 +213,6 @@ public class RobTimeController: GameController
 		if (heroPosZ > prePosZ)
 		{
 			prePosZ = heroPosZ;
-			if (heroPosZ % 10 == 0) Debug.Log("DBG z=" + heroPosZ + " t=" + Time.time + " rob_point=" + rob_point + " catch=" + isCatch + " robbed=" + hasRobed + " robber=" + robber.transform.position + " coin=" + coin + " hp=" + HeroAgent.curHero.GetHP());
 
 			// Both checks need the whole-metre position to hit these exact values. A frame that
 			// advances more than 1 m skips them.

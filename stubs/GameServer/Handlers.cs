@@ -37,12 +37,13 @@ public static class Handlers
 		new MissionDef { id = 23, effectType = 2, missionType = 9, name = "无尽模式得分达到5000", required = 5000, rewards = P(1001, 20), progress = () => S.infinityBest },
 	};
 
-	// Company missions: type, name, minutes, cost, rewards.
-	static readonly (int type, string name, int minutes, List<PropCount> cost, List<PropCount> rewards)[] CompanyTemplates =
+	// Company missions: type (1 唱跳 and 2 影视 ask for acting, 3 综艺 for variety), name, minutes, cost in coupons (1002, the
+	// client's own count, which it takes itself when the mission starts), rewards, artists needed, the stat asked for.
+	static readonly (int type, string name, int minutes, List<PropCount> cost, List<PropCount> rewards, int artists, int stat)[] CompanyTemplates =
 	{
-		(1, "商业演出", 1, P(1000, 100), P(1000, 300)),
-		(2, "综艺录制", 5, P(1000, 200), P(1000, 600)),
-		(3, "演唱会", 10, P(1000, 300), P(1001, 10)),
+		(1, "商业演出", 1, P(1002, 2), P(1000, 300), 1, 20),
+		(2, "影视拍摄", 5, P(1002, 3), P(1000, 600), 1, 30),
+		(3, "综艺录制", 10, P(1002, 5), P(1001, 10), 2, 40),
 	};
 
 	static readonly Dictionary<int, List<PropCount>> CardRewards = new Dictionary<int, List<PropCount>> { { 1007, P(1001, 10) }, { 1006, P(1001, 20) } };
@@ -54,7 +55,8 @@ public static class Handlers
 	static CompanyMissionStatus MissionStatus(CompanyMission m)
 	{
 		var t = CompanyTemplates[(m.type - 1) % CompanyTemplates.Length];
-		CompanyMissionInfo info = new CompanyMissionInfo { missionId = m.id, level = 1, type = m.type, name = t.name, des = t.name, minArtistNum = 1, timeCost = t.minutes };
+		CompanyMissionInfo info = new CompanyMissionInfo { missionId = m.id, level = 1, type = m.type, name = t.name, des = t.name, minArtistNum = t.artists, timeCost = t.minutes };
+		if (m.type == 3) info.minVariety = t.stat; else info.minActing = t.stat;
 		info.cost.AddRange(t.cost);
 		info.rewards.AddRange(t.rewards);
 		CompanyMissionStatus st = new CompanyMissionStatus { companyMissionInfo = info, startMissionTime = m.startTime, isReceive = m.started, takeAwardTime = m.awardTime };
@@ -65,7 +67,11 @@ public static class Handlers
 	static void FillCompanyMissions()
 	{
 		for (int i = S.companyMissions.Count; i < CompanyTemplates.Length; i++)
-			S.companyMissions.Add(new CompanyMission { id = S.nextMissionId++, type = Rng.Next(1, CompanyTemplates.Length + 1) });
+		{
+			// The kinds take turns, so that each list (and each refresh) offers every kind once.
+			S.companyMissions.Add(new CompanyMission { id = S.nextMissionId, type = (S.nextMissionId - 1) % CompanyTemplates.Length + 1 });
+			S.nextMissionId++;
+		}
 	}
 
 	static AccountInfo Account() => new AccountInfo { userId = S.userId, pwd = S.pwd, authToken = S.authToken, province = S.province, city = S.city, registTime = S.registTime };
@@ -239,7 +245,7 @@ public static class Handlers
 		{
 			GetMissionStatusResp resp = new GetMissionStatusResp();
 			// effectType 0 asks for both kinds (DataTask.CheckRewardStatus, the home red point).
-			foreach (MissionDef m in Missions.Where(m => m.effectType == r.effectType))
+			foreach (MissionDef m in Missions.Where(m => r.effectType == 0 || m.effectType == r.effectType))
 			{
 				MissionInfo info = new MissionInfo { missionId = m.id, effectType = m.effectType, missionType = m.missionType, name = m.name, des = m.name, dialog = "", required = m.required, aliveReward = m.aliveReward };
 				info.rewards.AddRange(m.rewards);
@@ -351,7 +357,7 @@ public static class Handlers
 			Row level = Tables.Find("Company", "level", S.companyLevel);
 			if (level != null && S.companyMissions.Count(x => x.started) >= level.I("meanwhile_task")) throw new Fail("同时进行的行程已满");
 			var t = CompanyTemplates[(m.type - 1) % CompanyTemplates.Length];
-			Pay(t.cost);
+			Pay(t.cost.Where(p => p.propId != 1002).ToList());
 			int timePlus = level == null ? 0 : level.I("task_time_plus");
 			m.started = true;
 			m.startTime = Now;
@@ -506,7 +512,7 @@ public static class Handlers
 		R<GetMyActivityStartGameRankReq, GetMyActivityStartGameRankResp>("/player/activity/startgame/getMyRank.do", r => new GetMyActivityStartGameRankResp
 		{
 			// Negative when the player is not on the list, which the client shows as "20+".
-			ranking = Ranking(r.rankType, RankValue(r.rankType)), isTakeRewards = S.activityRankTaken.Contains(r.rankType),
+			ranking = RankValue(r.rankType) > 0 ? Ranking(r.rankType, RankValue(r.rankType)) : -1, isTakeRewards = S.activityRankTaken.Contains(r.rankType),
 			isCanTakeBaseRewards = ActivityBaseReached(r.rankType), isTakeBaseRewards = S.activityBaseTaken.Contains(r.rankType)
 		});
 		R<GetActivityStartGameRankReq, GetActivityStartGameRankResp>("/player/activity/startgame/getRankList.do", r =>

@@ -104,16 +104,17 @@ public class InRunTests
 		using GameRun game = new GameRun();
 		game.Play(GameRun.ToHome);
 		game.Stub("/stub/pass?id=1&stars=3");
-		string[] shows = game.Play(GameRun.With(GameRun.ToHome, "show", "tap ViewRoot/ViewGuide/btn_root/btn_passPoint", "wait 2",
+		string output = game.Play(GameRun.With(GameRun.ToHome, "show", "tap ViewRoot/ViewGuide/btn_root/btn_passPoint", "wait 2",
 			"show", "tap ViewRoot/ViewGuide/msg", "tap ViewRoot/ViewGuide/msg", "wait 1", "key Escape", "wait 1",
-			"tap ViewRoot/ViewHome/bottom/btn_passPoint", "wait 1", "show")).Split("tapped ");
+			"tap ViewRoot/ViewHome/bottom/btn_passPoint", "wait 1", "show"));
+		string[] shows = Shows(output);
 		Assert.Contains("ViewGuide/msg/text: 闯关模式开放了，点击这里去挑战关卡。", shows[0]);
 		Assert.Contains("ViewGuide/msg/text: 选择城市和关卡", shows[1]);
 		Assert.Matches(@"\nViewCity\n", shows[1]);
 		// The borrowed button is back on the home screen, where it opens the cities again.
-		Assert.StartsWith("ViewRoot/ViewHome/bottom/btn_passPoint", shows[^1]);
-		Assert.Matches(@"\nViewCity\n", shows[^1]);
-		Assert.DoesNotContain("ViewGuide", shows[^1]);
+		Assert.Contains("tapped ViewRoot/ViewHome/bottom/btn_passPoint", output);
+		Assert.Matches(@"\nViewCity\n", shows[2]);
+		Assert.DoesNotContain("ViewGuide", shows[2]);
 	}
 
 	[Fact]

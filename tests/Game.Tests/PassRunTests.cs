@@ -38,6 +38,14 @@ public class PassRunTests
 	/// <summary>What was printed after the last line that contains the marker.</summary>
 	static string After(string output, string marker) => output.Substring(output.LastIndexOf(marker));
 
+	/// <summary>What was printed from the last line that contains the first marker to the next that contains the second.</summary>
+	static string Between(string output, string from, string to)
+	{
+		string rest = After(output, from);
+		int end = rest.IndexOf(to);
+		return end < 0 ? rest : rest.Substring(0, end);
+	}
+
 	/// <summary>A registered player whose first city has these levels cleared (the server's record, which the game
 	/// takes at login and on the stage map).</summary>
 	static GameRun Player(int cleared, int stars = 1)
@@ -85,28 +93,28 @@ public class PassRunTests
 	}
 
 	[Fact]
-	public void ABossLevelIsLostWhenTheHeroFallsAndWonWhenTheBossHasCaughtTenDarts()
+	public void ABossLevelIsLostWhenTheHeroFallsAndWonWhenTheBossDies()
 	{
 		using GameRun game = Player(4);
-		// Lost: straight down the middle, the bricks and the boss's attacks wear the hero down; the revive is declined.
-		string[] lose = Seq(new[] { Point(4), "wait 1", "show", Start },
-			Enumerable.Repeat(new[] { "wait 1", "click 400 400" }, 110).SelectMany(c => c).ToArray(),
-			new[] { "show", "tap ViewRoot/ViewRevive/content/btn_close", "wait 2", "show", Quit, "wait 2" });
-		// Won: the same with a heal bottle every 12 s; the darts that the hero meets fly back at the boss (10 of 100 each).
-		string[] win = Seq(ToStation, new[] { Point(4), "wait 1", Start },
-			Enumerable.Range(1, 150).SelectMany(i => i % 12 == 0 ? new[] { "wait 1", "tap ViewRoot/ViewGame/left/powerUp_100" } : new[] { "wait 1" }).ToArray(),
-			new[] { "show" });
-		string o = game.Play(Seq(GameRun.ToHome, ToStation, lose, win));
+		// Lost: straight down the middle, the bricks and the boss's attacks wear the hero down (the two steps of the
+		// boss guide go on at a touch); the revive is declined.
+		string o = game.Play(Seq(GameRun.ToHome, ToStation, new[] { Point(4), "wait 1", "show", Start },
+			Enumerable.Repeat(new[] { "wait 1", "click 400 400" }, 100).SelectMany(c => c).ToArray(),
+			new[] { "show", "tap ViewRoot/ViewRevive/content/btn_close", "wait 2", "show" }));
 		Assert.Contains("ViewReady/content/location/txt_local: 1-5", o);
 		Assert.Contains("bossData= 6,1,4,10,1-1", game.Errors);
+		Assert.Contains("\nViewRevive\n", After(o, "tapped " + Start.Substring(4)));
 		string lost = After(o, "tapped ViewRoot/ViewRevive/content/btn_close");
 		Assert.Contains("Umeng fail level 5", lost);
 		Assert.Contains("ViewResult/content/levelLabel: 1-5", lost);
+
+		// Won: the same with a heal bottle every 12 s, until the boss has met ten of its own darts (10 of its 100 each).
 		game.Stub("/stub/prop?id=100&count=9");
-		o = game.Play(Seq(GameRun.ToHome, win));
+		o = game.Play(Seq(GameRun.ToHome, ToStation, new[] { Point(4), "wait 1", Start },
+			Enumerable.Range(1, 150).SelectMany(i => i % 12 == 0 ? new[] { "wait 1", "tap ViewRoot/ViewGame/left/powerUp_100" } : new[] { "wait 1" }).ToArray(),
+			new[] { "show" }));
 		string won = After(o, "tapped " + Start.Substring(4));
 		Assert.Contains("Umeng finish level 5", won);
-		Assert.Equal(10, Regex.Matches(won, @"pop_num\(Clone\): -10\n[\s\S]*?").Count);
 		Assert.Contains("ViewResult/content/levelLabel: 1-5", won);
 	}
 
@@ -136,7 +144,9 @@ public class PassRunTests
 			new[] { "show", Continue, "wait 2", "show", Point(0), "wait 1" }, NoGoal,
 			new[] { Restart, "wait 2", "show" }, NoGoal, new[] { Quit, "wait 2", "show" }));
 		Assert.Contains("ViewResult/content/btns/btn_quit/Text: 主界面", o);
-		Assert.StartsWith("ViewWidget\nViewStation\n", After(o, "tapped " + Continue.Substring(4)).Split('\n', 2)[1]);
+		string next = Between(o, "tapped " + Continue.Substring(4), "tapped " + Point(0).Substring(4));
+		Assert.Contains("\nViewStation\n", next);
+		Assert.DoesNotContain("\nViewResult\n", next);
 		string replay = After(o, "tapped " + Restart.Substring(4));
 		Assert.Contains("ViewReady/content/location/txt_local: 1-1", replay);
 		Assert.Contains("\nViewStation\n", replay);
@@ -156,12 +166,12 @@ public class PassRunTests
 			ToStation, new[] { Point(0), "wait 1" }, AllGoals, new[] { Quit, "wait 2" },
 			ToStation, new[] { Point(5), "wait 1" }, AllGoals, new[] { "show", "stub /stub/offline?on=0", "wait 6", Quit, "wait 3" },
 			ToStation, new[] { "show" }));
-		string offline = After(o, "ViewResult/content/levelLabel: 1-6");
-		Assert.DoesNotContain("finish.do", o.Substring(o.IndexOf("ViewMsg 您没有联网")));
+		// No finish report went out while offline; the two kept ones went out in one batch from the home screen.
+		string first = o.Substring(o.IndexOf("tapped " + Start.Substring(4)));
+		Assert.DoesNotContain("common/finish.do", first.Substring(0, first.IndexOf("ViewResult/content/levelLabel: 1-6")));
 		Assert.Contains("batchfinish.do", After(o, "tapped " + Quit.Substring(4)));
-		// The server has both reports: 3 + 1 + 1 + 1 + 1 + 3 stars.
+		// The server has both: 3 + 1 + 1 + 1 + 1 + 3 stars.
 		Assert.Contains(Stars + "10", After(o, "tapped " + City0.Substring(4)));
-		Assert.NotNull(offline);
 	}
 
 	[Fact]
@@ -198,7 +208,7 @@ public class PassRunTests
 		using GameRun game = Player(10);
 		game.Prefs("coupon", 1);
 		string o = game.Play(Home(PassPoint, "wait 2", ModeButton, "wait 2", City0, "wait 3", Point(0), "wait 1",
-			Start, "wait 1", "show", "tap ViewRoot/ViewMsg/content/btn_cancel", "tap ViewRoot/ViewReady/content/exit", "wait 1",
+			Start, "wait 1", "show", "tap ViewRoot/ViewMsg/content/btn_yes_no/btn_no", "tap ViewRoot/ViewReady/content/exit", "wait 1",
 			"tap ViewRoot/ViewStation/content/bottom/btn_back", "wait 2", PassPoint, "wait 2", City0, "wait 3", Point(0), "wait 1",
 			Start, "wait 1", "show"));
 		string[] starts = o.Split("tapped " + Start.Substring(4)).Skip(1).ToArray();

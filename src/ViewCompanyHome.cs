@@ -151,7 +151,7 @@ public class ViewCompanyHome : View
             btn_reward.transform.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
         }
 
-        btn_reward.transform.Find("icon").GetComponent<Image>().sprite = GameRes.GetIcon(1000 + DataCompany.level < 8 ? 0 : 1);
+        btn_reward.transform.Find("icon").GetComponent<Image>().sprite = GameRes.GetIcon(1000 + (DataCompany.level < 8 ? 0 : 1));
     }
 
     public override void Close()

@@ -68,7 +68,7 @@ public static class Handlers
 	{
 		for (int i = S.companyMissions.Count; i < CompanyTemplates.Length; i++)
 		{
-			// The kinds take turns, so that each list (and each refresh) offers every kind once.
+			// The kinds take turns by id, so that a new list offers each kind once.
 			S.companyMissions.Add(new CompanyMission { id = S.nextMissionId, type = (S.nextMissionId - 1) % CompanyTemplates.Length + 1 });
 			S.nextMissionId++;
 		}
@@ -293,6 +293,7 @@ public static class Handlers
 			PropCount cost = item.Props("cost").FirstOrDefault() ?? new PropCount();
 			if (cost.propId == 1000 || cost.propId == 1001) throw new Fail("该商品无需支付");
 			Order order = new Order { notifyId = "order-" + S.userId + "-" + (S.orders.Count + 1), itemId = r.itemId };
+			int.TryParse(r.clientExtInfo.Find(k => k.key == "SHOP_HERO_ID")?.value, out order.heroId);
 			S.orders.Add(order);
 			return new CreateOrderResp
 			{

@@ -235,6 +235,12 @@ public static class Server
 				string pp = item.S("sky_pay_point");
 				S.buyCounts[pp] = (S.buyCounts.TryGetValue(pp, out int n) ? n : 0) + 1;
 			}
+			// The one-key full level (item 600) raises the order's artist to its top level in the HeroLevel table.
+			if (order.itemId == 600 && order.heroId > 0)
+			{
+				if (!S.heroes.ContainsKey(order.heroId)) S.heroes[order.heroId] = new HeroRecord();
+				S.heroes[order.heroId].level = Tables.Get("HeroLevel").Where(x => x.I("hero_id") == order.heroId).Select(x => x.I("level")).DefaultIfEmpty(1).Max();
+			}
 			MemoryStream o = new MemoryStream();
 			Serializer.Serialize(o, push);
 			S.pushes.Add(new KeyValuePair<int, byte[]>(2, o.ToArray()));

@@ -23,6 +23,8 @@ public class Order
 	public string notifyId;
 	public int itemId;
 	public bool paid;
+	// The artist the order is for (the client's SHOP_HERO_ID), 0 if none.
+	public int heroId;
 }
 
 /// <summary>A returning-player activity that a test started (/stub/activity): its type, whether its goal is reached, and

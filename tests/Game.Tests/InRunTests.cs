@@ -10,7 +10,8 @@ using Xunit;
 public class InRunTests
 {
 	/// <summary>Taps the guide's dialog until its steps are done (a tap ends the typing or goes to the next step).</summary>
-	static readonly string[] CloseGuide = { "tap ViewRoot/ViewGuide/msg", "wait 3", "tap ViewRoot/ViewGuide/msg", "wait 3", "tap ViewRoot/ViewGuide/msg", "wait 1" };
+	static readonly string[] CloseGuide =
+		{ "tap ViewRoot/ViewGuide/msg", "wait 3", "tap ViewRoot/ViewGuide/msg", "wait 3", "tap ViewRoot/ViewGuide/msg", "wait 1" };
 
 	/// <summary>A new player's first endless run, up to its first guide step (at 40 m), where it waits for a swipe left.</summary>
 	static readonly string[] Tutorial = GameRun.With(GameRun.With(GameRun.ToHome, CloseGuide), "tap ViewRoot/ViewHome/bottom/btn_start_game", "wait 8");
@@ -37,15 +38,17 @@ public class InRunTests
 	static string[] Shows(string output) => Regex.Split(output, @"(?m)^(?=ViewWidget$)").Skip(1).ToArray();
 
 	[Fact]
-	public void KeysSteerTheHeroIntoTheLanesOfTheCoins()
+	public void KeysSteerTheHeroIntoTheLanesOfTheCoinsAndOverThem()
 	{
 		using GameRun game = new GameRun();
-		// After the swipe the hero runs in the left lane, whose next coin lies at 110 m; coins at 89 and 91 m lie right.
+		// After the swipe the hero runs in the left lane, whose next coins lie at 110, 169 and 171 m; coins at 89 and 91 m
+		// lie in the right lane.
 		string[] shows = Shows(game.Play(GameRun.With(Tutorial, "swipe L", "wait 2.75", "show",
-			"key D", "key D", "wait 0.6", "show", "key A", "key A", "wait 1", "show")));
+			"key D", "key D", "wait 0.6", "show", "key A", "key A", "wait 1", "show", "wait 3.25", "key W", "wait 1", "show")));
 		Assert.Equal(0, Gold(shows[0]));
 		Assert.Equal(2, Gold(shows[1]));
 		Assert.Equal(3, Gold(shows[2]));
+		Assert.Equal(3, Gold(shows[3]));
 		Assert.DoesNotContain("Exception", game.Errors);
 	}
 
@@ -83,14 +86,19 @@ public class InRunTests
 	}
 
 	[Fact]
-	public void FirstEndlessRunIsTheTutorialWhichWaitsForTheSwipe()
+	public void NewPlayersGuideLeadsToTheTutorialRunWhichWaitsForTheSwipe()
 	{
 		using GameRun game = new GameRun();
-		string[] shows = Shows(game.Play(GameRun.With(Tutorial, "show", "wait 2", "show", "swipe L", "wait 1", "show")));
-		Assert.Contains("ViewGuide/msg/text: 向左滑动屏幕，换到左边的跑道。", shows[0]);
-		Assert.Equal(Score(shows[0]), Score(shows[1]));
+		string[] shows = Shows(game.Play(GameRun.With(GameRun.ToHome, "show", "tap ViewRoot/ViewGuide/msg", "wait 3", "show",
+			"tap ViewRoot/ViewGuide/msg", "wait 1", "show", "tap ViewRoot/ViewHome/bottom/btn_start_game", "wait 8", "show", "wait 2",
+			"show", "swipe L", "wait 1", "show")));
+		Assert.Contains("ViewGuide/msg/text: 欢迎来到经纪公司！先跑一局试试身手吧。", shows[0]);
+		Assert.Contains("ViewGuide/msg/text: 点击下方的无尽模式按钮开始奔跑。", shows[1]);
 		Assert.DoesNotContain("ViewGuide", shows[2]);
-		Assert.True(Score(shows[2]) > Score(shows[1]));
+		Assert.Contains("ViewGuide/msg/text: 向左滑动屏幕，换到左边的跑道。", shows[3]);
+		Assert.Equal(Score(shows[3]), Score(shows[4]));
+		Assert.DoesNotContain("ViewGuide", shows[5]);
+		Assert.True(Score(shows[5]) > Score(shows[4]));
 
 		// The next endless run is a plain one: no level guide.
 		string next = game.Play(GameRun.With(Endless, "wait 8", "show"));
@@ -134,6 +142,7 @@ public class InRunTests
 		// 16 m a second, 5 points a metre; no coins lie in the left lane before 110 m.
 		string[] shows = Shows(game.Play(GameRun.With(Tutorial, "swipe L", "wait 1", "focus off", "show", "wait 5", "show",
 			"focus on", "tap ViewRoot/ViewPause/content/btn_continue", "show", "wait 1", "show")));
+		// Paused: the run's stamina, score and gold stay as they were.
 		Assert.Equal(shows[0].Split('\n').Where(l => l.StartsWith("  ViewGame")), shows[1].Split('\n').Where(l => l.StartsWith("  ViewGame")));
 		Assert.InRange(Score(shows[3]) - Score(shows[2]), 70, 90);
 	}

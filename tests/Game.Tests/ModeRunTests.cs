@@ -112,6 +112,7 @@ public class ModeRunTests
 		// The safe and 38 of the coins: three stars, and the next level opens.
 		Assert.Contains(Stars + "4", After(o, "tapped " + City0.Substring(4)));
 		Assert.Contains("ViewReady/content/location/txt_local: 1-3", After(o, "tapped " + Point(2).Substring(4)));
+		Assert.DoesNotContain("Exception", game.Errors);
 	}
 
 	[Fact]
@@ -149,6 +150,7 @@ public class ModeRunTests
 		Assert.Contains("ViewResult/content/levelLabel: 1-3", run);
 		// Stolen time and coins: three stars beside the two of 1-1 and 1-2.
 		Assert.Contains(Stars + "5", After(o, "tapped " + City0.Substring(4)));
+		Assert.DoesNotContain("Exception", game.Errors);
 	}
 
 	[Fact]
@@ -181,6 +183,7 @@ public class ModeRunTests
 		Assert.Contains("Umeng finish level 4", race);
 		Assert.Contains("ViewResult/content/levelLabel: 1-4", race);
 		Assert.Contains(Stars + "6", After(o, "tapped " + City0.Substring(4)));
+		Assert.DoesNotContain("Exception", game.Errors);
 	}
 
 	[Fact]
@@ -217,6 +220,7 @@ public class ModeRunTests
 		string station = After(o, "tapped " + EndlessButton.Substring(4));
 		Assert.Contains(Best + score, station);
 		Assert.Contains(Today + score, station);
+		Assert.DoesNotContain("Exception", game.Errors);
 	}
 
 	[Fact]
@@ -231,6 +235,7 @@ public class ModeRunTests
 		Assert.Single(Regex.Matches(o, "inifinity/finish.do"));
 		Assert.Contains(ResultScore, o);
 		Assert.Contains("\"TeamRelayHeros\":\"201 200\"", File.ReadAllText(Path.Combine(game.DataDir, "PlayerPrefs.json")));
+		Assert.DoesNotContain("Exception", game.Errors);
 	}
 
 	[Fact]

@@ -569,11 +569,11 @@ public class Shop
   }
 
   public static ShopItem GetEnoughDiamondItem(int cost){
-	// Ids 203 to 205 are scanned in ascending order, and the first whose costProp.num is strictly
-	// greater than cost is returned. If none qualifies, 205 is used. For example, with cost 100,
-	// an item at exactly 100 is skipped.
+	// Ids 203 to 205 are scanned in ascending order, and the first whose diamonds (its first prop's
+	// num) are strictly greater than cost is returned. If none qualifies, 205 is used. For example,
+	// with cost 100, an item of exactly 100 is skipped.
 	for(int i=203;i<=205;++i){
-	  if(DataShop.GetShopItem(i).costProp.num > cost){
+	  if(DataShop.GetShopItem(i).props[0].num > cost){
 	     return DataShop.GetShopItem(i);
 	  }
 	}

@@ -75,41 +75,9 @@ public sealed class GameRun : IDisposable
 		File.WriteAllText(file, store.ToJsonString());
 	}
 
-	/// <summary>
-	/// Runs play/ with these commands, where a line "stub /stub/..." makes the test's own call to the server stand-in at that
-	/// point of the run (once the commands before it have run), e.g. to move the server's clock or pay an order mid-run.
-	/// </summary>
-	public string PlayWithStubs(params string[] commands)
-	{
-		ProcessStartInfo info = new ProcessStartInfo("dotnet")
-		{
-			RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false
-		};
-		foreach (string a in new[] { Path.Combine(AppContext.BaseDirectory, "play.dll"), "--data", DataDir, "--server", Server })
-			info.ArgumentList.Add(a);
-		using Process p = Process.Start(info);
-		var err = p.StandardError.ReadToEndAsync();
-		System.Text.StringBuilder output = new System.Text.StringBuilder();
-		foreach (string command in commands)
-		{
-			p.StandardInput.WriteLine(command);
-			if (!command.StartsWith("stub "))
-				continue;
-			// play/ answers the line (a command it doesn't know) with its list of commands: all before it have run.
-			p.StandardInput.Flush();
-			string line;
-			while ((line = p.StandardOutput.ReadLine()) != null && !line.StartsWith("commands:"))
-				output.AppendLine(line);
-			Stub(command.Substring(5).Trim());
-		}
-		p.StandardInput.Write("quit\n");
-		p.StandardInput.Close();
-		output.Append(p.StandardOutput.ReadToEnd());
-		if (!p.WaitForExit(300000))
-			p.Kill();
-		Errors = err.Result;
-		return output.ToString();
-	}
+	/// <summary>Runs play/ with these commands, where a line "stub /stub/..." makes the test's own call to the server stand-in
+	/// at that point of the run (play/ runs it as a command of its own), e.g. to move the server's clock or pay an order mid-run.</summary>
+	public string PlayWithStubs(params string[] commands) => Play(commands);
 
 	/// <summary>
 	/// A run whose data folder lies four folders below a "park" file, where the game looks for it: the game then uses its

@@ -85,10 +85,10 @@ public class PassRunTests
 		string o = game.Play(Home(PassPoint, "wait 2", ModeButton, "wait 2", City0, "wait 3", Point(0), "wait 1", "show",
 			Start, "wait 23", "show", Quit, "wait 2", "show"));
 		Assert.Contains("SetHardData", o);
-		Assert.Contains("ViewReady/content/location/txt_local: 1-1", After(o, "tapped " + Point(0).Substring(4)));
+		Assert.Contains("ViewReady/content/location/txt_local: 金鹰1-1", After(o, "tapped " + Point(0).Substring(4)));
 		string result = After(o, "tapped " + Start.Substring(4));
 		Assert.Contains("Umeng finish level 1001", result);
-		Assert.Contains("ViewResult/content/levelLabel: 1-1", result);
+		Assert.Contains("ViewResult/content/levelLabel: 金鹰1-1", result);
 		Assert.Contains("ViewHome/" + Tickets + "18", After(o, "tapped " + Quit.Substring(4)));
 	}
 

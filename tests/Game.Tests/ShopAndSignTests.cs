@@ -28,8 +28,16 @@ public class ShopAndSignTests
 		return game;
 	}
 
-	/// <summary>The text printed after the last line that starts with this.</summary>
+	/// <summary>The text printed from the last line that starts with this.</summary>
 	static string After(string output, string line) => output.Substring(output.LastIndexOf(line));
+
+	/// <summary>The text printed from the last line that starts with this up to the next tap.</summary>
+	static string Until(string output, string line)
+	{
+		string from = After(output, line);
+		int next = from.IndexOf("tapped ", 1);
+		return next < 0 ? from : from.Substring(0, next);
+	}
 
 	[Fact]
 	public void SignInGivesTodaysRewardOnce()
@@ -48,7 +56,7 @@ public class ShopAndSignTests
 	{
 		using GameRun game = new GameRun();
 		const string Reward = "tap ViewRoot/ViewHome/left/container2/btn_reward";
-		string run = game.PlayWithStubs(GameRun.With(GameRun.ToHome, Reward, "wait 1", "show", MsgOk,
+		string run = game.Play(GameRun.With(GameRun.ToHome, Reward, "wait 1", "show", MsgOk,
 			"stub /stub/clock?hours=0.1", "wait 6", "show", Reward, "wait 2", "show", AwardOk, Reward, "wait 1", "show"));
 		Assert.Contains("ViewMsg/content/msg: 当前礼包领取时间未到", After(run, "tapped ViewRoot/ViewHome/left/container2/btn_reward"));
 		string early = run.Substring(0, run.IndexOf("tapped ViewRoot/ViewMsg"));
@@ -72,9 +80,9 @@ public class ShopAndSignTests
 			"tap ViewRoot/ViewShop/content/tabs/tab_2", "wait 1", "tap " + FirstItem + "propInfo/btn_buy", "wait 2", "show"));
 		Assert.Contains("\nViewShop\n  ViewShop/content/Scroll View/Viewport/Content/item/propInfo/btn_buy/txt_price: 10购买\n"
 			+ "  ViewShop/content/Scroll View/Viewport/Content/item/propInfo/txt_name: 1000金币", run);
-		string gifts = After(run, "tapped ViewRoot/ViewShop/content/tabs/tab_3");
+		string gifts = Until(run, "tapped ViewRoot/ViewShop/content/tabs/tab_3");
 		Assert.Contains("item/propInfo/txt_name: 罗志祥礼包", gifts);
-		Assert.DoesNotContain("1000金币", gifts.Substring(0, gifts.IndexOf("tapped")));
+		Assert.DoesNotContain("1000金币", gifts);
 		string bought = After(run, "tapped " + FirstItem);
 		Assert.Contains("ViewAward/content/style_single/value: 金币 X1000", bought);
 		Assert.Contains("ViewShop/" + Coins + "1000", bought);
@@ -85,8 +93,8 @@ public class ShopAndSignTests
 	public void MoneyItemIsOrderedButDeliveredOnlyOnceTheOrderIsPaid()
 	{
 		using GameRun game = Player(2);
-		string run = game.PlayWithStubs(GameRun.With(GameRun.ToHome, Shop, "wait 2", "tap ViewRoot/ViewShop/content/tabs/tab_3", "wait 1",
-			"tap " + FirstItem + "propInfo/btn_buy", "wait 12", "show", "stub /stub/pay", "wait 6", "wait 2", "show"));
+		string run = game.Play(GameRun.With(GameRun.ToHome, Shop, "wait 2", "tap ViewRoot/ViewShop/content/tabs/tab_3", "wait 1",
+			"tap " + FirstItem + "propInfo/btn_buy", "wait 12", "show", "stub /stub/pay", "wait 8", "show"));
 		string ordered = After(run, "tapped " + FirstItem);
 		string unpaid = ordered.Substring(0, ordered.IndexOf("Deliver BDC"));
 		// The game's own branch off Android reports the payment done; the order check finds it unpaid and drops it.
@@ -123,10 +131,11 @@ public class ShopAndSignTests
 		Assert.Contains("ViewAward/content/style_single/value: 金币 X200", first);
 		Assert.Contains("ViewHome/" + Coins + "700", first);
 		// 1000 - 500 + 200 (day 1) + 600 (today) - 500 (day 2, two coupons) = 800; the 3-day chest then gives 10 diamonds.
-		string beforeChest = After(run, "tapped ViewRoot/ViewMsg");
+		string chest = After(run, "tapped ViewRoot/ViewSign/content/chests/chest_0");
+		string beforeChest = run.Substring(0, run.Length - chest.Length);
+		beforeChest = beforeChest.Substring(beforeChest.LastIndexOf("tapped ViewRoot/ViewAward"));
 		Assert.Contains("ViewSign/content/txt_signTip: 已累计签到3天", beforeChest);
 		Assert.Contains("ViewHome/" + Coins + "800", beforeChest);
-		string chest = After(run, "tapped ViewRoot/ViewSign/content/chests/chest_0");
 		Assert.Contains("ViewAward/content/style_single/value: 钻石 X10", chest);
 		Assert.Contains("ViewHome/" + Diamonds + "10", chest);
 		Assert.Equal(0, Count(run, "resultCode: 2000"));
@@ -160,8 +169,7 @@ public class ShopAndSignTests
 		Assert.Contains("ViewAward/content/style_single/value: ", bought);
 		Assert.Contains("ViewShop/" + Diamonds + "100", bought);
 		string next = game.Play(GameRun.With(roles, "tap ViewRoot/ViewShop/content/tabs/tab_3", "wait 1", "show"));
-		string roleTab = After(next, "tapped ViewRoot/ViewShop/content/tabs/tab_1");
-		roleTab = roleTab.Substring(0, roleTab.IndexOf("tapped"));
+		string roleTab = Until(next, "tapped ViewRoot/ViewShop/content/tabs/tab_1");
 		Assert.Contains("item/heroInfo/txt_name: 签约孙红雷", roleTab);
 		Assert.EndsWith("txt_name: 签约罗志祥", roleTab.Substring(0, roleTab.IndexOf("\n  ViewShop/currency")));
 		string gifts = After(next, "tapped ViewRoot/ViewShop/content/tabs/tab_3");
@@ -175,7 +183,8 @@ public class ShopAndSignTests
 		using GameRun game = Player(2, 1001, 100);
 		game.Stub("/stub/clock?hours=24");
 		// Gold short for a make-up sign: 1000 gold for 10 diamonds, bought at once; diamonds short on the server: the tip.
-		string run = game.PlayWithStubs(GameRun.With(GameRun.ToHome, Sign, "wait 2", "tap " + Day + "0/bg_btn", "wait 1", "show",
+		string run = game.Play(GameRun.With(GameRun.ToHome, "tap ViewRoot/ViewHome/left/btn_windmil", "wait 1", Sign, "wait 2",
+			"tap " + Day + "0/bg_btn", "wait 1", "show",
 			MsgOk, "wait 2", "show", AwardOk, "wait 1", "key Escape", "wait 1",
 			"stub /stub/prop?id=1001&count=5", Shop, "wait 2", "tap " + FirstItem + "propInfo/btn_buy", "wait 2", "show"));
 		Assert.Contains("ViewMsg/content/msg: 金币不足，是否花费10钻石购买1000金币?", run);
@@ -185,9 +194,10 @@ public class ShopAndSignTests
 		string tip = After(run, "tapped " + FirstItem);
 		Assert.Contains("resultCode: 10002", tip);
 		Assert.Contains("ViewCurrencyTips/content/currency/txt_content: 钻石不足\n是否获取钻石?", tip);
-		// Diamonds short as the game knows them: 60 diamonds for money are offered.
-		string shortRun = game.Play(GameRun.With(GameRun.ToHome, Shop, "wait 2", "tap " + FirstItem + "propInfo/btn_buy", "wait 1", "show"));
-		Assert.Contains("ViewMsg/content/msg: 钻石不足，是否花费6元购买60钻石?", shortRun);
+		// Diamonds short as the game knows them (a hero for 300, with 5): the first pack that covers the 295 is offered.
+		string shortRun = game.Play(GameRun.With(GameRun.ToHome, Shop, "wait 2", "tap ViewRoot/ViewShop/content/tabs/tab_1", "wait 1",
+			"tap " + FirstItem + "heroInfo/btn_buy", "wait 1", "show"));
+		Assert.Contains("ViewMsg/content/msg: 钻石不足，是否花费30元购买300钻石?", shortRun);
 		Assert.DoesNotContain("buyItem.do", shortRun);
 	}
 

@@ -32,22 +32,29 @@ public static class GameHost
 	}
 
 	/// <summary>Starts the server stand-in as a program of its own on a free port; returns its address.</summary>
-	public static string StartServer(string stateFile)
+	public static string StartServer(string stateFile, out Process server)
 	{
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
 		string dll = Directory.GetFiles(Path.Combine(Root, "stubs", "GameServer", "bin"), "GameServer.dll", SearchOption.AllDirectories)
 			.OrderByDescending(File.GetLastWriteTimeUtc).First();
-		ProcessStartInfo info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
-		foreach (string a in new[] { dll, port.ToString(), Path.Combine(Root, "assets"), stateFile })
-			if (a != null) info.ArgumentList.Add(a);
-		Server = Process.Start(info);
-		string line;
-		while ((line = Server.StandardOutput.ReadLine()) != null && !line.StartsWith("listening")) { }
-		Server.StandardOutput.BaseStream.CopyToAsync(Stream.Null);
-		AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { Server.Kill(); } catch (Exception) { } };
+		string line = null;
+		server = null;
+		int port = 0;
+		// Another program may take the free port first: then the server ends, and it starts again on another.
+		while (line == null)
+		{
+			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			ProcessStartInfo info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
+			foreach (string a in new[] { dll, port.ToString(), Path.Combine(Root, "assets"), stateFile })
+				if (a != null) info.ArgumentList.Add(a);
+			server = Process.Start(info);
+			while ((line = server.StandardOutput.ReadLine()) != null && !line.StartsWith("listening")) { }
+		}
+		server.StandardOutput.BaseStream.CopyToAsync(Stream.Null);
+		Process started = server;
+		AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { started.Kill(); } catch (Exception) { } };
 		return "http://127.0.0.1:" + port;
 	}
 
@@ -243,7 +250,7 @@ public static class Program
 		}
 		Directory.CreateDirectory(dataDir);
 		if (server == null)
-			server = GameHost.StartServer(Path.Combine(Path.GetFullPath(dataDir), "server-state.json"));
+			server = GameHost.StartServer(Path.Combine(Path.GetFullPath(dataDir), "server-state.json"), out GameHost.Server);
 		try
 		{
 			return Run(dataDir, server);

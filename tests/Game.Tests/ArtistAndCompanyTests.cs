@@ -38,8 +38,11 @@ public class ArtistAndCompanyTests
 		return game;
 	}
 
+	// On the first visit the company's guide holds its button (the next visits tap Company).
+	const string GuidedCompany = "tap ViewRoot/ViewGuide/btn_root/btn_company";
+
 	/// <summary>From the home screen into the company, naming it on this first visit.</summary>
-	static string[] NamedCompany(string name) => new[] { Company, "wait 3", "type " + NameBox + "input_name " + name, "tap " + NameBox + "btn_confirm", "wait 3" };
+	static string[] NamedCompany(string name) => new[] { GuidedCompany, "wait 3", "type " + NameBox + "input_name " + name, "tap " + NameBox + "btn_confirm", "wait 3" };
 
 	static string[] Then(string[] first, params string[] then) => GameRun.With(first, then);
 
@@ -92,7 +95,8 @@ public class ArtistAndCompanyTests
 	public void OneKeyFullLevelIsGivenOnlyOncePaid()
 	{
 		using GameRun game = Player(2);
-		const string Paid = "ViewMsg/content/msg: 角色到达满级";
+		// The message is logged as it opens (the gold that the order gives shows over it).
+		const string Paid = "ViewMsg 角色到达满级";
 		string run = game.PlayWithStubs(GameRun.With(GameRun.ToHome, "tap ViewRoot/ViewHome/right/btn_fullgrade", "wait 3", Star, "wait 2", "show",
 			"stub /stub/pay", "wait 6", "show"));
 		Assert.Contains("createOrder.do", run);
@@ -129,7 +133,7 @@ public class ArtistAndCompanyTests
 	{
 		using GameRun game = Player(7);
 		const string Reward = "tap ViewRoot/ViewCompanyHome/content/btn_reward/img";
-		string run = game.PlayWithStubs(GameRun.With(GameRun.ToHome, Company, "wait 3", "show", "type " + NameBox + "input_name 星光", "tap " + NameBox + "btn_confirm",
+		string run = game.PlayWithStubs(GameRun.With(GameRun.ToHome, GuidedCompany, "wait 3", "show", "type " + NameBox + "input_name 星光", "tap " + NameBox + "btn_confirm",
 			"wait 3", "show", Reward, "stub /stub/clock?hours=1", "wait 6", "show", Reward, "wait 3", "show"));
 		Assert.Contains("ViewNameBox/content/title/value: 经纪公司起名", run);
 		Assert.Contains("ViewCompanyHome/content/bottom/txt_companyname: 未注册经纪公司", run);
@@ -216,7 +220,8 @@ public class ArtistAndCompanyTests
 			"tap " + Stroke + "missions/mission_2/btn_get_2", "wait 1", FirstArtist, "wait 1", Start, "wait 1", "show",
 			"tap ViewRoot/ViewCurrencyTips/content/currency/btn_exit", "tap " + Singing + "btns/btn_back", "wait 2",
 			"tap " + Stroke + "missions/mission_0/btn_get_0", "wait 1", FirstArtist, "wait 1", Start, "wait 1", "show"));
-		Assert.Contains("ViewCurrencyTips/content/currency/txt_content: 至少需要2名艺人参与", After(run, "tapped " + Singing + "btns/btn_start"));
+		string fewArtists = run.Substring(run.IndexOf("tapped " + Singing + "btns/btn_start"));
+		Assert.Contains("ViewCurrencyTips/content/currency/txt_content: 至少需要2名艺人参与", fewArtists.Substring(0, fewArtists.IndexOf("tapped ViewRoot/ViewCurrencyTips")));
 		Assert.Contains("ViewMsg/content/msg: 挑战券不足", After(run, "tapped " + Stroke + "missions/mission_0"));
 		Assert.DoesNotContain("startCompanyMission.do", run);
 

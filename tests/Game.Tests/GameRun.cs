@@ -16,8 +16,7 @@ public sealed class GameRun : IDisposable
 
 	public GameRun()
 	{
-		Server = GameHost.StartServer(null);
-		serverProcess = GameHost.Server;
+		Server = GameHost.StartServer(null, out serverProcess);
 	}
 
 	/// <summary>Runs play/ with these commands and returns what it printed.</summary>

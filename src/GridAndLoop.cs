@@ -92,7 +92,11 @@ public class GridAndLoop : MonoBehaviour
             realIndexes[i] = realIndex;
             RectTransform child = children[i];
             child.anchoredPosition = new Vector2(child.anchoredPosition.x, realIndex * cell_y);
-            if (onInitializeItem != null)
+            // A child past the data (more children than rows) is hidden; one in it is shown again
+            // before it is filled, since a hidden child's components can't be found.
+            bool inData = realIndex >= minIndex && realIndex < maxIndex;
+            child.gameObject.SetActive(inData);
+            if (inData && onInitializeItem != null)
             {
                 onInitializeItem(child.gameObject, i, realIndex);
             }

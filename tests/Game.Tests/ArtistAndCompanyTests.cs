@@ -1,3 +1,4 @@
+using static GameRun;
 using System;
 using Xunit;
 
@@ -27,16 +28,7 @@ public class ArtistAndCompanyTests
 
 	/// <summary>A new player (who has the first artist, 200) past these levels (the artists open after level 1, the company
 	/// after level 7), with these props.</summary>
-	static GameRun Player(int passes, params int[] idCount)
-	{
-		GameRun game = new GameRun();
-		game.Play(GameRun.ToHome);
-		for (int i = 1; i <= passes; i++)
-			game.Stub("/stub/pass?id=" + i + "&stars=3");
-		for (int i = 0; i < idCount.Length; i += 2)
-			game.Stub("/stub/prop?id=" + idCount[i] + "&count=" + idCount[i + 1]);
-		return game;
-	}
+	static GameRun Player(int passes, params int[] idCount) => GameRun.Player(passes, 3, idCount);
 
 	// On the first visit the company's guide holds its button (the next visits tap Company).
 	const string GuidedCompany = "tap ViewRoot/ViewGuide/btn_root/btn_company";
@@ -46,8 +38,6 @@ public class ArtistAndCompanyTests
 
 	static string[] Then(string[] first, params string[] then) => GameRun.With(first, then);
 
-	/// <summary>The text printed after the last line that starts with this.</summary>
-	static string After(string output, string line) => output.Substring(output.LastIndexOf(line));
 
 	static int Count(string text, string part) => text.Split(part).Length - 1;
 

@@ -52,6 +52,25 @@ public sealed class GameRun : IDisposable
 	/// <summary>The commands that go from the title screen to the home screen.</summary>
 	public static readonly string[] ToHome = { "wait 5", "tap ViewRoot/ViewIndex/content/tips/tip", "wait 8" };
 
+	/// <summary>A registered player whose first city has these levels cleared with these stars (the server's record, which
+	/// the game takes at login), with these props (id, count pairs).</summary>
+	public static GameRun Player(int cleared, int stars, params int[] idCount)
+	{
+		GameRun game = new GameRun();
+		game.Play(ToHome);
+		for (int id = 1; id <= cleared; id++)
+			game.Stub("/stub/pass?id=" + id + "&stars=" + stars);
+		for (int i = 0; i < idCount.Length; i += 2)
+			game.Stub("/stub/prop?id=" + idCount[i] + "&count=" + idCount[i + 1]);
+		return game;
+	}
+
+	/// <summary>The commands to the home screen, then these.</summary>
+	public static string[] Home(params string[] then) => With(ToHome, then);
+
+	/// <summary>What a run printed from the last time it printed the marker on.</summary>
+	public static string After(string output, string marker) => output.Substring(output.LastIndexOf(marker));
+
 	/// <summary>Commands after commands.</summary>
 	public static string[] With(string[] first, params string[] then)
 	{

@@ -1,3 +1,4 @@
+using static GameRun;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -45,22 +46,12 @@ public class ModeRunTests
 
 	static string[] Seq(params string[][] parts) => parts.SelectMany(p => p).ToArray();
 
-	/// <summary>What was printed after the last line that contains the marker.</summary>
-	static string After(string output, string marker) => output.Substring(output.LastIndexOf(marker));
 
 	static int Value(string output, string label) => int.Parse(Regex.Matches(output, Regex.Escape(label) + @"(\d+)").Last().Groups[1].Value);
 
 	/// <summary>A registered player whose first city has these levels cleared with one star, owning these heroes too.</summary>
 	static GameRun Player(int cleared, params int[] heroes)
-	{
-		GameRun game = new GameRun();
-		game.Play(GameRun.ToHome);
-		for (int id = 1; id <= cleared; id++)
-			game.Stub("/stub/pass?id=" + id + "&stars=1");
-		foreach (int hero in heroes)
-			game.Stub("/stub/prop?id=" + hero + "&count=1");
-		return game;
-	}
+		=> GameRun.Player(cleared, 1, heroes.SelectMany(hero => new[] { hero, 1 }).ToArray());
 
 	/// <summary>Key presses as the hero passes these metres, counted from the run's start (metres z0 at time 0).</summary>
 	static string[] Steer(double z0, IEnumerable<(double metre, string[] keys)> moves)

@@ -1,3 +1,4 @@
+using static GameRun;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -38,12 +39,9 @@ public class PassRunTests
 	/// <summary>The pass button while the home screen's pass guide (after the first level) holds it up under its hand.</summary>
 	const string GuidedPassPoint = "tap ViewRoot/ViewGuide/btn_root/btn_passPoint";
 
-	static string[] Home(params string[] then) => GameRun.With(GameRun.ToHome, then);
 
 	static string[] Seq(params string[][] parts) => parts.SelectMany(p => p).ToArray();
 
-	/// <summary>What was printed after the last line that contains the marker.</summary>
-	static string After(string output, string marker) => output.Substring(output.LastIndexOf(marker));
 
 	/// <summary>What was printed from the last line that contains the first marker to the next that contains the second.</summary>
 	static string Between(string output, string from, string to)
@@ -55,14 +53,7 @@ public class PassRunTests
 
 	/// <summary>A registered player whose first city has these levels cleared (the server's record, which the game
 	/// takes at login and on the stage map).</summary>
-	static GameRun Player(int cleared, int stars = 1)
-	{
-		GameRun game = new GameRun();
-		game.Play(GameRun.ToHome);
-		for (int id = 1; id <= cleared; id++)
-			game.Stub("/stub/pass?id=" + id + "&stars=" + stars);
-		return game;
-	}
+	static GameRun Player(int cleared, int stars = 1) => GameRun.Player(cleared, stars);
 
 	[Fact]
 	public void ALevelWonWithBothGoalsKeepsThreeStarsSpendsATicketAndOpensTheNext()

@@ -1,3 +1,4 @@
+using static GameRun;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -22,13 +23,10 @@ public class RewardsTests
 		return game;
 	}
 
-	static string[] Home(params string[] then) => GameRun.With(GameRun.ToHome, then);
 
 	/// <summary>What play/ answers to a tap command that found its button.</summary>
 	static string Tapped(string tap) => "tapped " + tap.Substring("tap ".Length);
 
-	/// <summary>What was printed after the last line that contains the marker.</summary>
-	static string After(string output, string marker) => output.Substring(output.LastIndexOf(marker));
 
 	/// <summary>The diamonds that the reward pop-ups after the marker showed: a single reward by its name, a multiple one by
 	/// pairing the granted prop ids (logged in order) with the shown counts.</summary>

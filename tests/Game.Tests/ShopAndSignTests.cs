@@ -1,3 +1,4 @@
+using static GameRun;
 using Xunit;
 
 /// <summary>
@@ -17,19 +18,8 @@ public class ShopAndSignTests
 	const string Diamonds = "currency/content/diamond/label: ";
 
 	/// <summary>A new player who has passed the first levels (the shop opens after level 2), with these props.</summary>
-	static GameRun Player(int passes, params int[] idCount)
-	{
-		GameRun game = new GameRun();
-		game.Play(GameRun.ToHome);
-		for (int i = 1; i <= passes; i++)
-			game.Stub("/stub/pass?id=" + i + "&stars=3");
-		for (int i = 0; i < idCount.Length; i += 2)
-			game.Stub("/stub/prop?id=" + idCount[i] + "&count=" + idCount[i + 1]);
-		return game;
-	}
+	static GameRun Player(int passes, params int[] idCount) => GameRun.Player(passes, 3, idCount);
 
-	/// <summary>The text printed from the last line that starts with this.</summary>
-	static string After(string output, string line) => output.Substring(output.LastIndexOf(line));
 
 	/// <summary>The text printed from the last line that starts with this up to the next tap.</summary>
 	static string Until(string output, string line)

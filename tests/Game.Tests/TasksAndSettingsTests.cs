@@ -1,3 +1,4 @@
+using static GameRun;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -31,11 +32,6 @@ public class TasksAndSettingsTests
 		return game;
 	}
 
-	/// <summary>What a run printed from the last time it printed the marker on.</summary>
-	static string After(string output, string marker)
-	{
-		return output.Substring(output.LastIndexOf(marker));
-	}
 
 	// ---- 33: tasks and achievements
 

@@ -271,4 +271,17 @@ public class RewardsTests
 		Assert.DoesNotContain("\nViewAward\n", afterAward);
 		Assert.Contains("\nViewSetting\n", afterAward);
 	}
+
+	[Fact]
+	public void TipPopupShowsTheEndlessRewardPreviewAndCloses()
+	{
+		using GameRun game = GameRun.Player(1, 3);
+		string o = game.Play(Home("tap ViewRoot/ViewHome/bottom/btn_start_game", "wait 3",
+			"tap ViewRoot/ViewStationPanel/content/styleClassic/btn_dis", "wait 1", "show", "click 10 10", "show"));
+		string tip = After(o, "tapped ViewRoot/ViewStationPanel/content/styleClassic/btn_dis");
+		Assert.Contains("ViewTips/content/grid/item/Text: 金币   X0", tip);
+		Assert.Contains("ViewTips/content/grid/item(Clone)/Text: 钻石   X0", tip);
+		// A touch's release closes it.
+		Assert.DoesNotContain("\nViewTips\n", tip.Substring(tip.LastIndexOf("\nViewWidget\n")));
+	}
 }

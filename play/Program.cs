@@ -46,10 +46,11 @@ public static class GameHost
 			probe.Start();
 			port = ((IPEndPoint)probe.LocalEndpoint).Port;
 			probe.Stop();
-			ProcessStartInfo info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
+			ProcessStartInfo info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
 			foreach (string a in new[] { dll, port.ToString(), Path.Combine(Root, "assets"), stateFile })
 				if (a != null) info.ArgumentList.Add(a);
 			server = Process.Start(info);
+			server.StandardError.BaseStream.CopyToAsync(Stream.Null);
 			while ((line = server.StandardOutput.ReadLine()) != null && !line.StartsWith("listening")) { }
 		}
 		server.StandardOutput.BaseStream.CopyToAsync(Stream.Null);

@@ -87,7 +87,7 @@ public class ArtistAndCompanyTests
 		using GameRun game = Player(2);
 		// The message is logged as it opens (the gold that the order gives shows over it).
 		const string Paid = "ViewMsg 角色到达满级";
-		string run = game.PlayWithStubs(GameRun.With(GameRun.ToHome, "tap ViewRoot/ViewHome/right/btn_fullgrade", "wait 3", Star, "wait 2", "show",
+		string run = game.Play(GameRun.With(GameRun.ToHome, "tap ViewRoot/ViewHome/right/btn_fullgrade", "wait 3", Star, "wait 2", "show",
 			"stub /stub/pay", "wait 6", "show"));
 		Assert.Contains("createOrder.do", run);
 		Assert.Contains(Paid, run);
@@ -123,7 +123,7 @@ public class ArtistAndCompanyTests
 	{
 		using GameRun game = Player(7);
 		const string Reward = "tap ViewRoot/ViewCompanyHome/content/btn_reward/img";
-		string run = game.PlayWithStubs(GameRun.With(GameRun.ToHome, GuidedCompany, "wait 3", "show", "type " + NameBox + "input_name 星光", "tap " + NameBox + "btn_confirm",
+		string run = game.Play(GameRun.With(GameRun.ToHome, GuidedCompany, "wait 3", "show", "type " + NameBox + "input_name 星光", "tap " + NameBox + "btn_confirm",
 			"wait 3", "show", Reward, "stub /stub/clock?hours=1", "wait 6", "show", Reward, "wait 3", "show"));
 		Assert.Contains("ViewNameBox/content/title/value: 经纪公司起名", run);
 		Assert.Contains("ViewCompanyHome/content/bottom/txt_companyname: 未注册经纪公司", run);
@@ -181,7 +181,7 @@ public class ArtistAndCompanyTests
 	public void ArtistIsSentOnAMissionAndItsRewardTaken()
 	{
 		using GameRun game = Player(7);
-		string run = game.PlayWithStubs(Then(Then(GameRun.ToHome, NamedCompany("星光")), "tap ViewRoot/ViewCompanyHome/content/mask_stroke/_btn", "wait 2", "show",
+		string run = game.Play(Then(Then(GameRun.ToHome, NamedCompany("星光")), "tap ViewRoot/ViewCompanyHome/content/mask_stroke/_btn", "wait 2", "show",
 			"tap " + Stroke + "missions/mission_0/btn_get_0", "wait 1", FirstArtist, "wait 1", "show", Start, "wait 2", "show",
 			"stub /stub/clock?hours=0.1", "wait 6", "show", "tap " + Stroke + "missions/mission_0/btn_reward_0", "wait 3", "show"));
 		Assert.Contains("ViewCompany_Stroke/content/missions/mission_0/missionbg_level_1/txt_name: 商业演出", run);

@@ -19,7 +19,8 @@ public sealed class GameRun : IDisposable
 		Server = GameHost.StartServer(null, out serverProcess);
 	}
 
-	/// <summary>Runs play/ with these commands and returns what it printed.</summary>
+	/// <summary>Runs play/ with these commands and returns what it printed. A line "stub /stub/..." makes the test's own
+	/// call to the server stand-in at that point of the run, e.g. to move the server's clock or pay an order mid-run.</summary>
 	public string Play(params string[] commands)
 	{
 		string dll = Path.Combine(AppContext.BaseDirectory, "play.dll");
@@ -92,10 +93,6 @@ public sealed class GameRun : IDisposable
 		Directory.CreateDirectory(DataDir);
 		File.WriteAllText(file, store.ToJsonString());
 	}
-
-	/// <summary>Runs play/ with these commands, where a line "stub /stub/..." makes the test's own call to the server stand-in
-	/// at that point of the run (play/ runs it as a command of its own), e.g. to move the server's clock or pay an order mid-run.</summary>
-	public string PlayWithStubs(params string[] commands) => Play(commands);
 
 	/// <summary>
 	/// A run whose data folder lies four folders below a "park" file, where the game looks for it: the game then uses its

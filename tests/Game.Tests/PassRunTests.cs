@@ -159,7 +159,7 @@ public class PassRunTests
 		// Five levels cleared with one star each; 1-1 and 1-6 (the same map) are then won with three stars while the
 		// server is out of reach.
 		using GameRun game = Player(5);
-		string o = game.PlayWithStubs(Seq(GameRun.ToHome, new[] { "stub /stub/offline?on=1" },
+		string o = game.Play(Seq(GameRun.ToHome, new[] { "stub /stub/offline?on=1" },
 			ToStation, new[] { Point(0), "wait 1" }, AllGoals, new[] { Quit, "wait 2" },
 			ToStation, new[] { Point(5), "wait 1" }, AllGoals, new[] { "show", "stub /stub/offline?on=0", "wait 6", Quit, "wait 3" },
 			ToStation, new[] { "show" }));

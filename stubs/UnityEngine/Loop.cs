@@ -15,8 +15,6 @@ namespace UnityEngine
         public static string PersistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "unity-standin", "persistent");
         public static string DataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "unity-standin", "data");
         public static string StreamingAssetsPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "unity-standin", "data", "StreamingAssets");
-        // Silences Debug.Log (not LogWarning, not LogError).
-        public static bool Quiet;
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -129,23 +127,6 @@ namespace UnityEngine
             if (down && !Input.held) Input.pendingDown = true;
             if (!down && Input.held) Input.pendingUp = true;
             Input.held = down;
-        }
-
-        // Drops every object (without messages), coroutines, timers, time, input, registered scenes and loaded resources.
-        public static void Reset()
-        {
-            foreach (GameObject go in objects.ToArray()) Drop(go);
-            objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear();
-            scenes.Clear();
-            pendingScene = null;
-            frame = 0; time = 0; realtime = 0;
-            Time.timeScale = 1f;
-            Time.deltaTime = FrameTime;
-            Input.Clear();
-            WWW.inFlight.Clear();
-            Resources.Clear();
-            Physics.touching.Clear();
-            Random.InitState(0);
         }
 
         static void Drop(GameObject go)
@@ -331,13 +312,6 @@ namespace UnityEngine
             pendingKeys.Clear();
             down = pendingDown; up = pendingUp;
             pendingDown = pendingUp = false;
-        }
-
-        internal static void Clear()
-        {
-            pendingKeys.Clear(); keys.Clear();
-            held = pendingDown = pendingUp = down = up = false;
-            mousePosition = Vector3.zero;
         }
     }
 }

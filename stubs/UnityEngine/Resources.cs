@@ -13,8 +13,6 @@ namespace UnityEngine
 {
     public class TextAsset : Object
     {
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { this.text = text; bytes = Encoding.UTF8.GetBytes(text); }
         internal TextAsset(string name, byte[] data) { this.name = name; bytes = data; text = Encoding.UTF8.GetString(data).TrimStart('\uFEFF'); }
         public string text { get; }
         public byte[] bytes { get; }
@@ -37,8 +35,6 @@ namespace UnityEngine
             if (t == typeof(AudioClip)) return new[] { ".wav" };
             return new string[0];
         }
-
-        internal static void Clear() { cache.Clear(); }
 
         // The asset at path (relative to EngineHost.ResourcesPath, no extension), made once; null when there is no such file.
         public static T Load<T>(string path) where T : Object

@@ -44,14 +44,28 @@ public class ArtistAndCompanyTests
 	[Fact]
 	public void ArtistIsUpgradedWithGoldAndSignedWithDiamonds()
 	{
-		using GameRun game = Player(1, 1000, 1000, 1001, 300);
-		string run = game.Play(GameRun.With(GameRun.ToHome, Star, "wait 2", Upgrade, "wait 2", "show",
+		using GameRun game = Player(1, 1000, 999, 1001, 300);
+		string shortRun = game.Play(GameRun.With(GameRun.ToHome, Star, "wait 2", Upgrade, "wait 2", "show"));
+		Assert.Contains("金币不足", After(shortRun, "tapped " + Upgrade.Substring(4)));
+		Assert.Contains("center/txt_level: 等级1", After(shortRun, "tapped " + Upgrade.Substring(4)));
+		Assert.DoesNotContain("userHeroLvUp.do", shortRun);
+
+		game.Stub("/stub/prop?id=1000&count=3000");
+		string run = game.Play(GameRun.With(GameRun.ToHome, Star, "wait 2", Upgrade, "wait 2", "show", Upgrade, "wait 2", "show", Upgrade,
 			"tap " + Artist + "Scroll View/Viewport/Content/item(Clone)/content/icon_hero", "wait 1", "show", "tap " + Artist + "center/sign/btn", "wait 3", "show"));
-		string upgraded = After(run, Upgrade.Substring(4));
+		string upgraded = run.Substring(run.IndexOf(Upgrade.Substring(4)));
+		upgraded = upgraded.Substring(0, upgraded.IndexOf(Upgrade.Substring(4), 1));
 		Assert.Contains(Artist.Substring(9) + "center/txt_level: 等级2", upgraded);
 		Assert.Contains(Artist.Substring(9) + "center/propety/act/txt_val: 30/40", upgraded);
 		Assert.Contains(Artist.Substring(9) + "center/upgrade/costs/c0/txt_num: 2000", upgraded);
-		Assert.Contains("ViewCompany_Artist/" + Coins + "0", upgraded);
+		Assert.Contains("ViewCompany_Artist/" + Coins + "2000", upgraded);
+		Assert.Equal(2, Count(run, "userHeroLvUp.do"));
+		string top = After(run, "tapped " + Upgrade.Substring(4));
+		Assert.Contains("center/txt_level: 等级3", top);
+		Assert.Contains("center/propety/phy/txt_val: 500/500", top);
+		Assert.Contains("ViewCompany_Artist/" + Coins + "0", top);
+		// At the top level the upgrade bar is gone.
+		Assert.Contains("no button at " + Upgrade.Substring(4) + "\n", run);
 		string chosen = After(run, "tapped " + Artist + "Scroll View");
 		Assert.Contains("center/talent/txt_name: 护体", chosen);
 		Assert.Contains("center/sign/diamond/txt_num: 300", chosen);
@@ -59,26 +73,6 @@ public class ArtistAndCompanyTests
 		Assert.Contains("ViewAward/content/style_single/value: 罗志祥 X1", signed);
 		Assert.Contains("ViewCompany_Artist/" + Diamonds + "0", signed);
 		Assert.DoesNotContain("center/sign/diamond/txt_num", signed);
-	}
-
-	[Fact]
-	public void ArtistUpgradeTakesEachLevelsCostAndEndsAtTheTopLevel()
-	{
-		using GameRun game = Player(1, 1000, 999);
-		string shortRun = game.Play(GameRun.With(GameRun.ToHome, Star, "wait 2", Upgrade, "wait 2", "show"));
-		Assert.Contains("金币不足", After(shortRun, "tapped " + Upgrade.Substring(4)));
-		Assert.Contains("center/txt_level: 等级1", After(shortRun, "tapped " + Upgrade.Substring(4)));
-		Assert.DoesNotContain("userHeroLvUp.do", shortRun);
-
-		game.Stub("/stub/prop?id=1000&count=3000");
-		string run = game.Play(GameRun.With(GameRun.ToHome, Star, "wait 2", Upgrade, "wait 2", Upgrade, "wait 2", "show", Upgrade));
-		Assert.Equal(2, Count(run, "userHeroLvUp.do"));
-		string top = After(run, "tapped " + Upgrade.Substring(4));
-		Assert.Contains("center/txt_level: 等级3", top);
-		Assert.Contains("center/propety/phy/txt_val: 500/500", top);
-		Assert.Contains("ViewCompany_Artist/" + Coins + "0", top);
-		// At the top level the upgrade bar is gone.
-		Assert.EndsWith("no button at " + Upgrade.Substring(4) + "\n", run);
 	}
 
 	[Fact]

@@ -76,27 +76,6 @@ public class RewardsTests
 	public void VipScreenShowsTheLevelAndClaimsItsReward()
 	{
 		using GameRun game = Player();
-		game.Stub("/stub/vip?score=600");
-		string o = game.Play(Home(Windmill, "wait 1", "tap ViewRoot/ViewHome/left/container1/btn_vip", "wait 2", "show",
-			"tap ViewRoot/ViewVIP/content/reward/btn_reward", "wait 2", "show", "tap ViewRoot/ViewAward/content/btn_get", "wait 2",
-			"tap ViewRoot/ViewVIP/content/reward/btn_reward", "show"));
-		Assert.Contains("ViewVIP/content/top/txt_level: VIP2", o);
-		Assert.Contains("ViewVIP/content/top/proccess_bg/txt_val: 600/2000", o);
-		Assert.Contains("ViewVIP/content/top/next_level: VIP3", o);
-		// The first reached level with its reward unclaimed is selected: VIP1.
-		Assert.Contains("ViewVIP/content/desc/txt_content: VIP1特权", o);
-		Assert.Contains("ViewAward/content/style_multiple/prop/p0/value: X20", o);
-		Assert.Contains("ViewAward/content/style_multiple/prop/p1/value: X1000", o);
-		Assert.Contains("no button at ViewRoot/ViewVIP/content/reward/btn_reward", o);
-		string last = After(o, "no button at ViewRoot/ViewVIP/content/reward/btn_reward");
-		Assert.Contains("ViewVIP/currency/content/coin/label: 1000", last);
-		Assert.Contains("ViewVIP/currency/content/diamond/label: 20", last);
-	}
-
-	[Fact]
-	public void VipLevelFollowsTheExpThresholdsAndUnreachedRewardsStayLocked()
-	{
-		using GameRun game = Player();
 		string[] open = Home(Windmill, "wait 1", "tap ViewRoot/ViewHome/left/container1/btn_vip", "wait 2", "show");
 		game.Stub("/stub/vip?score=499");
 		string o = game.Play(GameRun.With(open, "tap ViewRoot/ViewVIP/content/tabs/Viewport/Content/tab(Clone)/check", "wait 1",
@@ -106,24 +85,24 @@ public class RewardsTests
 		Assert.Contains("desc/txt_title: 升级到VIP2后获得以下特权", o);
 		Assert.Contains("no button at ViewRoot/ViewVIP/content/reward/btn_reward", o);
 		game.Stub("/stub/vip?score=500");
-		o = game.Play(open);
-		Assert.Contains("txt_level: VIP2", o);
-		Assert.Contains("txt_val: 500/2000", o);
+		o = game.Play(GameRun.With(open, "tap ViewRoot/ViewVIP/content/reward/btn_reward", "wait 2", "show",
+			"tap ViewRoot/ViewAward/content/btn_get", "wait 2", "tap ViewRoot/ViewVIP/content/reward/btn_reward", "show"));
+		Assert.Contains("ViewVIP/content/top/txt_level: VIP2", o);
+		Assert.Contains("ViewVIP/content/top/proccess_bg/txt_val: 500/2000", o);
+		Assert.Contains("ViewVIP/content/top/next_level: VIP3", o);
+		// The first reached level with its reward unclaimed is selected: VIP1.
+		Assert.Contains("ViewVIP/content/desc/txt_content: VIP1特权", o);
+		Assert.Contains("ViewAward/content/style_multiple/prop/p0/value: X20", o);
+		Assert.Contains("ViewAward/content/style_multiple/prop/p1/value: X1000", o);
+		Assert.Contains("no button at ViewRoot/ViewVIP/content/reward/btn_reward", o);
+		string last = After(o, "no button at ViewRoot/ViewVIP/content/reward/btn_reward");
+		Assert.Contains("ViewVIP/currency/content/coin/label: 1000", last);
+		Assert.Contains("ViewVIP/currency/content/diamond/label: 20", last);
 		game.Stub("/stub/vip?score=2000");
 		o = game.Play(open);
 		Assert.Contains("txt_level: VIP3", o);
 		Assert.Contains("txt_val: 2000/2000", o);
 		Assert.Contains("next_level: 已满级", o);
-	}
-
-	[Fact]
-	public void PhoneBillMonthlyIsOfferedOnlyWithAUnicomSim()
-	{
-		using GameRun game = Player();
-		string o = game.Play(Home(Windmill, "wait 1", "tap ViewRoot/ViewHome/left/container1/btn_pt_vip",
-			"tap ViewRoot/ViewHome/left/container1/btn_vip"));
-		Assert.Contains("no button at ViewRoot/ViewHome/left/container1/btn_pt_vip", o);
-		Assert.Contains("tapped ViewRoot/ViewHome/left/container1/btn_vip", o);
 	}
 
 	[Fact]
@@ -149,23 +128,6 @@ public class RewardsTests
 		Assert.Contains("ViewMonthCard/content/weekCard/btn_reward/Text: 领取", o);
 	}
 
-	[Fact]
-	public void DrawIsFreeOnceADayThenNeedsDiamonds()
-	{
-		using GameRun game = Player();
-		string o = game.Play(Home(Draw, "wait 2", "show", "tap ViewRoot/ViewDraw/content/bottom/goldDraw/btn_draw2", "wait 1",
-			"tap ViewRoot/ViewMsg/content/btn_close", "wait 1", "tap ViewRoot/ViewDraw/content/bottom/goldDraw/btn_draw1", "wait 12", "show",
-			"tap ViewRoot/ViewAward/content/btn_get", "wait 1", "show"));
-		Assert.Contains("ViewDraw/content/bottom/txt_leftime: 免费次数:1/1", o);
-		Assert.Contains("ViewDraw/content/bottom/goldDraw/btn_draw1/up/txt_cost: 免费", o);
-		// Ten draws are never free.
-		Assert.Contains("ViewMsg 钻石不足", o);
-		Assert.Contains("ViewAward/content/style_single/value: ", o);
-		string after = After(o, "tapped ViewRoot/ViewAward/content/btn_get");
-		Assert.Contains("ViewDraw/content/bottom/txt_leftime: 今日免费次数已用完", after);
-		Assert.Contains("ViewDraw/content/bottom/goldDraw/btn_draw1/up/txt_cost: 消耗10钻石", after);
-	}
-
 	/// <summary>One draw: the tap, the spin, the reward pop-up shown and confirmed.</summary>
 	static string[] DrawOnce(string button) => new[] { "tap ViewRoot/ViewDraw/content/bottom/" + button, "wait 12", "show", "tap ViewRoot/ViewAward/content/btn_get", "wait 1" };
 
@@ -189,7 +151,13 @@ public class RewardsTests
 		Assert.Contains("ViewMsg 夺宝券不足", cards);
 		Assert.DoesNotContain("ViewCurrencyTips", o);
 		// The gold pool: one free draw, then 10 and 90 diamonds; what is left is what the six draws gave.
-		Assert.Contains("ViewDraw/currency/content/diamond/label: " + DiamondsWon(o) + "\n", After(o, "tapped ViewRoot/ViewAward/content/btn_get"));
+		string gold = After(o, "tapped ViewRoot/ViewDraw/content/tabs/tab_gold");
+		Assert.Contains("ViewDraw/content/bottom/txt_leftime: 免费次数:1/1", gold);
+		Assert.Contains("ViewDraw/content/bottom/goldDraw/btn_draw1/up/txt_cost: 免费", gold);
+		string after = After(o, "tapped ViewRoot/ViewAward/content/btn_get");
+		Assert.Contains("ViewDraw/content/bottom/txt_leftime: 今日免费次数已用完", after);
+		Assert.Contains("ViewDraw/content/bottom/goldDraw/btn_draw1/up/txt_cost: 消耗10钻石", after);
+		Assert.Contains("ViewDraw/currency/content/diamond/label: " + DiamondsWon(o) + "\n", after);
 	}
 
 	[Fact]

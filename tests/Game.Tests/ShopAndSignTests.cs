@@ -63,23 +63,6 @@ public class ShopAndSignTests
 	}
 
 	[Fact]
-	public void ShopTabsListTheirItemsAndDiamondsBuyGold()
-	{
-		using GameRun game = Player(2, 1001, 100);
-		string run = game.Play(GameRun.With(GameRun.ToHome, Shop, "wait 2", "show", "tap ViewRoot/ViewShop/content/tabs/tab_3", "wait 1", "show",
-			"tap ViewRoot/ViewShop/content/tabs/tab_2", "wait 1", "tap " + FirstItem + "propInfo/btn_buy", "wait 2", "show"));
-		Assert.Contains("\nViewShop\n  ViewShop/content/Scroll View/Viewport/Content/item/propInfo/btn_buy/txt_price: 10购买\n"
-			+ "  ViewShop/content/Scroll View/Viewport/Content/item/propInfo/txt_name: 1000金币", run);
-		string gifts = Until(run, "tapped ViewRoot/ViewShop/content/tabs/tab_3");
-		Assert.Contains("item/propInfo/txt_name: 罗志祥礼包", gifts);
-		Assert.DoesNotContain("1000金币", gifts);
-		string bought = After(run, "tapped " + FirstItem);
-		Assert.Contains("ViewAward/content/style_single/value: 金币 X1000", bought);
-		Assert.Contains("ViewShop/" + Coins + "1000", bought);
-		Assert.Contains("ViewShop/" + Diamonds + "90", bought);
-	}
-
-	[Fact]
 	public void MoneyItemIsOrderedButDeliveredOnlyOnceTheOrderIsPaid()
 	{
 		using GameRun game = Player(2);
@@ -168,7 +151,7 @@ public class ShopAndSignTests
 	}
 
 	[Fact]
-	public void ShortOfGoldOrDiamondsTheGameOffersATopUp()
+	public void ShopTabsListTheirItemsAndDiamondsBuyGold()
 	{
 		using GameRun game = Player(2, 1001, 100);
 		game.Stub("/stub/clock?hours=24");
@@ -176,7 +159,13 @@ public class ShopAndSignTests
 		string run = game.Play(GameRun.With(GameRun.ToHome, "tap ViewRoot/ViewHome/left/btn_windmil", "wait 1", Sign, "wait 2",
 			"tap " + Day + "0/bg_btn", "wait 1", "show",
 			MsgOk, "wait 2", "show", AwardOk, "wait 1", "key Escape", "wait 1",
-			"stub /stub/prop?id=1001&count=5", Shop, "wait 2", "tap " + FirstItem + "propInfo/btn_buy", "wait 2", "show"));
+			Shop, "wait 2", "show", "tap ViewRoot/ViewShop/content/tabs/tab_3", "wait 1", "show", "tap ViewRoot/ViewShop/content/tabs/tab_2", "wait 1",
+			"stub /stub/prop?id=1001&count=5", "tap " + FirstItem + "propInfo/btn_buy", "wait 2", "show"));
+		Assert.Contains("\nViewShop\n  ViewShop/content/Scroll View/Viewport/Content/item/propInfo/btn_buy/txt_price: 10购买\n"
+			+ "  ViewShop/content/Scroll View/Viewport/Content/item/propInfo/txt_name: 1000金币", run);
+		string gifts = Until(run, "tapped ViewRoot/ViewShop/content/tabs/tab_3");
+		Assert.Contains("item/propInfo/txt_name: 罗志祥礼包", gifts);
+		Assert.DoesNotContain("1000金币", gifts);
 		Assert.Contains("ViewMsg/content/msg: 金币不足，是否花费10钻石购买1000金币?", run);
 		string gold = After(run, "tapped ViewRoot/ViewMsg");
 		Assert.Contains("ViewAward/content/style_single/value: 金币 X1000", gold);

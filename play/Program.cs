@@ -222,8 +222,10 @@ public static class GameHost
 				break;
 			case "stub":
 				// A call of the server stand-in's own (/stub/...) between two commands, e.g. a pushed message or the clock moved on.
+				// A refusal (e.g. /stub/pay with no unpaid order) prints its status and answer, and the commands go on.
 				using (System.Net.Http.HttpClient http = new System.Net.Http.HttpClient(new System.Net.Http.HttpClientHandler { UseProxy = false }))
-					output.WriteLine("stub: " + http.GetStringAsync(serverUrl + words[1]).Result);
+				using (System.Net.Http.HttpResponseMessage resp = http.GetAsync(serverUrl + words[1]).Result)
+					output.WriteLine("stub: " + (resp.IsSuccessStatusCode ? "" : (int)resp.StatusCode + " ") + resp.Content.ReadAsStringAsync().Result);
 				break;
 			case "show":
 				output.Write(Show());

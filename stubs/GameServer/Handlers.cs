@@ -274,6 +274,8 @@ public static class Handlers
 			if (item.I("vip") > VipLevel()) throw new Fail("当前VIP等级不足");
 			string pp = item.S("sky_pay_point");
 			if (item.I("total_limit") > 0 && buyCount(pp) >= item.I("total_limit")) throw new Fail("已达购买上限");
+			// A role (Prop type 2) with no expiry that the player already holds is not sold again.
+			if (item.Props("goods").Exists(g => Tables.Find("Prop", "prop_id", g.propId)?.I("type") == 2 && !S.expires.ContainsKey(g.propId) && Count(g.propId) > 0)) throw new Fail("已拥有该艺人");
 			Pay(new List<PropCount> { cost });
 			S.buyCounts[pp] = buyCount(pp) + 1;
 			CountToday("buy");

@@ -151,14 +151,20 @@ public class ShopAndSignTests
 	[Fact]
 	public void OwnedHeroIsListedLastAndItsPackNoLonger()
 	{
-		using GameRun game = Player(2, 1001, 400);
+		using GameRun game = Player(2, 1001, 700);
 		string[] roles = GameRun.With(GameRun.ToHome, Shop, "wait 2", "tap ViewRoot/ViewShop/content/tabs/tab_1", "wait 1", "show");
-		string buy = game.Play(GameRun.With(roles, "tap " + FirstItem + "heroInfo/btn_buy", "wait 2", "show"));
+		// The list still shows him right after the buy; a second buy is refused and costs nothing.
+		string buy = game.Play(GameRun.With(roles, "tap " + FirstItem + "heroInfo/btn_buy", "wait 2", "show", AwardOk, "wait 1",
+			"tap " + FirstItem + "heroInfo/btn_buy", "wait 2", "show"));
 		Assert.Contains("item/heroInfo/txt_name: 签约罗志祥", buy);
-		string bought = After(buy, "tapped " + FirstItem);
+		string bought = After(buy.Substring(0, buy.IndexOf("tapped ViewRoot/ViewAward")), "tapped " + FirstItem);
 		Assert.Contains("ViewAward/content/style_single/value: ", bought);
-		Assert.Contains("ViewShop/" + Diamonds + "100", bought);
+		Assert.Contains("ViewShop/" + Diamonds + "400", bought);
+		string again = After(buy, "tapped " + FirstItem);
+		Assert.Contains("ViewMsg/content/msg: 已拥有该艺人", again);
+		Assert.Contains("ViewShop/" + Diamonds + "400", again);
 		string next = game.Play(GameRun.With(roles, "tap ViewRoot/ViewShop/content/tabs/tab_3", "wait 1", "show"));
+		Assert.Contains("ViewShop/" + Diamonds + "400", next);
 		string roleTab = Until(next, "tapped ViewRoot/ViewShop/content/tabs/tab_1");
 		Assert.Contains("item/heroInfo/txt_name: 签约孙红雷", roleTab);
 		Assert.EndsWith("txt_name: 签约罗志祥", roleTab.Substring(0, roleTab.IndexOf("\n  ViewShop/currency")));

@@ -366,6 +366,7 @@ public static class Handlers
 			m.startTime = Now;
 			m.awardTime = Now + t.minutes * 60000L * (100 - timePlus) / 100;
 			m.heroIds = r.heroIds.ToList();
+			m.heroStat = m.heroIds.Sum(id => Tables.Get("HeroLevel").Find(x => x.I("hero_id") == id && x.I("level") == Hero(id).level)?.I(m.type == 3 ? "variety" : "acting") ?? 0);
 			return new StartCompanyMissionResp();
 		});
 		R<TakeCompanyMissionRewardsReq, TakeCompanyMissionRewardsResp>("/player/company/mission/takeCompanyMissionReward.do", r =>
@@ -373,8 +374,15 @@ public static class Handlers
 			CompanyMission m = S.companyMissions.Find(x => x.id == r.missionId && x.started) ?? throw new Fail("行程不存在");
 			if (Now < m.awardTime) throw new Fail("行程尚未完成");
 			S.companyMissions.Remove(m);
-			TakeCompanyMissionRewardsResp resp = new TakeCompanyMissionRewardsResp { rate = 100 };
-			resp.propCounts.AddRange(Grant(CompanyTemplates[(m.type - 1) % CompanyTemplates.Length].rewards));
+			var t = CompanyTemplates[(m.type - 1) % CompanyTemplates.Length];
+			// ViewArtistSinging's tiers and chances: at or below the need 100; above it 200 by the shown chance, else 100;
+			// above 1.5 times it 300 by the shown chance, else 200. The client shows 100/200/300 as 1×/2×/4×.
+			float need = t.stat;
+			int rate = m.heroStat <= need ? 100 : m.heroStat <= need * 1.5f
+				? (Rng.Next(100) < (int)((m.heroStat - need) / (need * 0.5f) * 100) ? 200 : 100)
+				: (Rng.Next(100) < (int)((m.heroStat - need * 1.5f) / (need * 0.5f) * 100) ? 300 : 200);
+			TakeCompanyMissionRewardsResp resp = new TakeCompanyMissionRewardsResp { rate = rate };
+			resp.propCounts.AddRange(Grant(t.rewards, rate == 300 ? 4 : rate / 100));
 			return resp;
 		});
 		R<GetTookVipRewardsLevelsReq, GetTookVipRewardsLevelsResp>("/player/vip/tookRewardsLevels.do", r =>

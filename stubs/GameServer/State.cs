@@ -16,6 +16,8 @@ public class CompanyMission
 	public bool started;
 	public long startTime, awardTime;
 	public List<int> heroIds = new List<int>();
+	// The sent artists' sum of the stat that the mission asks for, at their levels when it started.
+	public int heroStat;
 }
 
 public class Order

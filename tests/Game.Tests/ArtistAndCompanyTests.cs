@@ -180,15 +180,20 @@ public class ArtistAndCompanyTests
 	[Fact]
 	public void ArtistIsSentOnAMissionAndItsRewardTaken()
 	{
-		using GameRun game = Player(7);
+		using GameRun game = Player(7, 201, 1);
+		// Then the new 商业演出 (the last in the list) with both artists: 40 acting against its 20.
 		string run = game.Play(Then(Then(GameRun.ToHome, NamedCompany("星光")), "tap ViewRoot/ViewCompanyHome/content/mask_stroke/_btn", "wait 2", "show",
 			"tap " + Stroke + "missions/mission_0/btn_get_0", "wait 1", FirstArtist, "wait 1", "show", Start, "wait 2", "show",
-			"stub /stub/clock?hours=0.1", "wait 6", "show", "tap " + Stroke + "missions/mission_0/btn_reward_0", "wait 3", "show"));
+			"stub /stub/clock?hours=0.1", "wait 6", "show", "tap " + Stroke + "missions/mission_0/btn_reward_0", "wait 3", "show",
+			"tap ViewRoot/ViewAward/content/btn_get", "wait 1", "tap " + Stroke + "missions/mission_2/btn_get_2", "wait 1", FirstArtist,
+			"tap " + Singing + "stage/Scroll View/Viewport/Content/item(Clone)/content/hero", "wait 1", "show", Start, "wait 2",
+			"stub /stub/clock?hours=0.1", "wait 6", "tap " + Stroke + "missions/mission_2/btn_reward_2", "wait 3", "show"));
 		Assert.Contains("ViewCompany_Stroke/content/missions/mission_0/missionbg_level_1/txt_name: 商业演出", run);
-		string chosen = After(run, "tapped " + FirstArtist.Substring(4));
+		string first = run.Substring(0, run.IndexOf("tapped ViewRoot/ViewAward"));
+		string chosen = After(first, "tapped " + FirstArtist.Substring(4));
 		Assert.Contains("ViewArtistSinging/content/profit/cost/time(Clone)/txt_val: 需要：2挑战券", chosen);
 		Assert.Contains("ViewArtistSinging/content/choosed/txt_condition: 演技达到:20/20", chosen);
-		string started = After(run, "tapped " + Start.Substring(4));
+		string started = After(first, "tapped " + Start.Substring(4));
 		Assert.Contains("ViewCompany_Stroke/content/missions/mission_0/btn_reward_0/Text: 进行中", started);
 		Assert.Contains("ViewCompany_Stroke/content/bottom/txt_tip: 可同时进行的任务数:1/1", started);
 		Assert.Contains("ViewCompany_Stroke/" + Coupons + "18", started);
@@ -196,6 +201,9 @@ public class ArtistAndCompanyTests
 		string taken = After(run, "tapped " + Stroke + "missions/mission_0/btn_reward_0");
 		Assert.Contains("ViewAward/content/style_single/value: 金币 X300", taken);
 		Assert.Contains("ViewCompany_Stroke/content/bottom/txt_tip: 可同时进行的任务数:0/1", taken);
+		// Twice the need: the view promises 4× for sure, and the reward is 4 × 300.
+		Assert.Contains("ViewArtistSinging/content/profit/txt_title: 奖励内容(保底2倍奖励)\n4倍奖励概率100%", After(run, "tapped " + Singing + "stage"));
+		Assert.Contains("ViewAward/content/style_single/value: 金币 X1200", After(run, "tapped " + Stroke + "missions/mission_2/btn_reward_2"));
 	}
 
 	[Fact]

@@ -456,6 +456,7 @@ public static class Handlers
 			}
 			else Pay(P(gold ? 1001 : 1013, int.Parse(Tables.Config("draw." + kind + (count == 1 ? ".one" : ".ten") + ".cost", "0"))));
 			List<Row> pool = Tables.Get("Draw").Where(d => (d.I("type") == 1) == gold).ToList();
+			if (gold) S.goldDraws += count;
 			GetLuckyIndianaResp resp = new GetLuckyIndianaResp();
 			int total = pool.Sum(d => Math.Max(0, d.I("weight")));
 			for (int i = 0; i < count && total > 0; i++)
@@ -585,8 +586,25 @@ public static class Handlers
 	// 120 back a day later.
 	static readonly List<PropCount> ActivityRewards = P(1001, 50);
 	const int BankSave = 100, BankBack = 120;
+	// Their goals: a top-up (fee in cents), levels to pass, gold draws, a hero to buy, a hero to level to its top level.
+	const int ChargeFee = 3000, PassStart = 1, PassEnd = 5, DrawNum = 10, SignHero = 201, UpgradeHero = 200;
 
-	static bool Reached(ActivityRecord a) => a.type == 12 ? a.rewardsTime > 0 && Now >= a.rewardsTime : a.reach;
+	static int TopLevel(int hero) => Tables.Get("HeroLevel").Where(x => x.I("hero_id") == hero).Select(x => x.I("level")).DefaultIfEmpty(1).Max();
+
+	// Progress since the activity's start: the fee of the orders paid since then, and the gold draws made since then.
+	static int UserFee(ActivityRecord a) => S.orders.Where(o => o.paid && o.paidTime >= a.startTime).Sum(o => Tables.Find("Shop", "id", o.itemId)?.Props("cost").FirstOrDefault()?.count ?? 0);
+	static int UserDraws(ActivityRecord a) => S.goldDraws - a.drawsAtStart;
+
+	static bool Reached(ActivityRecord a) => a.type switch
+	{
+		12 => a.rewardsTime > 0 && Now >= a.rewardsTime,
+		9 => UserFee(a) >= ChargeFee,
+		7 => Enumerable.Range(PassStart, PassEnd - PassStart + 1).All(id => S.stars.TryGetValue(id, out int st) && st > 0),
+		11 => UserDraws(a) >= DrawNum,
+		10 => Count(SignHero) > 0,
+		6 => Hero(UpgradeHero).level >= TopLevel(UpgradeHero),
+		_ => false,
+	};
 
 	static ActivityInfo Activity(ActivityRecord a)
 	{
@@ -596,27 +614,27 @@ public static class Handlers
 		switch (a.type)
 		{
 			case 9:
-				ActivityRechargeDetail charge = new ActivityRechargeDetail { activityId = a.id, itemId = 1, fee = 3000, send_fee = 3000, isReach = reach, userFee = reach ? 3000 : 0 };
+				ActivityRechargeDetail charge = new ActivityRechargeDetail { activityId = a.id, itemId = 1, fee = ChargeFee, send_fee = ChargeFee, isReach = reach, userFee = UserFee(a) };
 				charge.rewards.AddRange(ActivityRewards);
 				info.activityRechargeDetail.Add(charge);
 				break;
 			case 7:
-				ActivityPassDetail pass = new ActivityPassDetail { activityId = a.id, itemId = 1, passStart = 1, passEnd = 5, expiredTime = end, isReach = reach };
+				ActivityPassDetail pass = new ActivityPassDetail { activityId = a.id, itemId = 1, passStart = PassStart, passEnd = PassEnd, expiredTime = end, isReach = reach };
 				pass.rewards.AddRange(ActivityRewards);
 				info.activityPassDetail.Add(pass);
 				break;
 			case 11:
-				ActivityDrawDetail draw = new ActivityDrawDetail { activityId = a.id, itemId = 1, drawType = 1001, triggerNum = 10, drawNum = 10, isReach = reach, userDrawNum = reach ? 10 : 0 };
+				ActivityDrawDetail draw = new ActivityDrawDetail { activityId = a.id, itemId = 1, drawType = 1001, triggerNum = DrawNum, drawNum = DrawNum, isReach = reach, userDrawNum = UserDraws(a) };
 				draw.rewards.AddRange(ActivityRewards);
 				info.activityDrawDetail.Add(draw);
 				break;
 			case 10:
-				ActivityBuyHeroDetail sign = new ActivityBuyHeroDetail { activityId = a.id, itemId = 1, heroId = 201, isReach = reach };
+				ActivityBuyHeroDetail sign = new ActivityBuyHeroDetail { activityId = a.id, itemId = 1, heroId = SignHero, isReach = reach };
 				sign.rewards.AddRange(ActivityRewards);
 				info.activityBuyHeroDetail.Add(sign);
 				break;
 			case 6:
-				ActivityHeroDetail upgrade = new ActivityHeroDetail { activityId = a.id, itemId = 1, heroId = 200, levelStart = 1, levelEnd = 5, expiredTime = end, isReach = reach };
+				ActivityHeroDetail upgrade = new ActivityHeroDetail { activityId = a.id, itemId = 1, heroId = UpgradeHero, levelStart = 1, levelEnd = TopLevel(UpgradeHero), expiredTime = end, isReach = reach };
 				upgrade.rewards.AddRange(ActivityRewards);
 				info.activityHeroDetail.Add(upgrade);
 				break;

@@ -207,12 +207,11 @@ public static class Server
 			S.pushes.Add(new KeyValuePair<int, byte[]>(1, o.ToArray()));
 			return "ok";
 		});
-		// /stub/activity?type=7[&reach=1] starts a returning-player activity of that type (9, 7, 11, 10, 6 or 12), its goal
-		// reached or not; answers its id.
+		// /stub/activity?type=7 starts a returning-player activity of that type (9, 7, 11, 10, 6 or 12); answers its id.
 		Stub("/stub/activity", q =>
 		{
 			int id = S.activities.Count == 0 ? 1 : S.activities.Max(a => a.id) + 1;
-			S.activities.Add(new ActivityRecord { id = id, type = int.Parse(q["type"]), reach = q["reach"] == "1", startTime = Now });
+			S.activities.Add(new ActivityRecord { id = id, type = int.Parse(q["type"]), drawsAtStart = S.goldDraws, startTime = Now });
 			return id.ToString();
 		});
 		// /stub/vip?score=600 sets the player's VIP exp.
@@ -228,6 +227,7 @@ public static class Server
 			Order order = S.orders.LastOrDefault(o => !o.paid && (string.IsNullOrEmpty(id) || o.notifyId == id)) ?? throw new Fail("no unpaid order");
 			Row item = Tables.Find("Shop", "id", order.itemId);
 			order.paid = true;
+			order.paidTime = Now;
 			OrderResultBdc push = new OrderResultBdc { notifyId = order.notifyId, success = true };
 			if (item != null)
 			{

@@ -25,16 +25,16 @@ public class Order
 	public string notifyId;
 	public int itemId;
 	public bool paid;
+	public long paidTime;
 	// The artist the order is for (the client's SHOP_HERO_ID), 0 if none.
 	public int heroId;
 }
 
-/// <summary>A returning-player activity that a test started (/stub/activity): its type, whether its goal is reached, and
-/// for the diamond bank (type 12) when the saved diamonds come back.</summary>
+/// <summary>A returning-player activity that a test started (/stub/activity): its type, the gold draws made before it
+/// started, and for the diamond bank (type 12) when the saved diamonds come back.</summary>
 public class ActivityRecord
 {
-	public int id, type;
-	public bool reach;
+	public int id, type, drawsAtStart;
 	public long startTime, rewardsTime;
 }
 
@@ -80,6 +80,8 @@ public class State
 	// Daily and one-off claims.
 	public List<int> vipTaken = new List<int>(), onlineTaken = new List<int>(), cardsTaken = new List<int>();
 	public int goldFreeDraws, cardFreeDraws;
+	// Every gold draw made (the draw activity counts those since its start).
+	public int goldDraws;
 	public List<string> rankTaken = new List<string>(), activityRankTaken = new List<string>(), activityBaseTaken = new List<string>();
 	public Dictionary<string, long> yesterdayValues = new Dictionary<string, long>();
 	public List<string> giftCodes = new List<string>();

@@ -161,18 +161,36 @@ public class TasksAndSettingsTests
 		using GameRun game = OpenPlayer();
 		Assert.Contains("no button at ViewRoot/ViewHome/btn_fallBack", game.Play(GameRun.With(GameRun.ToHome, FallBack)));
 
-		game.Stub("/stub/activity?type=7&reach=1");
+		// Levels 2 to 5 passed and 300 diamonds: the pass page waits for 1-1, the hero page for 罗志祥; both are reached in the game.
+		for (int id = 2; id <= 5; id++)
+			game.Stub("/stub/pass?id=" + id + "&stars=3");
+		game.Stub("/stub/prop?id=1001&count=300");
+		game.Stub("/stub/activity?type=7");
+		game.Stub("/stub/activity?type=10");
 		game.Stub("/stub/activity?type=12");
-		string o = game.Play(GameRun.With(GameRun.ToHome, FallBack, "wait 2", "show", "tap ViewRoot/" + Pages + "pass/btn_reward",
-			"wait 2", AwardOk, "wait 1", "show"));
-		Assert.Contains(Pages + "pass/txt_level: 1-5", o);
+		string goals = game.Play(GameRun.With(GameRun.ToHome, FallBack, "wait 2", "show", "tap ViewRoot/" + Pages + "pass/btn_reward", "wait 2",
+			"tap ViewRoot/ViewCity/content/Scroll View/Viewport/Content/item_0/city/city_0", "wait 3",
+			"tap ViewRoot/ViewStationPanel/content/stylePass/scroll/viewPort/content/point_0", "wait 1", "tap ViewRoot/ViewReady/content/btn_start", "wait 22",
+			"tap ViewRoot/ViewResult/content/btns/btn_quit", "wait 3", FallBack, "wait 2", "tap ViewRoot/" + Pages + "sign/btn_reward", "wait 2",
+			"tap ViewRoot/ViewCompany_Artist/content/center/sign/btn", "wait 3", "show"));
+		Assert.Contains(Pages + "pass/txt_level: 1-5", goals);
+		Assert.Contains(Pages + "pass/btn_reward/Text: 前往挑战", goals);
+		Assert.Contains(Pages + "sign/btn_reward/Text: 前往购买", goals);
+		Assert.Contains(Pages + "prestore/btn_reward/Text: 立即预存", goals);
+		Assert.Matches(new Regex("pass/txt_remainTime: 1\\d\\d:\\d\\d:\\d\\d"), goals);
+		Assert.Contains("pass/common/finish.do", goals);
+		Assert.Contains("ViewAward/content/style_single/value: 罗志祥 X1", goals);
+
+		string o = game.Play(GameRun.With(GameRun.ToHome, FallBack, "wait 2", "show", "tap ViewRoot/" + Pages + "pass/btn_reward", "wait 2", AwardOk, "wait 1",
+			"tap ViewRoot/" + Pages + "sign/btn_reward", "wait 2", AwardOk, "wait 1", "show", "tap ViewRoot/" + Pages + "sign/btn_reward"));
 		Assert.Contains(Pages + "pass/btn_reward/Text: 立即领取", o);
-		Assert.Contains(Pages + "prestore/btn_reward/Text: 立即预存", o);
-		Assert.Matches(new Regex("pass/txt_remainTime: 1\\d\\d:\\d\\d:\\d\\d"), o);
-		// The pass page's 50 diamonds; the ended activity's page is gone, the bank's stays.
+		Assert.Contains(Pages + "sign/btn_reward/Text: 立即领取", o);
+		// 50 diamonds each, once; the ended activities' pages are gone, the bank's stays.
+		Assert.Equal(2, o.Split("getPlayerActivityReward.do").Length - 1);
 		string end = After(o, "tapped ViewRoot/ViewAward/content/btn_get");
-		Assert.Contains("ViewFallBack/currency/content/diamond/label: 50", end);
+		Assert.Contains("ViewFallBack/currency/content/diamond/label: 100", end);
 		Assert.DoesNotContain(Pages + "pass/", end);
+		Assert.Contains("no button at ViewRoot/" + Pages + "sign/btn_reward", end);
 		Assert.Contains(Pages + "prestore/", end);
 	}
 

@@ -112,7 +112,7 @@ public class Game
 		PASS = 1,
 		HARD = 2,
 		PVP = 3,
-		Pve, Star, TeamRelay,
+		Pve, Star, TeamRelay = CLASSIC,
 	}
 
 	public static void Init()

@@ -256,7 +256,6 @@ public abstract class GameController
         DataClassic.UpdateHistoryValue(finalScore, Game.hardLevel);
 
         ViewResultClassic view = (ViewResultClassic)ViewManage.Show("ViewResultClassic");
-        view.Open(finalScore);
         SendInfinityFinish(finalScore, view);
     }
 
@@ -335,12 +334,14 @@ public abstract class GameController
         if (!IsOnline())
         {
             DataLevel.saveLocalLeveInfo(null, req);
+            view.Open(finalScore);
             view.ShowNoNetTip();
             return;
         }
         NetHelper.Request<InfinityPassFinishReq, InfinityPassFinishResp>(UriConsts.INFINITY_PASS_FINISH_REQ, req, (InfinityPassFinishResp resp) =>
         {
             ObtainReward(resp.propCounts);
+            view.Open(finalScore);
             view.ShowReward(resp.propCounts);
         });
     }

@@ -134,6 +134,9 @@ public class ViewHome : View
         btn_fullGrade = transform.Find("right/btn_fullgrade").GetComponent<Button>();   //角色一键满级
         btn_fullGrade.onClick.AddListener(ClickFullGrade);
 
+        transform.Find("right/btn_hxzh").GetComponent<Button>().onClick.AddListener(ClickHxzh);
+        transform.Find("right/btn_jxsj").GetComponent<Button>().onClick.AddListener(ClickJxsj);
+
         text_fullGrade = transform.Find("right/btn_fullgrade/Text").GetComponent<Text>();
 
         price_black = transform.Find("right/Text_black").GetComponent<Text>();    //角色售价（包含满级售价）

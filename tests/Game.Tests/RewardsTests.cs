@@ -56,20 +56,25 @@ public class RewardsTests
 		string o = game.Play(Home("show", "tap ViewRoot/ViewGift/content/gift_growup/btn_reward",
 			"tap ViewRoot/ViewGift/content/gift_linzhiling/btn_reward", "wait 2",
 			"tap ViewRoot/ViewDraw/content/bottom/res/btn_getRes", "wait 2", "show",
-			"tap ViewRoot/ViewGift/content/gift_diamond/btn_reward", "wait 5", "show"));
+			"tap ViewRoot/ViewGift/content/gift_diamond/btn_reward", "wait 5", "show",
+			"tap ViewRoot/ViewGift/content/gift_diamond/btn_exit", "wait 1", "key Escape", "wait 1",
+			"tap ViewRoot/ViewHome/right/btn_hxzh", "wait 2", "show", "tap ViewRoot/ViewHome/right/btn_jxsj", "wait 2", "show"));
 		// One panel: the hero 206 pack, whose button opens the draw.
 		Assert.Contains("\nViewGift\n", o);
 		Assert.Contains("no button at ViewRoot/ViewGift/content/gift_growup/btn_reward", o);
 		Assert.Contains("\nViewDraw\n", o);
 		// The switches keep the white build: the pack's button reads "buy".
 		Assert.Contains("ViewGift/content/gift_diamond/btn_reward/Text: 购买", o);
-		string buy = After(o, "tapped ViewRoot/ViewGift/content/gift_diamond/btn_reward");
+		string buy = After(o, "tapped ViewRoot/ViewGift/content/gift_diamond/btn_reward").Split("gift_diamond/btn_exit")[0];
 		Assert.Contains("buy:205", o);
 		Assert.Contains("createOrder.do", o);
 		// Unpaid: the pack stays open and nothing is given.
 		Assert.Contains("\nViewGift\n", buy);
 		Assert.Contains("diamond/label: 0", buy);
 		Assert.DoesNotContain("ViewAward", buy);
+		// The home screen's two gift buttons open their packs.
+		Assert.Contains("ViewGift/content/gift_hongxing/txt_price", After(o, "tapped ViewRoot/ViewHome/right/btn_hxzh"));
+		Assert.Contains("ViewGift/content/gift_jxsj/txt_price", After(o, "tapped ViewRoot/ViewHome/right/btn_jxsj"));
 	}
 
 	[Fact]

@@ -58,13 +58,16 @@ public class InRunTests
 		using GameRun game = new GameRun();
 		string output = game.Play(GameRun.With(Tutorial, "swipe L", "wait 1", "key Escape", "show",
 			"tap ViewRoot/ViewPause/content/btn_continue", "wait 1", "focus off", "show", "focus on",
-			"tap ViewRoot/ViewPause/content/btn_quit", "wait 3", "show"));
+			"tap ViewRoot/ViewPause/content/btn_restart", "wait 2", "show", "tap ViewRoot/ViewTeamRelay/content/btn_start", "wait 3",
+			"key Escape", "tap ViewRoot/ViewPause/content/btn_quit", "wait 3", "show"));
 		string[] shows = Shows(output);
 		Assert.Matches(@"\nViewPause\nViewGame\n", shows[0]);
 		Assert.Contains("OnApplicationFocus:False", output);
 		Assert.Matches(@"\nViewPause\nViewGame\n", shows[1]);
-		Assert.Contains("\nViewHome\n", shows[2]);
-		Assert.DoesNotContain("ViewGame", shows[2]);
+		// The restart of an endless run goes back to the team's choice.
+		Assert.Matches(@"\nViewTeamRelay\nViewStation\n", shows[2]);
+		Assert.Contains("\nViewHome\n", shows[3]);
+		Assert.DoesNotContain("ViewGame", shows[3]);
 	}
 
 	[Fact]

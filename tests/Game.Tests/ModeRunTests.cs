@@ -206,7 +206,9 @@ public class ModeRunTests
 		Assert.Contains("inifinity/finish.do", run);
 		int score = Value(run, ResultScore);
 		Assert.True(score > 1000);
-		Assert.Contains("ViewResultClassic/content/rank/txt_myRank: 我的排名 100+   我的得分 " + score, run);
+		// The score is reported before the rank list is asked for: the list holds the run at its place.
+		int place = 1 + Regex.Matches(run, @"Content/item.*/txt_score: (\d+)").Count(m => int.Parse(m.Groups[1].Value) > score);
+		Assert.Contains("ViewResultClassic/content/rank/txt_myRank: 我的排名 " + place + "   我的得分 " + score, run);
 		// The server keeps the score as the best and today's.
 		string station = After(o, "tapped " + EndlessButton.Substring(4));
 		Assert.Contains(Best + score, station);

@@ -94,7 +94,8 @@ public class InRunTests
 		using GameRun game = new GameRun();
 		string[] shows = Shows(game.Play(GameRun.With(GameRun.ToHome, "show", "tap ViewRoot/ViewGuide/msg", "wait 3", "show",
 			"tap ViewRoot/ViewGuide/msg", "wait 1", "show", "tap ViewRoot/ViewHome/bottom/btn_start_game", "wait 8", "show", "wait 2",
-			"show", "swipe L", "wait 1", "show")));
+			"show", "swipe L", "wait 1", "show", "wait 110", "tap ViewRoot/ViewRevive/content/btn_close", "wait 4",
+			"tap ViewRoot/ViewResultClassic/content/bottom/btn_quit", "wait 4", "show")));
 		Assert.Contains("ViewGuide/msg/text: 欢迎来到经纪公司！先跑一局试试身手吧。", shows[0]);
 		Assert.Contains("ViewGuide/msg/text: 点击下方的无尽模式按钮开始奔跑。", shows[1]);
 		Assert.DoesNotContain("ViewGuide", shows[2]);
@@ -102,6 +103,12 @@ public class InRunTests
 		Assert.Equal(Score(shows[3]), Score(shows[4]));
 		Assert.DoesNotContain("ViewGuide", shows[5]);
 		Assert.True(Score(shows[5]) > Score(shows[4]));
+		// Hero 200 runs on until it falls into the water cut of the city-1 road; 201 and 202 are relayed in and out, and the
+		// run ends: the home screen's next guide follows.
+		string errors = game.Errors;
+		Assert.Equal(new[] { "201", "202" }, Regex.Matches(errors, @"HeroRelay:(\d+)").Select(m => m.Groups[1].Value));
+		Assert.InRange(errors.IndexOf("Fall into water"), 0, errors.IndexOf("HeroRelay:201"));
+		Assert.Contains("ViewGuide/msg/text: 左右切换可以选择不同的艺人。", shows[6]);
 
 		// The next endless run is a plain one: no level guide.
 		string next = game.Play(GameRun.With(Endless, "wait 8", "show"));

@@ -58,13 +58,16 @@ public class InRunTests
 		using GameRun game = new GameRun();
 		string output = game.Play(GameRun.With(Tutorial, "swipe L", "wait 1", "key Escape", "show",
 			"tap ViewRoot/ViewPause/content/btn_continue", "wait 1", "focus off", "show", "focus on",
-			"tap ViewRoot/ViewPause/content/btn_quit", "wait 3", "show"));
+			"tap ViewRoot/ViewPause/content/btn_restart", "wait 2", "show", "tap ViewRoot/ViewTeamRelay/content/btn_start", "wait 3",
+			"key Escape", "tap ViewRoot/ViewPause/content/btn_quit", "wait 3", "show"));
 		string[] shows = Shows(output);
 		Assert.Matches(@"\nViewPause\nViewGame\n", shows[0]);
 		Assert.Contains("OnApplicationFocus:False", output);
 		Assert.Matches(@"\nViewPause\nViewGame\n", shows[1]);
-		Assert.Contains("\nViewHome\n", shows[2]);
-		Assert.DoesNotContain("ViewGame", shows[2]);
+		// The restart of an endless run goes back to the team's choice.
+		Assert.Matches(@"\nViewTeamRelay\nViewStation\n", shows[2]);
+		Assert.Contains("\nViewHome\n", shows[3]);
+		Assert.DoesNotContain("ViewGame", shows[3]);
 	}
 
 	[Fact]
@@ -91,7 +94,8 @@ public class InRunTests
 		using GameRun game = new GameRun();
 		string[] shows = Shows(game.Play(GameRun.With(GameRun.ToHome, "show", "tap ViewRoot/ViewGuide/msg", "wait 3", "show",
 			"tap ViewRoot/ViewGuide/msg", "wait 1", "show", "tap ViewRoot/ViewHome/bottom/btn_start_game", "wait 8", "show", "wait 2",
-			"show", "swipe L", "wait 1", "show")));
+			"show", "swipe L", "wait 1", "show", "wait 110", "tap ViewRoot/ViewRevive/content/btn_close", "wait 4",
+			"tap ViewRoot/ViewResultClassic/content/bottom/btn_quit", "wait 4", "show")));
 		Assert.Contains("ViewGuide/msg/text: 欢迎来到经纪公司！先跑一局试试身手吧。", shows[0]);
 		Assert.Contains("ViewGuide/msg/text: 点击下方的无尽模式按钮开始奔跑。", shows[1]);
 		Assert.DoesNotContain("ViewGuide", shows[2]);
@@ -99,6 +103,12 @@ public class InRunTests
 		Assert.Equal(Score(shows[3]), Score(shows[4]));
 		Assert.DoesNotContain("ViewGuide", shows[5]);
 		Assert.True(Score(shows[5]) > Score(shows[4]));
+		// Hero 200 runs on until it falls into the water cut of the city-1 road; 201 and 202 are relayed in and out, and the
+		// run ends: the home screen's next guide follows.
+		string errors = game.Errors;
+		Assert.Equal(new[] { "201", "202" }, Regex.Matches(errors, @"HeroRelay:(\d+)").Select(m => m.Groups[1].Value));
+		Assert.InRange(errors.IndexOf("Fall into water"), 0, errors.IndexOf("HeroRelay:201"));
+		Assert.Contains("ViewGuide/msg/text: 左右切换可以选择不同的艺人。", shows[6]);
 
 		// The next endless run is a plain one: no level guide.
 		string next = game.Play(GameRun.With(Endless, "wait 8", "show"));

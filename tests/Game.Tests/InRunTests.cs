@@ -56,18 +56,22 @@ public class InRunTests
 	public void EscapeAndFocusLossPauseTheRunWhichContinuesOrQuitsToHome()
 	{
 		using GameRun game = new GameRun();
-		string output = game.Play(GameRun.With(Tutorial, "swipe L", "wait 1", "key Escape", "show",
-			"tap ViewRoot/ViewPause/content/btn_continue", "wait 1", "focus off", "show", "focus on",
+		// 16 m a second, 5 points a metre; no coins lie in the left lane before 110 m.
+		string output = game.Play(GameRun.With(Tutorial, "swipe L", "wait 1", "key Escape", "show", "wait 5", "show",
+			"tap ViewRoot/ViewPause/content/btn_continue", "show", "wait 1", "show", "focus off", "show", "focus on",
 			"tap ViewRoot/ViewPause/content/btn_restart", "wait 2", "show", "tap ViewRoot/ViewTeamRelay/content/btn_start", "wait 3",
 			"key Escape", "tap ViewRoot/ViewPause/content/btn_quit", "wait 3", "show"));
 		string[] shows = Shows(output);
 		Assert.Matches(@"\nViewPause\nViewGame\n", shows[0]);
+		// Paused: the run's stamina, score and gold stay as they were; continued, it runs at full speed again.
+		Assert.Equal(shows[0].Split('\n').Where(l => l.StartsWith("  ViewGame")), shows[1].Split('\n').Where(l => l.StartsWith("  ViewGame")));
+		Assert.InRange(Score(shows[3]) - Score(shows[2]), 70, 90);
 		Assert.Contains("OnApplicationFocus:False", output);
-		Assert.Matches(@"\nViewPause\nViewGame\n", shows[1]);
+		Assert.Matches(@"\nViewPause\nViewGame\n", shows[4]);
 		// The restart of an endless run goes back to the team's choice.
-		Assert.Matches(@"\nViewTeamRelay\nViewStation\n", shows[2]);
-		Assert.Contains("\nViewHome\n", shows[3]);
-		Assert.DoesNotContain("ViewGame", shows[3]);
+		Assert.Matches(@"\nViewTeamRelay\nViewStation\n", shows[5]);
+		Assert.Contains("\nViewHome\n", shows[6]);
+		Assert.DoesNotContain("ViewGame", shows[6]);
 	}
 
 	[Fact]
@@ -143,18 +147,6 @@ public class InRunTests
 			"wait 2", "tap ViewRoot/ViewCity/content/btns/island_pvp", "wait 1", "show"));
 		Assert.Contains("tapped ViewRoot/ViewCity/content/btns/island_pvp", output);
 		Assert.Contains("ViewMsg/content/msg: 功能尚未解锁", output);
-	}
-
-	[Fact]
-	public void PauseKeepsTheRunAndResumeRunsItAtFullSpeedAgain()
-	{
-		using GameRun game = new GameRun();
-		// 16 m a second, 5 points a metre; no coins lie in the left lane before 110 m.
-		string[] shows = Shows(game.Play(GameRun.With(Tutorial, "swipe L", "wait 1", "focus off", "show", "wait 5", "show",
-			"focus on", "tap ViewRoot/ViewPause/content/btn_continue", "show", "wait 1", "show")));
-		// Paused: the run's stamina, score and gold stay as they were.
-		Assert.Equal(shows[0].Split('\n').Where(l => l.StartsWith("  ViewGame")), shows[1].Split('\n').Where(l => l.StartsWith("  ViewGame")));
-		Assert.InRange(Score(shows[3]) - Score(shows[2]), 70, 90);
 	}
 
 	[Fact]

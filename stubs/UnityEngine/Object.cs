@@ -126,7 +126,8 @@ namespace UnityEngine
 
         // Copies what Unity would serialize. Engine types (this assembly) copy all their fields; the game's types copy public
         // and [SerializeField] fields. Objects of the copied hierarchy are remapped to their copies; arrays and lists are new;
-        // events (UnityEvent), delegates and other non-serializable values keep what the copy's constructor gave them.
+        // events (UnityEvent) are new, with the prefab's bound listeners only; delegates and other non-serializable values keep
+        // what the copy's constructor gave them.
         static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
         {
             for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
@@ -145,7 +146,14 @@ namespace UnityEngine
             result = v;
             if (v == null || v is string || v.GetType().IsValueType) return true;
             if (v is Object o) { if (map.TryGetValue(o, out Object m)) result = m; return true; }
-            if (v is Delegate || depth > 7 || IsEvent(v.GetType())) return false;
+            if (v is Events.UnityEventBase ev)
+            {
+                var ne = (Events.UnityEventBase)Activator.CreateInstance(ev.GetType(), true);
+                if (TryCopy(ev.persistent, map, depth + 1, out object calls)) ne.persistent = (List<Events.PersistentCall>)calls;
+                result = ne;
+                return true;
+            }
+            if (v is Delegate || depth > 7) return false;
             if (v is Array a)
             {
                 Array na = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
@@ -171,12 +179,6 @@ namespace UnityEngine
                     if (TryCopy(f.GetValue(v), map, depth + 1, out object e)) f.SetValue(copy, e);
             result = copy;
             return true;
-        }
-
-        static bool IsEvent(Type t)
-        {
-            for (; t != null; t = t.BaseType) if (t.Name == "UnityEventBase") return true;
-            return false;
         }
     }
 

@@ -8,6 +8,9 @@ using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace UnityEngine
 {
@@ -100,7 +103,7 @@ namespace UnityEngine
                 if (line[0] == '@')
                 {
                     // The child path may hold spaces ("Scroll View/Viewport"): it ends where a directive starts.
-                    int sp = new[] { " component ", " set ", " layer ", " tag ", " active " }
+                    int sp = new[] { " component ", " set ", " layer ", " tag ", " active ", " bind " }
                         .Select(d => line.IndexOf(d, StringComparison.Ordinal)).Where(i => i > 0).DefaultIfEmpty(-1).Min();
                     if (sp < 0) { root.transform.Find(line.Substring(1)); continue; }
                     target = root.transform.Find(line.Substring(1, sp - 1)).go;
@@ -116,6 +119,7 @@ namespace UnityEngine
                         case "tag": target.tagName = w[1]; break;
                         case "active": target.activeSelfFlag = bool.Parse(w[1]); break;
                         case "set": Set(target, w[1], w.Length > 2 ? w[2] : ""); break;
+                        case "bind": Bind(target, w[1], w[2]); break;
                         default: throw new FormatException("unknown directive");
                     }
                 }
@@ -142,6 +146,24 @@ namespace UnityEngine
                 if (p != null && p.CanWrite) { p.SetValue(c, ParseOn(target, value, p.PropertyType)); return; }
             }
             throw new MissingMemberException(type.Name, member);
+        }
+
+        // A listener as the prefab binds it: the button's onClick, or an EventTrigger entry (PointerDown, PointerUp,
+        // PointerExit), calling the public method of that name of the nearest component up the hierarchy that has one (the view).
+        static void Bind(GameObject target, string evt, string method)
+        {
+            Component view = null;
+            for (Transform t = target.transform; view == null; t = t.parent)
+                view = t.gameObject.components.FirstOrDefault(c => c.GetType().GetMethod(method) != null);
+            UnityEventBase e;
+            if (evt == "onClick") e = ((Button)(target.GetComponent(typeof(Button)) ?? target.AddComponent(typeof(Button)))).onClick;
+            else
+            {
+                var entry = new EventTrigger.Entry { eventID = Enum.Parse<EventTriggerType>(evt) };
+                ((EventTrigger)(target.GetComponent(typeof(EventTrigger)) ?? target.AddComponent(typeof(EventTrigger)))).triggers.Add(entry);
+                e = entry.callback;
+            }
+            e.persistent.Add(new PersistentCall { target = view, method = method, argument = target });
         }
 
         // An object-typed member takes a child path of the prefab (its GameObject or its component of that type).

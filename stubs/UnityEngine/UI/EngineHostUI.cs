@@ -6,10 +6,11 @@ namespace UnityEngine
 {
     public static partial class EngineHost
     {
-        // Clicks the Button of the active object at path (as GameObject.Find), or flips its Toggle. Fails, as a touch would,
-        // when the button is missing, disabled or not interactable, when no EventSystem is enabled, or when the nearest
-        // GraphicRaycaster above it is disabled. The EventSystem's selection is the clicked object while onClick runs (the
-        // game's handlers read it).
+        // Clicks the Button of the active object at path (as GameObject.Find), or flips its Toggle, after firing its
+        // EventTrigger's PointerDown and PointerUp entries. Fails, as a touch would, when the button is missing, disabled or
+        // not interactable (an EventTrigger still fires; with no button or toggle it counts as the tap), when no EventSystem
+        // is enabled, or when the nearest GraphicRaycaster above it is disabled. The EventSystem's selection is the clicked
+        // object while the listeners run (the game's handlers read it).
         public static bool Tap(string path)
         {
             GameObject go = GameObject.Find(path);
@@ -17,7 +18,9 @@ namespace UnityEngine
             var button = go.GetComponent(typeof(Button)) as Button;
             var toggle = button == null ? go.GetComponent(typeof(Toggle)) as Toggle : null;
             Selectable target = button != null ? button : toggle;
-            if (target == null || !target.enabled || !target.interactable) return false;
+            var trigger = go.GetComponent(typeof(EventTrigger)) as EventTrigger;
+            bool clicks = target != null && target.enabled && target.interactable;
+            if (!clicks && (trigger == null || !trigger.enabled)) return false;
             EventSystem es = EventSystem.current;
             if (es == null) return false;
             for (Transform t = go.transform; t != null; t = t.parent)
@@ -26,6 +29,11 @@ namespace UnityEngine
                 if (raycaster != null) { if (!raycaster.enabled) return false; break; }
             }
             es.currentSelectedGameObject = go;
+            if (trigger != null && trigger.enabled)
+                foreach (EventTriggerType id in new[] { EventTriggerType.PointerDown, EventTriggerType.PointerUp })
+                    foreach (EventTrigger.Entry entry in trigger.triggers.ToArray())
+                        if (entry.eventID == id) entry.callback.Invoke(new BaseEventData());
+            if (!clicks) return target == null;
             if (button != null) button.onClick.Invoke();
             else toggle.isOn = !toggle.isOn;
             return true;

@@ -143,7 +143,8 @@ public class ArtistAndCompanyTests
 		using GameRun game = Player(7, 1000, 2000, 1010, 10, 201, 1);
 		string run = game.Play(Then(Then(GameRun.ToHome, NamedCompany("星光")), "tap ViewRoot/ViewCompanyHome/content/mask_admin/_btn", "wait 2", "show",
 			CompanyUpgrade, "wait 2", "show", "tap " + Admin + "company/btn_changName", "wait 1", "type " + NameBox + "input_name 银河",
-			"tap " + NameBox + "btn_confirm", "wait 2", "show"));
+			"tap " + NameBox + "btn_confirm", "wait 2", "show", "tap " + Admin + "company/popularity/btn_ask", "tap " + Admin + "exit", "wait 1", "show",
+			"tap " + Admin + "explain_popularity", "tap " + Admin + "exit", "wait 1", "show"));
 		string open = After(run, "tapped ViewRoot/ViewCompanyHome/content/mask_admin/_btn");
 		Assert.Contains("company/level/txt_val: 1级", open);
 		Assert.Contains("condition/conditions/item_1/txt_content: 2/2", open);
@@ -155,6 +156,10 @@ public class ArtistAndCompanyTests
 		Assert.Contains("condition/conditions/item_1/txt_content: 2/3", upgraded);
 		Assert.Contains("ViewCompany_Administration/" + Coins + "0", upgraded);
 		Assert.Contains("ViewCompany_Administration/content/company/txt_name: 银河", After(run, "tapped " + NameBox + "btn_confirm"));
+		// An open explanation holds the view until it is tapped away; then exit leaves.
+		Assert.Contains("\nViewCompany_Administration\n", After(run, "tapped " + Admin + "company/popularity/btn_ask"));
+		Assert.Contains("tapped " + Admin + "explain_popularity", run);
+		Assert.DoesNotContain("\nViewCompany_Administration\n", After(run, "tapped " + Admin + "explain_popularity"));
 	}
 
 	[Fact]

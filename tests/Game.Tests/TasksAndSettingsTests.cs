@@ -39,12 +39,15 @@ public class TasksAndSettingsTests
 	public void CareerShowsTheAchievementsAndTheDailyTasks()
 	{
 		using GameRun game = OpenPlayer();
-		string o = game.Play(GameRun.With(GameRun.ToHome, Windmill, "wait 1", Career, "wait 2", "show", DailyTab, "wait 2", "show"));
+		string o = game.Play(GameRun.With(GameRun.ToHome, Windmill, "wait 1", Career, "wait 2", "show", DailyTab, "wait 2", "show",
+			"tap ViewRoot/ViewCareer/content/active/chests/13", "show"));
 		Assert.Contains("ViewCareer/content/achive/grid/row_1/txt_name: 公司升到2级", o);
 		Assert.Contains("ViewCareer/content/achive/grid/row_1/proccess/Text: 1/2", o);
 		Assert.Contains(Daily + "3/txt_content: 在商城购买1次", o);
 		Assert.Contains(Daily + "3/proccess_bg/Text: 0/1", o);
 		Assert.Contains("ViewCareer/content/active/chests/13/txt_score: 100", o);
+		// Pressing the 100-point chest, not yet open, shows its 20 diamonds.
+		Assert.Contains("ViewTips/content/grid/item/Text: 钻石   X20", After(o, "ViewRoot/ViewCareer/content/active/chests/13"));
 	}
 
 	[Fact]
@@ -183,12 +186,26 @@ public class TasksAndSettingsTests
 	{
 		using GameRun game = OpenPlayer();
 		string o = game.Play(GameRun.With(GameRun.ToHome, Settings, "wait 1", "show",
-			"tap ViewRoot/" + Setting + "location_setting/btn_locate", "wait 1", "show"));
+			"tap ViewRoot/" + Setting + "location_setting/btn_locate", "wait 1", "show", "tap ViewRoot/ViewMsg/content/btn_confirm", "wait 1",
+			"tap ViewRoot/" + Setting + "btns/btn_contact", "key Escape", "wait 1", "tap ViewRoot/" + Setting + "exit", "wait 1", "show",
+			"tap ViewRoot/" + Setting + "contact/btn_close", "tap ViewRoot/" + Setting + "btns/btn_about", "tap ViewRoot/" + Setting + "about/btn_close",
+			"tap ViewRoot/" + Setting + "btns/btn_exchange", "tap ViewRoot/" + Setting + "exchange/btn_close", "tap ViewRoot/" + Setting + "exchange/btn_close",
+			"tap ViewRoot/" + Setting + "exit", "wait 1", "show", Settings, "wait 1", "key Escape", "wait 1", "show"));
 		Assert.Contains(Setting + "music_setting/Toggle: on", o);
 		Assert.Contains(Setting + "sound_setting/Toggle: on", o);
 		Assert.Contains(Setting + "shake_setting/Toggle: off", o);
 		Assert.Contains(Setting + "music_setting/Slider: 0.5", o);
 		Assert.Contains("ViewMsg/content/msg: 定位失败", o);
+		// An open panel holds the settings (Escape and exit) until its own button closes it; then exit, or Escape, leaves.
+		string held = o.Substring(o.IndexOf("tapped ViewRoot/" + Setting + "exit"));
+		held = held.Substring(0, held.IndexOf("tapped ViewRoot/" + Setting + "contact/btn_close"));
+		Assert.Contains("\nViewSetting\n", held);
+		Assert.Contains(Setting + "contact/txt_id: 玩家ID:", held);
+		foreach (string panel in new[] { "contact", "about", "exchange" })
+			Assert.Contains("tapped ViewRoot/" + Setting + panel + "/btn_close", o);
+		Assert.Contains("no button at ViewRoot/" + Setting + "exchange/btn_close", o);
+		Assert.DoesNotContain("\nViewSetting\n", After(o, "tapped ViewRoot/" + Setting + "exit"));
+		Assert.DoesNotContain("\nViewSetting\n", After(o, Settings.Substring(4)));
 	}
 
 	[Fact]

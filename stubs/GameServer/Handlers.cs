@@ -589,7 +589,7 @@ public static class Handlers
 	// Their goals: a top-up (fee in cents), levels to pass, gold draws, a hero to buy, a hero to level to its top level.
 	const int ChargeFee = 3000, PassStart = 1, PassEnd = 5, DrawNum = 10, SignHero = 201, UpgradeHero = 200;
 
-	static int TopLevel(int hero) => Tables.Get("HeroLevel").Where(x => x.I("hero_id") == hero).Select(x => x.I("level")).DefaultIfEmpty(1).Max();
+	internal static int TopLevel(int hero) => Tables.Get("HeroLevel").Where(x => x.I("hero_id") == hero).Select(x => x.I("level")).DefaultIfEmpty(1).Max();
 
 	// Progress since the activity's start: the fee of the orders paid since then, and the gold draws made since then.
 	static int UserFee(ActivityRecord a) => S.orders.Where(o => o.paid && o.paidTime >= a.startTime).Sum(o => Tables.Find("Shop", "id", o.itemId)?.Props("cost").FirstOrDefault()?.count ?? 0);

@@ -239,7 +239,7 @@ public static class Server
 			if (order.itemId == 600 && order.heroId > 0)
 			{
 				if (!S.heroes.ContainsKey(order.heroId)) S.heroes[order.heroId] = new HeroRecord();
-				S.heroes[order.heroId].level = Tables.Get("HeroLevel").Where(x => x.I("hero_id") == order.heroId).Select(x => x.I("level")).DefaultIfEmpty(1).Max();
+				S.heroes[order.heroId].level = Handlers.TopLevel(order.heroId);
 			}
 			MemoryStream o = new MemoryStream();
 			Serializer.Serialize(o, push);

@@ -28,6 +28,8 @@ public class AssetManager : MonoBehaviour
 
 	int loadedFiles;
 
+	bool loadFailed;
+
 	#endregion
 
 	#region 方法
@@ -81,7 +83,7 @@ public class AssetManager : MonoBehaviour
 
 			List<string> needUnpacking = new List<string> ();
 			if (!string.IsNullOrEmpty (fileList)) {
-				string[] assets = fileList.Split ('\n');
+				string[] assets = fileList.Split (new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
 				for (int i = 0, imax = assets.Length; i < imax; i++) {
 					string[] keyvalue = assets [i].Split ('|');
 					string localName = keyvalue [0];
@@ -96,13 +98,14 @@ public class AssetManager : MonoBehaviour
 
 			//强制将已经解包的文件刷新到磁盘		
 			yield return StartCoroutine(LoadAssetFromAssetList(Util.StreamingAssetPath,needUnpacking,()=>{
-				FileManager.SaveStream (Util.DataPath + "/" + assetList, fileList_buffer);
+				if (!loadFailed)
+					FileManager.SaveStream (Util.DataPath + "/" + assetList, fileList_buffer);
 				Debug.Log("解包完成!");
 			}));		
 		} else {
 			string fileList = FileManager.ReadFile (Util.DataPath + "/" + assetList);
 			if (!string.IsNullOrEmpty (fileList)) {
-				string[] assets = fileList.Split ('\n');
+				string[] assets = fileList.Split (new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
 				for (int i = 0, imax = assets.Length; i < imax; i++) {
 					string[] keyvalue = assets [i].Split ('|');
 					string localName = keyvalue [0];
@@ -127,7 +130,7 @@ public class AssetManager : MonoBehaviour
 
 			List<string> needUpdates = new List<string> ();
 			if (!string.IsNullOrEmpty(fileList)) {				
-				string[] assets = fileList.Split('\n');
+				string[] assets = fileList.Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
 				for (int i = 0,imax = assets.Length; i < imax; i++) {
 					string[] keyvalue = assets[i].Split('|');
 					string localName = keyvalue[0];
@@ -157,8 +160,9 @@ public class AssetManager : MonoBehaviour
 				}
 			}
 			yield return StartCoroutine (LoadAssetFromAssetList (assetServer,needUpdates,()=>{
-				//更新完成则直接刷新assetList，未完成也直接刷新		
-				FileManager.SaveStream (Util.DataPath + "/" + AssetManager.assetList, fileList_buffer);
+				//更新完成则直接刷新assetList，有文件下载失败则不刷新		
+				if (!loadFailed)
+					FileManager.SaveStream (Util.DataPath + "/" + AssetManager.assetList, fileList_buffer);
 				SetUpdateStatus (updateAssetStatus.finished);
 				// 更新完成回调
 				if (onUpdateFinshed != null) {
@@ -176,6 +180,7 @@ public class AssetManager : MonoBehaviour
 
 	IEnumerator LoadAssetFromAssetList(string sourcePath, List<string> updateList, Action onFinished = null) {
 		loadedFiles = 0;
+		loadFailed = false;
 		totalFiles = updateList.Count;
 		for (int i = 0, imax = updateList.Count; i < imax; i++) {
 			string relativePath = updateList [i];
@@ -188,7 +193,10 @@ public class AssetManager : MonoBehaviour
 			}
 			//解包或更新到persistance
 			yield return StartCoroutine (LoadAsset (readPath, (www) => {
-				FileManager.SaveStream (savePath, www.bytes);
+				if (!string.IsNullOrEmpty(www.error))
+					loadFailed = true;
+				else
+					FileManager.SaveStream (savePath, www.bytes);
 				loadedFiles++;
 			}));
 		}

@@ -15,12 +15,23 @@ public class AutoDestroy : MonoBehaviour
 
 	private ParticleSystem particle;
 
+	private float startTime;
+
+	private void Awake()
+	{
+		this.startTime = this.time;
+	}
+
 	private void OnEnable()
 	{
 		this.particle = base.GetComponent<ParticleSystem>();
 		if (this.particle != null)
 		{
 			this.time = this.particle.main.duration;
+		}
+		else
+		{
+			this.time = this.startTime;
 		}
 	}
 

@@ -28,13 +28,17 @@ public class ButtonEffect : MonoBehaviour
     private Tweener tweener;
 
     /// <summary>
-    /// Builds the hierarchy once, for the type set at that moment. Square and Hexagon parent the
+    /// Builds the hierarchy for the type set at that moment, reusing the effect and rotateCenter
+    /// once they exist. Square and Hexagon parent the
     /// effect straight under this transform. Only Circle creates rotateCenter and puts the effect
     /// on an arm under it.
     /// </summary>
     private void Assemble()
     {
-        effectTrans = Effect.GetEffectObj("UI_ButtonLoop").transform;
+        if (effectTrans == null)
+        {
+            effectTrans = Effect.GetEffectObj("UI_ButtonLoop").transform;
+        }
 
         if (type == EffectType.Square)
         {
@@ -48,9 +52,12 @@ public class ButtonEffect : MonoBehaviour
         }
         else
         {
-            GameObject rotate_center_obj = new GameObject();
-            rotate_center_obj.name = "rotateCenter";
-            rotateCenter = rotate_center_obj.transform;
+            if (rotateCenter == null)
+            {
+                GameObject rotate_center_obj = new GameObject();
+                rotate_center_obj.name = "rotateCenter";
+                rotateCenter = rotate_center_obj.transform;
+            }
             rotateCenter.SetParent(transform);
             rotateCenter.localScale = Vector3.one;
             // Centre of the square rectangle. With start_pos (30, -45) and size (90, 100) this is
@@ -129,16 +136,13 @@ public class ButtonEffect : MonoBehaviour
 
     public void Play(EffectType playType, Vector2 playSize, Vector3 playPos, float playSpeed, float radius = 50f)
     {
-        if (effectTrans == null)
-        {
-            Assemble();
-        }
-
         type = playType;
         size = playSize;
         start_pos = playPos;
         speed = playSpeed;
         radious = radius;
+
+        Assemble();
 
         TweenKill();
 

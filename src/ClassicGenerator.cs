@@ -76,6 +76,7 @@ public class ClassicGenerator
     {
         ObjectPool.RecoveryAll();
         Reset();
+        all_available_city_id = 4;
     }
 
     void Reset()

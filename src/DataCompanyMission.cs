@@ -38,11 +38,14 @@ public static class DataCompanyMission
             herosInMission = new Dictionary<int, int>();
         }
         herosInMission.Clear();
-        // While the tutorial mission is active it takes the place of the first server mission, so
-        // the list must not be empty here.
+        // While the tutorial mission is active it takes the place of the first server mission, or
+        // is added when the server list is empty.
         if (bFalsMission)
         {
-            resp.companyMissionStatus[0] = FalseMission;
+            if (resp.companyMissionStatus.Count > 0)
+                resp.companyMissionStatus[0] = FalseMission;
+            else
+                resp.companyMissionStatus.Add(FalseMission);
         }
         missions = resp.companyMissionStatus;
         for (int i = 0, cnt = missions.Count; i < cnt; i++)

@@ -30,9 +30,9 @@ public class DataLevel
         unLockAll = DataHelper.LoadBool("unLockAllLv", false);
         this.cityID = cityID;
         leveList = levels;
-        // levels[0] is read before the Count check below, so an empty list throws here instead of
-        // returning early.
-        ishard = (byte)(levels[0].isHard ? 1 : 0); 
+        // levels[0] is read only when the list has entries, so an empty list reaches the early
+        // return below.
+        ishard = (byte)(levels.Count > 0 && levels[0].isHard ? 1 : 0); 
   
         if (leveList.Count < 1)
         {
@@ -143,11 +143,11 @@ public class DataLevel
             for (int i = 0; i < resp.userPassList.Count; i++)
             { 
                 // An entry is applied only when passId % 100 - 1 equals its list position. For
-                // example, passId 305 at index 4 matches. Later matching entries read
-                // userPassList[incr], so the read can lag i once an entry has been skipped.
+                // example, passId 305 at index 4 matches. Each matching entry supplies its own
+                // star count.
                 if (resp.userPassList[i].passId % 100 - 1 == i)
                 { 
-                    leveList[i].star = resp.userPassList[incr].starCount;
+                    leveList[i].star = resp.userPassList[i].starCount;
                     incr++;
                     totleStar += leveList[i].star;
                     // targetLevID ends as the highest matched position plus one. For example,

@@ -73,6 +73,7 @@ public class DataRank
         if (www.error != null)
         {
             Debug.Log("Err:" + www.error);
+            _onRankData(pvpRankerData);
         }
         else
         {
@@ -82,12 +83,13 @@ public class DataRank
             Hashtable levelData = (Hashtable)json["data"];
             ArrayList result = (ArrayList)levelData["result"];
             Debug.Log("arr len=" + result.Count);
-            // The array is reused when the length matches. Skipped entries leave trailing slots
-            // holding earlier rankers or null, so readers must handle stale or null slots.
+            // The array is reused when the length matches and is cleared first. Skipped entries leave
+            // trailing slots holding null, so readers must handle null slots.
             if (pvpRankerData == null || pvpRankerData.Length != result.Count)
             {
                 pvpRankerData = new PVPRanker[result.Count];
             }
+            Array.Clear(pvpRankerData, 0, pvpRankerData.Length);
             int total = 0;
             pvpRankerMe = null;
             for (int i = 0; i < result.Count; i++)
@@ -154,8 +156,8 @@ public class DataRank
                     pvpRankerMe.rank = 1000;
                 }
             }
-            // Runs only when the first request succeeds; after an error the callback is never
-            // invoked.
+            // Runs when the first request succeeds; after an error the callback is invoked with the
+            // existing data.
             _onRankData(pvpRankerData);
         }
     }

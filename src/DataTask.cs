@@ -225,7 +225,7 @@ public class DataTask
         {
             talkInfo.finished = true;
             //清除缓存数据
-            DataHelper.DeleteData(key);
+            DataHelper.DeleteData("missionTalk");
             talkInfo = null;
             return;
         }

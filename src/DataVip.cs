@@ -95,10 +95,10 @@ public static class DataVip
             info = vipInfos.FindLast(c => c.require_exp <= DataCompany.vipScore);
         curVipInfo.exp = DataCompany.vipScore;
         curVipInfo.vipInfo = info;
-        // The callback runs before the analytics call. If no level matched, info.level throws
-        // after the caller has already been notified.
+        // The callback runs before the analytics call. If no level matched, the analytics call
+        // is skipped.
         if (callBack != null) { callBack(); }
-        GameAnalytics.VIP(info.level);
+        if (info != null) GameAnalytics.VIP(info.level);
     }
 
     public class VIP
@@ -168,7 +168,7 @@ public static class DataVip
                 bool haveReceive = false;
                 // Levels 1 up to the current level are checked, so level 0 is never counted as
                 // having a reward to claim.
-                for (int i = 1, max = curVipInfo.vipInfo.level; i <= max; i++)
+                for (int i = 1, max = curVipInfo.vipInfo != null ? curVipInfo.vipInfo.level : 0; i <= max; i++)
                 {
                     if (!TookVipRewardsLevels.ContainsKey(i) || TookVipRewardsLevels[i] == 0)
                     {

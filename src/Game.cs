@@ -94,6 +94,7 @@ public class Game
 	{
 		Debug.LogWarning("value:"+value);
 		InGame = value;
+		if (!value) isPaused = false;
 	}
 
     public static void LevelHardUP()

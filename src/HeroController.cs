@@ -498,7 +498,7 @@ public class HeroController : MonoBehaviour
                         }
                     }
                 }
-                else if (hit.collider.transform.parent.name.Contains("brick"))
+                else if (hit.collider.name.Contains("brick") || (hit.collider.transform.parent != null && hit.collider.transform.parent.name.Contains("brick")))
                 {
                     // Bricks are a raised surface, so the hero lands 1.8 above the brick's origin
                     // instead of 0.2.

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using System.Linq;
+using System.Globalization;
 using UnityEngine;
 
 public class LevelFileManager
@@ -49,11 +50,15 @@ public class LevelFileManager
 		{
 			if (onlyHead)
 			{
+				if (arr[0] > city_id * 100 + 10)
+				{
+					return -1;
+				}
 				int temp = 0;
 				do
 				{
 					// Tries until it gets an id no higher than city_id*100+10; e.g. city 3 accepts
-					// 300..310. If no such id exists, this loop never ends.
+					// 300..310. If no such id exists, -1 is returned before the loop.
 					temp = arr[UnityEngine.Random.Range(0, arr.Length)];
 				} while (temp > city_id * 100 + 10);
 				return temp;
@@ -129,7 +134,7 @@ public class LevelFileManager
             {
                 string[] infos = famous[i].ToString().Split('&');
                 // Path entries are "x&y&z" strings.
-                rPath[i] = new Vector3(float.Parse(infos[0]), float.Parse(infos[1]), float.Parse(infos[2]));
+                rPath[i] = new Vector3(float.Parse(infos[0], CultureInfo.InvariantCulture), float.Parse(infos[1], CultureInfo.InvariantCulture), float.Parse(infos[2], CultureInfo.InvariantCulture));
             }
         }
 
@@ -141,7 +146,7 @@ public class LevelFileManager
             for (int i = 0; i < famous.Count; i++)
             {
                 string[] infos = famous[i].ToString().Split('&');
-                rdPath[i] = new Vector3(float.Parse(infos[0]), float.Parse(infos[1]), float.Parse(infos[2]));
+                rdPath[i] = new Vector3(float.Parse(infos[0], CultureInfo.InvariantCulture), float.Parse(infos[1], CultureInfo.InvariantCulture), float.Parse(infos[2], CultureInfo.InvariantCulture));
             }
         }
 
@@ -154,9 +159,9 @@ public class LevelFileManager
             // Obstacle entries are "name&lane&z&y&angle"; note that index 2 is Z and index 3 is Y.
             string[] infos = famous[i].ToString().Split('&');
             string itemName = infos[0];
-            float itemLane = float.Parse(infos[1]);
-            float itemY = float.Parse(infos[3]);
-            float itemZ = float.Parse(infos[2]);
+            float itemLane = float.Parse(infos[1], CultureInfo.InvariantCulture);
+            float itemY = float.Parse(infos[3], CultureInfo.InvariantCulture);
+            float itemZ = float.Parse(infos[2], CultureInfo.InvariantCulture);
             int itemAngle = int.Parse(infos[4]);
 
             // Checked in order with Contains, so a name matching several patterns takes the first

@@ -106,8 +106,8 @@ public class LevelFragment
 		for (int i = 0; i < famous.Count; i++)
 		{
 			string[] infos = famous[i].ToString().Split('&');
-			// Lane is parsed as int here, unlike LevelFileManager, so fractional lanes throw.
-			obsArr[i] = new Obs(infos[0], int.Parse(infos[1]), float.Parse(infos[2]), float.Parse(infos[3]),int.Parse(infos[4]));
+			// Lane is parsed as float here, as in LevelFileManager, so fractional lanes are accepted.
+			obsArr[i] = new Obs(infos[0], float.Parse(infos[1]), float.Parse(infos[2]), float.Parse(infos[3]),int.Parse(infos[4]));
 		}
 		return obsArr;
 	}

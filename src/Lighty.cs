@@ -25,7 +25,8 @@ public class Lighty : Hero
     {
         curTime = skillValue;
         Debug.Log("skillValue:" + curTime);
-        // Counts the cooldown down one frame at a time; a skillValue of 0 or less ends it at once.
+        // Counts the cooldown down one frame at a time; a skillValue of 0 or less waits a single frame.
+        if (curTime <= 0) yield return 1;
         while (curTime > 0)
         {
             curTime -= Time.deltaTime;

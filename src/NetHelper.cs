@@ -267,7 +267,7 @@ public class NetHelper:MonoBehaviour
 
 		float startTime = Time.time;
 		// Retries once per second for at most pollingOverTime seconds; on timeout the response
-		// callback is never called and the ring may stay shown.
+		// callback is never called and the ring is hidden.
 		while (Time.time - startTime <= pollingOverTime)
 		{
 			K result = default(K);
@@ -287,6 +287,7 @@ public class NetHelper:MonoBehaviour
 			ViewWidget.ShowRing(true,null);
 			yield return new WaitForSeconds(1);
 		}
+		ViewWidget.ShowRing(false,null);
 	}
 	/// <summary>
 	/// 请求游戏公告

@@ -56,9 +56,9 @@ public class PropGroup : Unit
 			transform.Find ("root").DOLocalMoveX (-0.4f, 0.4f);
 			transform.Find ("root2").DOLocalMoveX (0.4f, 0.4f);
 			var tf = transform.Find ("root");
-			tf.DOLocalMoveY (tf.localPosition.y + 0.1f, 0.2f).SetRelative (true).SetLoops (2, LoopType.Yoyo).SetDelay (0.2f);
+			tf.DOLocalMoveY (0.1f, 0.2f).SetRelative (true).SetLoops (2, LoopType.Yoyo).SetDelay (0.2f);
 			tf = transform.Find ("root2");
-			tf.DOLocalMoveY (tf.localPosition.y + 0.1f, 0.2f).SetRelative (true).SetLoops (2, LoopType.Yoyo).SetDelay (0.2f);
+			tf.DOLocalMoveY (0.1f, 0.2f).SetRelative (true).SetLoops (2, LoopType.Yoyo).SetDelay (0.2f);
 		} else {
 			transform.Find ("root").localPosition = new Vector3 (0, 0, 0);
 			transform.Find ("root2").gameObject.SetActive (false);
@@ -77,7 +77,7 @@ public class PropGroup : Unit
 			transform.Find ("root/rose").gameObject.SetActive (true);
 			transform.Find ("root/star").gameObject.SetActive (false);
 			var tf = transform.Find ("root");
-			tf.DOLocalMoveY (tf.localPosition.y + 0.1f, 0.2f).SetRelative (true).SetLoops (2, LoopType.Yoyo).SetDelay (0.2f);
+			tf.DOLocalMoveY (0.1f, 0.2f).SetRelative (true).SetLoops (2, LoopType.Yoyo).SetDelay (0.2f);
 		} else {
 			transform.Find ("root").localPosition = new Vector3 (0, 0, 0);
 			transform.Find ("root2").gameObject.SetActive (false);

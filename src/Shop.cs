@@ -41,11 +41,13 @@ public class Shop
     if (shopInfo == null)
     {
         ViewMsg.Open("商品不存在", "提示");
+        isHide = false;
         return;
     }
     if (shopInfo.vipLevel > DataVip.curVipInfo.vipInfo.level)
     {
         ViewMsg.Open("当前VIP等级不足", "提示");
+        isHide = false;
         return;
     }
     Debug.Log("buy:"+shopInfo.id+" name:"+shopInfo.name+" pricetype "+shopInfo.priceType);
@@ -72,6 +74,7 @@ public class Shop
 		}else
 		{
           ViewMsg.Open("没有可用的支付方式!请检查设备或联系管理员!", "提示");
+          isHide = false;
 		}
 	  }else if(showtype == 1)//短代
 	  {
@@ -95,6 +98,7 @@ public class Shop
         };
         NetHelper.Request<BuyShopItemReq, BuyShopItemResp>(UriConsts.BUY_SHOP_ITEM, shopItem, BuyShopItemResp);
       }else {
+        isHide = false;
         return ;
       }
     }
@@ -313,15 +317,18 @@ public class Shop
 			CreateOrder(ShopId,false,null);
 		  }else{
             ViewMsg.Open("订单支付失败", "提示");
+            isHide = false;
 		  }
 		}else{
           ViewMsg.Open("订单支付失败", "提示");
+          isHide = false;
 		}
         break;
       }
     case 3://native 支付取消
       {
         ViewMsg.Open("订单支付取消", "提示");
+        isHide = false;
         break;
       }
     default:
@@ -365,7 +372,8 @@ public class Shop
       // Notify callbacks run before the goods are granted, and each is removed after it runs, so
       // it fires at most once per order.
       DispatchDeliverNotify(notify.notifyId);
-      GameAnalytics.Buy(notify.goods[0].propId,1);
+      if (notify.goods.Count > 0)
+        GameAnalytics.Buy(notify.goods[0].propId,1);
 	  string orderId = notify.notifyId;
 	  if(!isHide && notify.goods.Count > 0)
 	  {
@@ -377,6 +385,7 @@ public class Shop
 	  {
         DataProp.GetPropInfo();
 	  }
+	  isHide = false;
       // Recording the order here makes later success results for the same order skip
       // re-verification in PayResult.
       if (!ordersDelivered.ContainsKey(notify.notifyId))
@@ -393,7 +402,9 @@ public class Shop
         SaveVerifyOrders();		
       }
     }else{
-     GameAnalytics.Buy(notify.goods[0].propId,3);
+     isHide = false;
+     if (notify.goods.Count > 0)
+       GameAnalytics.Buy(notify.goods[0].propId,3);
       //remove verifyOrders
       int index = verifyOrders.FindIndex(c => c.orderId.Equals(notify.notifyId));
       if (index >= 0)

@@ -10,8 +10,8 @@ public class Singleton<T> : MonoBehaviour where T: MonoBehaviour
     public static T Instance
     {
         get{
-            // The flag is shared per T and set by any instance's OnDestroy. After one instance is
-            // destroyed, Instance returns null for the rest of the run.
+            // The flag is shared per T and set when the application quits. From then on,
+            // Instance returns null.
             if(applicationIsQuitting)
             {
                 return null;    
@@ -43,6 +43,14 @@ public class Singleton<T> : MonoBehaviour where T: MonoBehaviour
     }
 
     public void OnDestroy()
+    {
+        if(_instance == this)
+        {
+            _instance = null;
+        }
+    }
+
+    private void OnApplicationQuit()
     {
         applicationIsQuitting=true;
     }

@@ -33,8 +33,8 @@ public class SoundManage : MonoBehaviour {
 			SetBGMMute(true);
 		}
 		else if(mode == 1) { //音频
-			SetSoundMute(false);
-			SetBGMMute(false);
+			SetSoundMute(audioSound.mute);
+			SetBGMMute(audioBGM.mute);
 		}
 		
 		PlayLoading();

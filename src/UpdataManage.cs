@@ -22,11 +22,9 @@ public class UpdataManage : MonoBehaviour
     public static void checkForceUpdate()
     {
 		string channel = DataAppInfo.channelId;
-		// The version needs at least three dot-separated parts. "1.2.3" becomes 123 before the
-		// numeric comparison.
+		// The version needs at least three dot-separated parts. The parts are compared one by one
+		// as numbers.
 		string version = DataAppInfo.appVersion;
-        //将版本号转换成三位数
-        version = version.Split('.')[0] + version.Split('.')[1] + version.Split('.')[2];
 
         string force =  DataHelper.ReadFile("ForceUpdate");
         
@@ -38,12 +36,10 @@ public class UpdataManage : MonoBehaviour
             string channelId = item["channel"].ToString();
             string versionMin = item["versionMin"].ToString();
             string updateUrl = item["url"].ToString();
-            //将版本号转换成三位数
-            versionMin = versionMin.Split('.')[0] + versionMin.Split('.')[1] + versionMin.Split('.')[2];
 
             // A version equal to versionMin also forces the update. Each matching entry opens its
             // own dialog.
-            if (channel == channelId && Int32.Parse(version) <= Int32.Parse(versionMin))
+            if (channel == channelId && CompareVersion(version, versionMin) <= 0)
             {
                 //进行强制更新
                 bForceUpdate = true;
@@ -61,5 +57,18 @@ public class UpdataManage : MonoBehaviour
                 }));
             }
         }
+    }
+
+    private static int CompareVersion(string a, string b)
+    {
+        string[] pa = a.Split('.');
+        string[] pb = b.Split('.');
+        for (int k = 0; k < 3; ++k)
+        {
+            int c = Int32.Parse(pa[k]).CompareTo(Int32.Parse(pb[k]));
+            if (c != 0)
+                return c;
+        }
+        return 0;
     }
 }

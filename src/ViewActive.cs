@@ -220,11 +220,10 @@ public class ViewActive : View
     private void onClickBtnGetMission()
     {
         var obj = EventSystem.current.currentSelectedGameObject;
-        // The row's sibling index is used as an index into the full DataTask.missions list, which
-        // still includes type-17 missions. The row list excludes them, so this only lines up when
-        // no type-17 mission comes before the row's mission.
+        // The row's sibling index is used as an index into the mission list without type-17
+        // missions, which is the same list the rows are built from.
         int missionIndex = obj.transform.parent.GetSiblingIndex();
-        MissionInfo info = DataTask.missions[missionIndex].missionInfo;
+        MissionInfo info = DataTask.missions.FindAll((MissionStatus c) => { return !(c.missionInfo.missionType == 17); })[missionIndex].missionInfo;
         Debug.Log("MissionType " + info.missionType);
         switch (info.missionType)
         {
@@ -310,8 +309,8 @@ public class ViewActive : View
     {
         int missionIndex = obj.transform.GetSiblingIndex();
         // Same index mapping as onClickBtnGetMission: the sibling index is taken against the
-        // unfiltered mission list.
-        MissionInfo info = DataTask.missions[missionIndex].missionInfo;
+        // mission list without type-17 missions.
+        MissionInfo info = DataTask.missions.FindAll((MissionStatus c) => { return !(c.missionInfo.missionType == 17); })[missionIndex].missionInfo;
         Prop[] rewards = new Prop[info.rewards.Count];
         for (int i = 0, length = rewards.Length; i < length; i++)
         {

@@ -159,8 +159,8 @@ public class ViewAward : View
         // before.
         content.transform.DOScale(1, 0.2f).SetEase(this.ICurve).SetUpdate(true);
 
-        // One prop, or an empty array, goes to ShowOne, which reads propArr[0].
-        if (propArr.Length < 2)
+        // One prop goes to ShowOne, which reads propArr[0].
+        if (propArr.Length == 1)
         {
             ShowOne();
         }

@@ -449,6 +449,7 @@ public class ViewCity : View
 
 		sequence_passBag = DOTween.Sequence();
 		sequence_passBag.Append(recTransPssBag.DOPunchRotation(new Vector3(0, 0, 10), 0.5f, 10, 1).SetDelay(2f)).SetLoops(-1, LoopType.Restart);
+		tweens.Add(sequence_passBag);
 
 		btn_readyfight.transform.parent.gameObject.SetActive(!(DataHelper.LoadInt(0 + "-" + 0 + "-TargetLevID", -1) < 4 && !(DataCompany.level > 1)));
 		btn_readyfightBlack.transform.parent.gameObject.SetActive(!(DataHelper.LoadInt(0 + "-" + 0 + "-TargetLevID", -1) < 4 && !(DataCompany.level > 1)));

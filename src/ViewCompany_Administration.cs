@@ -274,12 +274,15 @@ public class ViewCompany_Administration : View
                 return;
             }
 
-            DataProp.PropEnough(cost[i].id, cost[i].num,
+            if (!DataProp.PropEnough(cost[i].id, cost[i].num,
                 () =>
                 {
                     ViewMsg.Open(cost[i].name + "不足!", "提示", null, 36, TextAnchor.MiddleCenter);
                 }
-                );
+                ))
+            {
+                return;
+            }
         }
 
         // On success the upgrade effect is switched on and played, and the data is fetched again

@@ -167,6 +167,7 @@ public class ViewCompany_Artist : View
 
         // 设置选中的艺人
         Instance.onSelectHeroItem(0);
+        Instance.FillHeroData();
     }
 
     /// <summary>
@@ -182,6 +183,7 @@ public class ViewCompany_Artist : View
         int index = Instance.heroList.FindIndex(c => c == heroId);
         index = index < 0 ? 0 : index;
         Instance.onSelectHeroItem(index);
+        Instance.FillHeroData();
     }
 
     void ReGetHeroInfos()
@@ -427,6 +429,7 @@ public class ViewCompany_Artist : View
         else
         {
             Trans_sign.gameObject.SetActive(false);        // 签名区域
+            content.Find("center/sign206").gameObject.SetActive(false);
             icon_unSigned.gameObject.SetActive(false);     // 签名图标
             btn_upgrade.enabled = true;                    // 打开升级按钮
             btn_upgrade.image.color = new Color(1f, 1f, 1f);

@@ -162,16 +162,17 @@ public class ViewDraw : View
             }
             child.localPosition = pos;
 
-            // pools must hold at least sixteen entries. A null prop is logged but its fields are
-            // still read just after.
+            // pools must hold at least sixteen entries. A null prop is logged and its slot keeps
+            // the template content.
             Prop prop = pools[i].prop;
             if (prop == null) {
                 Debug.Log("prop null i:" + i);
             }
-
-            child.Find("icon").GetComponent<Image>().sprite = GameRes.GetIcon(prop.id);
-            child.Find("txt_name").GetComponent<Text>().text = prop.name;
-            child.Find("txt_num").GetComponent<Text>().text = prop.num.ToString();
+            else {
+                child.Find("icon").GetComponent<Image>().sprite = GameRes.GetIcon(prop.id);
+                child.Find("txt_name").GetComponent<Text>().text = prop.name;
+                child.Find("txt_num").GetComponent<Text>().text = prop.num.ToString();
+            }
 
             // Only the selected_mark of each slot is cached, so list index i is slot i in the
             // clockwise order the roll follows.
@@ -328,7 +329,8 @@ public class ViewDraw : View
                     }
                 }
                 else {
-                    bCountSec = true;
+                    bCountSec = false;
+                    txt_lefttime.text = "今日免费次数已用完";
                     btn_cardDraw1.transform.Find("up/txt_cost").GetComponent<Text>().text = string.Format("消耗{0}张夺宝券", DataDraw.DrawFee_Card_one);
                     btn_cardDraw1.transform.Find("down/txt_cost").GetComponent<Text>().text = string.Format("消耗{0}张夺宝券", DataDraw.DrawFee_Card_one);
                 }
@@ -525,18 +527,21 @@ public class ViewDraw : View
             switch (drawType) {
                 case DrawType.gold:
                     // The reward slot is found by matching the first reward's prop id and count
-                    // against the pool. With no match FindIndex returns -1; the stop coroutine
-                    // then waits for a rollIndex it can never reach.
-                    a = DataDraw.rewardsPool_gold.FindIndex(c => c.prop.id == DataDraw.rewards[0].propId && c.prop.num == DataDraw.rewards[0].count);
+                    // against the pool. With no match FindIndex returns -1, which is then treated
+                    // as slot 0.
+                    a = DataDraw.rewardsPool_gold.FindIndex(c => c.prop != null && c.prop.id == DataDraw.rewards[0].propId && c.prop.num == DataDraw.rewards[0].count);
                     break;
                 case DrawType.diamond:
-                    a = DataDraw.rewardsPool_card.FindIndex(c => c.prop.id == DataDraw.rewards[0].propId && c.prop.num == DataDraw.rewards[0].count);
+                    a = DataDraw.rewardsPool_card.FindIndex(c => c.prop != null && c.prop.id == DataDraw.rewards[0].propId && c.prop.num == DataDraw.rewards[0].count);
                     break;
                 default:
                     // DrawType has only two values, so this branch is not reached by the shown
                     // code.
                     a = UnityEngine.Random.Range(0, rewards_current.Count);
                     break;
+            }
+            if (a < 0) {
+                a = 0;
             }
         }
 

@@ -288,6 +288,7 @@ public class ViewFallBack : View
         else
         {
             GameObject obj = Instantiate(activityPages[type].page.gameObject, activityPages[type].page.parent);
+            obj.transform.Find("btn_exit").GetComponent<Button>().onClick.AddListener(OnClickBtnExit);
             result = new ActivityPage { page = obj.transform, isCompleted = false, pageType = type };
         }
 

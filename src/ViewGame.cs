@@ -323,6 +323,8 @@ public class ViewGame : View
 		HideGoalPanel (true);
 
         ResetCD();
+        if(coolRunner != null) { CoroutineRunner.StopRunner(coolRunner); }
+        coolRunner = CoroutineRunner.StartCoroutineRunner(RefreshCoolLoop());
 	}
     public static void ResetCD()
     {

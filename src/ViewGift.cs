@@ -579,7 +579,11 @@ public class ViewGift : View
         // When isBlack("Gift") is true, the button reads as a claim, the alternate price text is
         // shown and the exit button is faded.
         bool isB = BlackPackageManage.isBlack("Gift");
-        curTrans.Find("btn_reward/Text").GetComponent<Text>().text = isB ? "领取" : "购买";
+        var rewardText = curTrans.Find("btn_reward/Text");
+        if (rewardText != null)
+        {
+            rewardText.GetComponent<Text>().text = isB ? "领取" : "购买";
+        }
         if (curTrans.Find("txt_price_black") != null)
         {
             curTrans.Find("txt_price_black").gameObject.SetActive(isB);

@@ -88,8 +88,8 @@ public class ViewNotice : View
 				serverId = serverId,
 				content = content,
 				extInfo = extInfo,
-				startTime = string.IsNullOrEmpty(startTime) ? new DateTime() : DateTime.ParseExact(startTime, "yyyy-MM-dd HH:mm:ss", CultureInfo.CurrentCulture),
-				endTime = string.IsNullOrEmpty(endTime) ? new DateTime() : DateTime.ParseExact(endTime, "yyyy-MM-dd HH:mm:ss", CultureInfo.CurrentCulture)
+				startTime = string.IsNullOrEmpty(startTime) ? new DateTime() : DateTime.ParseExact(startTime, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture),
+				endTime = string.IsNullOrEmpty(endTime) ? new DateTime() : DateTime.ParseExact(endTime, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture)
 			};
 
 			notices.Add(noticeItem); 

@@ -259,6 +259,7 @@ public class ViewResult : View
 
         levelLabel.gameObject.SetActive(true);
         levelLabel.text = DataScene.CurrentLevel.name;
+        scoreLabel.gameObject.SetActive(true);
         scoreLabel.text = "0";
         // The score counts up from 0 over 2 s with numeral scrambling while the label shrinks from
         // 3x to normal size.

@@ -126,10 +126,10 @@ public class ViewSign : View
                 page = grid_sign.transform.GetChild(i);
             }
             page.gameObject.SetActive(true);
-            for (int j = 0, jLen = page.childCount; j < jLen; j++)
+            for (int j = 0, jLen = page.childCount; j < jLen && i * pageSize + j < signItems.Length; j++)
             {
-                // Every page is filled with pageSize items, so the day count must be a multiple of
-                // pageSize or this index runs past signItems.
+                // Every page is filled with up to pageSize items; the last page stops at the day
+                // count.
                 signItems[i * pageSize + j] = page.GetChild(j);
                 Button btn_resign = signItems[i * pageSize + j].Find("bg_btn").GetComponent<Button>();
                 btn_resign.onClick.AddListener(onClickBtnReSign);
@@ -149,10 +149,9 @@ public class ViewSign : View
             points[i] = page_point;
         }
 
-        // Starts at the page count but compares against the day count, which is larger when a page
-        // holds more than one day. Page 0 is hidden and not destroyed, so it can still serve as a
-        // template.
-        for (int i = grid_sign.transform.childCount - 1; i >= temp.Count; i--)
+        // Removes the pages beyond the page count. Page 0 is hidden and not destroyed, so it can
+        // still serve as a template.
+        for (int i = grid_sign.transform.childCount - 1; i >= arr_count; i--)
         {
             if (i == 0)
             {

@@ -107,6 +107,7 @@ public class ViewStationPanel : View
     /// </summary>
     static void InitAndCachePoints()
     {
+		points.Clear();
 		var go  = scrollContent.transform.GetChild(0).gameObject;
 		points.Add(go.transform);
         //克隆9个点

@@ -287,9 +287,8 @@ public class ViewVIP : View {
 		///显示领取按钮
 		if (curVipInfo.level >= curVIPLevel)
 		{
-			// Only the presence of the key counts here, unlike the red-point check that also
-			// treats a value of 0 as not taken.
-			bool got_Reward = DataVip.TookVipRewardsLevels.ContainsKey(curVIPLevel);
+			// Like the red-point check, an entry with the value 0 counts as not taken.
+			bool got_Reward = DataVip.TookVipRewardsLevels.ContainsKey(curVIPLevel) && DataVip.TookVipRewardsLevels[curVIPLevel] != 0;
 			if (!got_Reward)
 			{
 				btn_reward.enabled = true;
@@ -331,7 +330,7 @@ public class ViewVIP : View {
 	{
 		// Repeats the button-state check so a click cannot claim an unreached or already-taken
 		// level; on success the level info is fetched again to refresh the view.
-		if (DataVip.curVipInfo.vipInfo.level >= curVIPLevel && !DataVip.TookVipRewardsLevels.ContainsKey(curVIPLevel))
+		if (DataVip.curVipInfo.vipInfo.level >= curVIPLevel && (!DataVip.TookVipRewardsLevels.ContainsKey(curVIPLevel) || DataVip.TookVipRewardsLevels[curVIPLevel] == 0))
 		{
 			DataVip.TakeVIPRewards(curVIPLevel, GetVIPLevelInfos);
 		}

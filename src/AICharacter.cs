@@ -103,7 +103,7 @@ public class AICharacter : MonoBehaviour
         {
             // On this obstacle the runner is lifted onto its top by probing downward in 0.1 steps
             // until the first hit.
-            if (hit.collider.transform.parent.name.Contains("obs_228"))
+            if (hit.collider.transform.parent != null && hit.collider.transform.parent.name.Contains("obs_228"))
             {
                 for (int i = 0; i < 15; i++)
                 {

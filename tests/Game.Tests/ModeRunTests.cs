@@ -219,15 +219,15 @@ public class ModeRunTests
 	[Fact]
 	public void TheTeamRunsInTheOrderChosenAndTheRunEndsWithTheLastHero()
 	{
-		using GameRun game = Player(1, 201);
-		string o = game.Play(Seq(GameRun.ToHome, ToEndless, new[] { Hero(200), Hero(201), Hero(200), RelayStart, "wait 240",
+		using GameRun game = Player(1, 208);
+		string o = game.Play(Seq(GameRun.ToHome, ToEndless, new[] { Hero(200), Hero(208), Hero(200), RelayStart, "wait 240",
 			ReviveClose, "wait 4", "show" }));
-		// 201 first, 200 on 201's fall; one result, after the second.
+		// 208 (whose skill restarts each frame) first, 200 on 208's fall; one result, after the second.
 		string[] relays = Regex.Matches(game.Errors, @"HeroRelay:(\d+)").Select(m => m.Groups[1].Value).ToArray();
-		Assert.Equal(new[] { "201", "200" }, relays);
+		Assert.Equal(new[] { "208", "200" }, relays);
 		Assert.Single(Regex.Matches(o, "inifinity/finish.do"));
 		Assert.Contains(ResultScore, o);
-		Assert.Contains("\"TeamRelayHeros\":\"201 200\"", File.ReadAllText(Path.Combine(game.DataDir, "PlayerPrefs.json")));
+		Assert.Contains("\"TeamRelayHeros\":\"208 200\"", File.ReadAllText(Path.Combine(game.DataDir, "PlayerPrefs.json")));
 		Assert.DoesNotContain("Exception", game.Errors);
 	}
 

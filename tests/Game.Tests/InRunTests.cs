@@ -153,9 +153,9 @@ public class InRunTests
 	public void EachHitCostsTheObstacleDamageAHelmetTakesOneAndTheBottleHeals()
 	{
 		using GameRun game = new GameRun();
-		AfterTutorial(game, "/stub/prop?id=103&count=1", "/stub/prop?id=100&count=1");
+		AfterTutorial(game, "/stub/prop?id=103&count=1", "/stub/prop?id=100&count=2");
 		string[] shows = Shows(game.Play(GameRun.With(Endless, "wait 7", "show", "tap ViewRoot/ViewGame/left/powerUp_103",
-			"wait 3.5", "show", "wait 4", "show", "tap ViewRoot/ViewGame/left/powerUp_100", "wait 0.5", "show")));
+			"wait 3.5", "show", "wait 4", "show", "tap ViewRoot/ViewGame/left/powerUp_100", "wait 0.5", "tap ViewRoot/ViewGame/left/powerUp_100", "show")));
 		int before = Hp(shows[0]);
 		Assert.True(before < 300 && (300 - before) % 20 == 0, "hit by obstacles, 20 each: " + before);
 		// The helmet takes the next hit, then it is gone.
@@ -164,7 +164,9 @@ public class InRunTests
 		int after = Hp(shows[2]);
 		Assert.True(after < before && (before - after) % 20 == 0, "hit again after the helmet: " + after);
 		Assert.Equal(System.Math.Min(after + 50, 300), Hp(shows[3]));
-		Assert.Contains("ViewGame/left/powerUp_100/value: 0", shows[3]);
+		// The bottle's button stays off through its cooldown, so the second tap uses none.
+		Assert.Contains("no button at ViewRoot/ViewGame/left/powerUp_100", shows[2]);
+		Assert.Contains("ViewGame/left/powerUp_100/value: 1", shows[3]);
 	}
 
 	[Fact]

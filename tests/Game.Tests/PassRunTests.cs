@@ -68,6 +68,7 @@ public class PassRunTests
 		string result = After(o, "tapped " + Start.Substring(4));
 		Assert.Contains("common/finish.do", result);
 		Assert.Contains("ViewResult/content/levelLabel: 1-1", result);
+		Assert.Matches(@"ViewResult/content/score: [1-9]\d*\n", result);
 		// The coins go to the server's report and come back as the reward.
 		Assert.Contains("ViewResult/content/reward/items/i0/txt_num: 19", result);
 		Assert.Contains("ViewHome/" + Tickets + "19", After(o, "tapped " + Quit.Substring(4)));

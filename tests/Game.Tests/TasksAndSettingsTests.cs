@@ -231,11 +231,12 @@ public class TasksAndSettingsTests
 	{
 		using GameRun game = OpenPlayer();
 		string first = game.Play(GameRun.With(GameRun.ToHome, Settings, "wait 1", "tap ViewRoot/" + Setting + "shake_setting/Toggle",
-			"type ViewRoot/" + Setting + "music_setting/Slider 0.8", "type ViewRoot/" + Setting + "sound_setting/Slider 0.2"));
+			"tap ViewRoot/" + Setting + "music_setting/Toggle", "type ViewRoot/" + Setting + "music_setting/Slider 0.8", "type ViewRoot/" + Setting + "sound_setting/Slider 0.2"));
 		// Turning vibration on vibrates once.
 		Assert.Contains("Vibrate() Call", first);
 		string next = game.Play(GameRun.With(GameRun.ToHome, Settings, "wait 1", "show"));
 		Assert.Contains(Setting + "shake_setting/Toggle: on", next);
+		Assert.Contains(Setting + "music_setting/Toggle: off", next);
 		Assert.Contains(Setting + "music_setting/Slider: 0.8", next);
 		Assert.Contains(Setting + "sound_setting/Slider: 0.2", next);
 	}

@@ -3,7 +3,7 @@ using System;
 using Xunit;
 
 /// <summary>
-/// Artists (jobs 6 and 7: sign, upgrade, one-key full level, talents and skills) and the company (37 to 39: naming and the
+/// Artists (sign, upgrade, one-key full level, talents and skills) and the company (naming and the
 /// hourly income, administration, missions and dispatch), as play/ runs them; then the rules they rest on: upgrade costs,
 /// payment, the company's upgrade requirements and the mission conditions.
 /// </summary>

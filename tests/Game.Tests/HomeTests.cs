@@ -4,8 +4,8 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>Jobs 1, 2, 4 and 5: the title screen's notices, the hot and forced update, the keep-alive with the server's
-/// clock and pushed messages, and the home screen's carousel, red points and locks (job 3, the login, is StartTests').</summary>
+/// <summary>The title screen's notices, the hot and forced update, the keep-alive with the server's
+/// clock and pushed messages, and the home screen's carousel, red points and locks (the login is StartTests').</summary>
 public class HomeTests
 {
 	const string Confirm = "tap ViewRoot/ViewNotice/content/btn_confirm";

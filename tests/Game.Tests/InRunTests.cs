@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// Jobs 18, 19, 20, 22 and 23: a run's controls, coins, power-ups and hits, the pause, the revive, the tutorials and guides,
+/// A run's controls, coins, power-ups and hits, the pause, the revive, the tutorials and guides,
 /// and the PVP island. The first endless run of a new player is the scripted tutorial (level_0, no damage); the later ones
 /// are plain endless runs, where each obstacle hit costs 20 of the hero's 300 stamina.
 /// </summary>

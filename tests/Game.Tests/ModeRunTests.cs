@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// Jobs 12, 13, 14, 16 and 17: rob gold, rob time and the gold-bar race from their map points to their win and loss, and
+/// Rob gold, rob time and the gold-bar race from their map points to their win and loss, and
 /// the endless run with its team relay from the home screen's start button to the result and the finish report, played
 /// as play/ does it. A hero runs 16 m/s and passes z 0 about 2.36 s after the ready view's start tap; a hit costs 20 of
 /// its 300 stamina.

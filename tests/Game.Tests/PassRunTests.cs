@@ -3,8 +3,8 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>Pass mode (job 9), hard mode (10), boss levels (11), the city star chests (15), the result screen and the
-/// finish reports, kept while offline and sent in a batch later (21), played from the home screen as play/ does it.</summary>
+/// <summary>Pass mode, hard mode, boss levels, the city star chests, the result screen and the
+/// finish reports, kept while offline and sent in a batch later, played from the home screen as play/ does it.</summary>
 public class PassRunTests
 {
 	const string PassPoint = "tap ViewRoot/ViewHome/bottom/btn_passPoint";

@@ -3,8 +3,8 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>Gift packs and the remote switches, VIP, the phone-bill monthly, the cards, the lucky draw (jobs 28–32), the
-/// currency bar and challenge tickets, the gift code and the common pop-ups (jobs 40, 42, 43).</summary>
+/// <summary>Gift packs and the remote switches, VIP, the phone-bill monthly, the cards, the lucky draw, the
+/// currency bar and challenge tickets, the gift code and the common pop-ups.</summary>
 public class RewardsTests
 {
 	const string Windmill = "tap ViewRoot/ViewHome/left/btn_windmil";

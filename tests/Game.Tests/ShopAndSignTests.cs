@@ -2,7 +2,7 @@ using static GameRun;
 using Xunit;
 
 /// <summary>
-/// Daily sign-in (job 24), the online-time reward (25), the shop (26) and payment for money (27), as play/ runs them; then
+/// Daily sign-in, the online-time reward, the shop and payment for money, as play/ runs them; then
 /// the rules they rest on: sign days and their costs, the daily pop-up, owned heroes, shortfalls, unpaid orders.
 /// </summary>
 public class ShopAndSignTests

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>The start (jobs 1–5 begin here): from the title screen to the home screen, as play/ does it.</summary>
+/// <summary>The start: from the title screen to the home screen, as play/ does it.</summary>
 public class StartTests
 {
 	[Fact]

@@ -3,8 +3,8 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// Tasks and achievements, rank lists, the opening-days competition and the returning-player activities (jobs 33–36),
-/// settings (41), the back key (44) and the debug tools (45), as play/ runs them.
+/// Tasks and achievements, rank lists, the opening-days competition and the returning-player activities,
+/// settings, the back key and the debug tools, as play/ runs them.
 /// </summary>
 public class TasksAndSettingsTests
 {
@@ -22,7 +22,7 @@ public class TasksAndSettingsTests
 	const string Setting = "ViewSetting/content/";
 	const string AwardOk = "tap ViewRoot/ViewAward/content/btn_get";
 
-	/// <summary>A new player as the debug view leaves one (job 45): every level open and no guide, so that the home
+	/// <summary>A new player as the debug view leaves one: every level open and no guide, so that the home
 	/// screen's buttons all answer.</summary>
 	static GameRun OpenPlayer()
 	{
@@ -33,7 +33,7 @@ public class TasksAndSettingsTests
 	}
 
 
-	// ---- 33: tasks and achievements
+	// ---- tasks and achievements
 
 	[Fact]
 	public void CareerShowsTheAchievementsAndTheDailyTasks()
@@ -77,7 +77,7 @@ public class TasksAndSettingsTests
 		Assert.DoesNotContain("(red point)", end);
 	}
 
-	// ---- 34: rank lists
+	// ---- rank lists
 
 	[Fact]
 	public void RankListShowsEachTypesList()
@@ -111,7 +111,7 @@ public class TasksAndSettingsTests
 		Assert.Contains("ViewRank/currency/content/diamond/label: 30", end);
 	}
 
-	// ---- 35: the opening-days competition
+	// ---- the opening-days competition
 
 	[Fact]
 	public void CompetitionOpensOnTheRunningStageAndItsTopList()
@@ -156,7 +156,7 @@ public class TasksAndSettingsTests
 		Assert.Contains("no button at ViewRoot/ViewHome/left/container1/btn_openService", dayFour);
 	}
 
-	// ---- 36: the returning-player activities
+	// ---- the returning-player activities
 
 	[Fact]
 	public void ActivitiesShowOnlyWhenTheServerRunsOneAndAReachedOneIsRewarded()
@@ -197,7 +197,7 @@ public class TasksAndSettingsTests
 		Assert.Contains(Pages + "prestore/", end);
 	}
 
-	// ---- 41: settings
+	// ---- settings
 
 	[Fact]
 	public void SettingsShowTheSoundAndLocatingFailsOffAndroid()
@@ -241,7 +241,7 @@ public class TasksAndSettingsTests
 		Assert.Contains(Setting + "sound_setting/Slider: 0.2", next);
 	}
 
-	// ---- 44: the back key
+	// ---- the back key
 
 	[Fact]
 	public void EscapePopsTheViewAndOnTheHomeScreenAsksBeforeQuitting()
@@ -257,7 +257,7 @@ public class TasksAndSettingsTests
 		Assert.Contains("ExitGame() Call\nApplication.Quit\ntapped ViewRoot/ViewMsg/content/btn_yes_no/btn_yes", back);
 	}
 
-	// ---- 45: the debug tools
+	// ---- the debug tools
 
 	[Fact]
 	public void ParkFileShowsTheDebugViewWhoseButtonOpensEveryLevelAndEndsTheGuides()

@@ -1,5 +1,5 @@
 // Stand-in for Unity's player loop, UnityEngine.Time, UnityEngine.Input, KeyCode and SceneManagement.SceneManager (engine
-// stand-in; plain, draws nothing). EngineHost is the host API that play/ and the tests drive (see the shared contract).
+// stand-in; plain, draws nothing). EngineHost is the host API that play/ and the tests drive (see README.md).
 using System;
 using System.Collections;
 using System.Collections.Generic;

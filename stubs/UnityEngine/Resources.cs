@@ -83,7 +83,7 @@ namespace UnityEngine
         }
     }
 
-    // A Resources .prefab file: one directive a line (see the shared contract).
+    // A Resources .prefab file: one directive a line (see README.md).
     static class Placeholder
     {
         internal static GameObject Load(string name, string[] lines)

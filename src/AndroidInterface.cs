@@ -251,16 +251,16 @@ public class AndroidInterface : MonoBehaviour
 
 	private string getAboutMsg()
 	{
-		string empty = string.Empty;
+		string aboutMsg = string.Empty;
 		if (!this.inited)
 		{
-			return empty;
+			return aboutMsg;
 		}
 		if (Application.platform == RuntimePlatform.Android)
 		{
-			empty = AndroidInterface.jo.Call<string>("getAboutMsg", new object[0]);
+			aboutMsg = AndroidInterface.jo.Call<string>("getAboutMsg", new object[0]);
 		}
-		return empty;
+		return aboutMsg;
 	}
 
 	public int GetPayType()

@@ -18,7 +18,7 @@ public partial class BalloonMan : AICharacter
 	private GameObject dart;
 	private GameObject tornado;
 	
-	private GameObject freeToken;
+	private GameObject brick;
 
 
 	private float tornado_freq = 0.6f;
@@ -69,20 +69,20 @@ public partial class BalloonMan : AICharacter
 		balloon_S = tran.Find( "BalloonMan/Balloon03" ).gameObject;
 		dart = tran.Find("BalloonMan/dart").gameObject;
 		tornado = tran.Find("BalloonMan/tornado").gameObject;
-		freeToken = tran.Find("BalloonMan/brick").gameObject;
+		brick = tran.Find("BalloonMan/brick").gameObject;
 
-		if (freeToken.GetComponent<Obstacle>() == null) {
-			freeToken.AddComponent<Obstacle>();
-			BoxCollider box = freeToken.AddComponent<BoxCollider>();
+		if (brick.GetComponent<Obstacle>() == null) {
+			brick.AddComponent<Obstacle>();
+			BoxCollider box = brick.AddComponent<BoxCollider>();
 			box.isTrigger = true;
 			box.size = new Vector3(2.8f, 1.2f, 2.8f);
 			box.center = new Vector3(0, 0.6f, 0);
 
-			box = freeToken.AddComponent<BoxCollider>();
+			box = brick.AddComponent<BoxCollider>();
 			box.isTrigger = false;
 			box.size = new Vector3(2.2f, 0.2f, 2.2f);
 			box.center = new Vector3(0, 2,0);
-			freeToken.SetActive(false);
+			brick.SetActive(false);
 
 			box = dart.AddComponent<BoxCollider>();
 			box.isTrigger = true;
@@ -231,7 +231,7 @@ public partial class BalloonMan : AICharacter
 		// Both lists are sorted by z, so each index moves forward as the boss reaches each spawn
 		// point and nothing spawns twice.
 		while (obs_index < list_obs.Count && list_obs[obs_index].z < transZ) {
-			GameObject token = GameObject.Instantiate (freeToken);
+			GameObject token = GameObject.Instantiate (brick);
 			Vector3 pos = list_obs [obs_index];
 			token.SetActive (true);
 			all_gen_list.Add (token);
@@ -610,7 +610,7 @@ public partial class BalloonMan : AICharacter
 			int num = arr[i];
 			switch (num) {
 			case 0:
-				obj = Instantiate (freeToken);
+				obj = Instantiate (brick);
 				all_gen_list.Add (obj);
 				break;
 			case 1:

@@ -46,10 +46,10 @@ public class DataClassic
         string conf = DataHelper.ReadFile("PassInfinity");
         // Each entry must have id, score and first_reach_rewards; a missing key throws when Init
         // parses it.
-        ArrayList priceInfos = (ArrayList)(MiniJSON.jsonDecode(conf));
-        for (int i = 0; i < priceInfos.Count; i++)
+        ArrayList rewardRows = (ArrayList)(MiniJSON.jsonDecode(conf));
+        for (int i = 0; i < rewardRows.Count; i++)
         {
-            Hashtable single = (Hashtable)priceInfos[i];
+            Hashtable single = (Hashtable)rewardRows[i];
             ClassicRewardInfo temp = new ClassicRewardInfo();
             temp.id = int.Parse((single["id"]).ToString());
             temp.score = int.Parse((single["score"]).ToString());

@@ -128,10 +128,10 @@ public class DataGuide
             Debug.Log("localDataStr:" + localDataStr);
             for (int i = 0; i < charData.Length; i++)
             {
-                bool data = charData[i].Equals('1') ? true : false;
+                bool isFinished = charData[i].Equals('1') ? true : false;
                 if (i < guideList.Count)
                 {
-                    guideList[i].finish = data;
+                    guideList[i].finish = isFinished;
                 }
             }
         }

@@ -50,10 +50,10 @@ public class DataLevel
     {
         // Reads the saved unlock progress for city 0, difficulty 0, the same key Save writes. If
         // nothing is saved it defaults to -1, which keeps every level locked.
-        var targName = DataHelper.LoadInt(0 + "-" + 0 + "-TargetLevID", -1);
+        var savedTargetLevID = DataHelper.LoadInt(0 + "-" + 0 + "-TargetLevID", -1);
         // A stage counts as locked only while DataCompany.level is 1 or lower. Above that the
         // check always passes.
-        if (targName < level && DataCompany.level <= 1)
+        if (savedTargetLevID < level && DataCompany.level <= 1)
         {
             ViewMsg.Open("完成上海陆家嘴普通" + level+ "关卡解锁", "提示", delegate { }, 36, TextAnchor.MiddleCenter);
             return false;
@@ -65,8 +65,8 @@ public class DataLevel
     public static bool isForceGuide(int level)
     {
 
-        var targName = DataHelper.LoadInt(0 + "-" + 0 + "-TargetLevID", -1);
-        if (targName < level && DataCompany.level <= 1)
+        var savedTargetLevID = DataHelper.LoadInt(0 + "-" + 0 + "-TargetLevID", -1);
+        if (savedTargetLevID < level && DataCompany.level <= 1)
         {
             return false;
         }
@@ -81,11 +81,11 @@ public class DataLevel
     /// </summary>
     public static bool moduleIsLock(int level, int City = 0)
     {
-        var targName = DataHelper.LoadInt(City + "-" + 0 + "-TargetLevID", -1);
-        if (targName < level && DataCompany.level <= 1)
+        var savedTargetLevID = DataHelper.LoadInt(City + "-" + 0 + "-TargetLevID", -1);
+        if (savedTargetLevID < level && DataCompany.level <= 1)
         {
-            var from = new string[] { "上海陆家嘴", "垦丁白沙湾", "杭州苏堤", "丽江古镇", "佛山武馆", "上海外滩", "垦丁大街", "杭州白堤", "丽江木府","佛山祖庙" };
-            ViewMsg.Open("完成" + from[City] + "第" + level + "关解锁", "提示", null, 36, TextAnchor.MiddleCenter);
+            var cityNames = new string[] { "上海陆家嘴", "垦丁白沙湾", "杭州苏堤", "丽江古镇", "佛山武馆", "上海外滩", "垦丁大街", "杭州白堤", "丽江木府","佛山祖庙" };
+            ViewMsg.Open("完成" + cityNames[City] + "第" + level + "关解锁", "提示", null, 36, TextAnchor.MiddleCenter);
             return false;
         }
         return true;

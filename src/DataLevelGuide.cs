@@ -74,12 +74,12 @@ public class DataLevelGuide
             Debug.Log("localDataStr:" + localDataStr);
             for (int i = 0; i < chr.Length; i++)
             {
-                bool isSave = chr[i].Equals('1') ? true : false;
+                bool isFinished = chr[i].Equals('1') ? true : false;
                 // Extra characters beyond the guide count are ignored. Guides with no character
                 // stay unfinished.
                 if (i < levelGuidelist.Count)
                 {
-                    levelGuidelist[i].finish = isSave;
+                    levelGuidelist[i].finish = isFinished;
                 }
             }
         }

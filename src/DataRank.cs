@@ -80,8 +80,8 @@ public class DataRank
             string data = www.text.Trim();
             Debug.Log("respond:" + data);
             Hashtable json = (Hashtable)MiniJSON.jsonDecode(data);
-            Hashtable levelData = (Hashtable)json["data"];
-            ArrayList result = (ArrayList)levelData["result"];
+            Hashtable rankData = (Hashtable)json["data"];
+            ArrayList result = (ArrayList)rankData["result"];
             Debug.Log("arr len=" + result.Count);
             // The array is reused when the length matches and is cleared first. Skipped entries leave
             // trailing slots holding null, so readers must handle null slots.

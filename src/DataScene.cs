@@ -234,9 +234,9 @@ public class DataScene
         // from the table.
         SelectCity(1);
         SelectClassicLevel();
-        ViewStation view_tatian = (ViewStation)ViewManage.Show("ViewStation", View.ViewType.Undefined);
+        ViewStation station = (ViewStation)ViewManage.Show("ViewStation", View.ViewType.Undefined);
         // Style 1 is the survival mode.
-        view_tatian.SetStyle(1);//生存模式
+        station.SetStyle(1);//生存模式
     }
 
     public static void GoToPVP()

@@ -178,8 +178,8 @@ public class DataTask
                 for (int x = 0, xmax = before_list.Count; x < xmax; x++)
                 {
                     Hashtable item = before_list[x] as Hashtable;
-                    TalkItem save_1 = new TalkItem() { name = item["name"].ToString(), content = item["content"].ToString() };
-                    talkInfo.talk_before.Add(save_1);
+                    TalkItem talkItem = new TalkItem() { name = item["name"].ToString(), content = item["content"].ToString() };
+                    talkInfo.talk_before.Add(talkItem);
                 }
             }
             if (complete_list != null)
@@ -188,8 +188,8 @@ public class DataTask
                 for (int x = 0, xmax = complete_list.Count; x < xmax; x++)
                 {
                     Hashtable item = complete_list[x] as Hashtable;
-                    TalkItem save_1 = new TalkItem() { name = item["name"].ToString(), content = item["content"].ToString() };
-                    talkInfo.talk_complete.Add(save_1);
+                    TalkItem talkItem = new TalkItem() { name = item["name"].ToString(), content = item["content"].ToString() };
+                    talkInfo.talk_complete.Add(talkItem);
                 }
             }
             if (finished_list != null)
@@ -198,8 +198,8 @@ public class DataTask
                 for (int x = 0, xmax = finished_list.Count; x < xmax; x++)
                 {
                     Hashtable item = finished_list[x] as Hashtable;
-                    TalkItem save_1 = new TalkItem() { name = item["name"].ToString(), content = item["content"].ToString() };
-                    talkInfo.talk_finished.Add(save_1);
+                    TalkItem talkItem = new TalkItem() { name = item["name"].ToString(), content = item["content"].ToString() };
+                    talkInfo.talk_finished.Add(talkItem);
                 }
             }
         }

@@ -125,39 +125,39 @@ public class LevelFileManager
     {
         Hashtable e = (Hashtable)MiniJSON.jsonDecode(levStr);
 
-        ArrayList famous = (ArrayList)e["runpath"];
+        ArrayList entries = (ArrayList)e["runpath"];
         Vector3[] rPath = new Vector3[0];
-        if (famous != null)
+        if (entries != null)
         {
-            rPath = new Vector3[famous.Count];
-            for (int i = 0; i < famous.Count; i++)
+            rPath = new Vector3[entries.Count];
+            for (int i = 0; i < entries.Count; i++)
             {
-                string[] infos = famous[i].ToString().Split('&');
+                string[] infos = entries[i].ToString().Split('&');
                 // Path entries are "x&y&z" strings.
                 rPath[i] = new Vector3(float.Parse(infos[0], CultureInfo.InvariantCulture), float.Parse(infos[1], CultureInfo.InvariantCulture), float.Parse(infos[2], CultureInfo.InvariantCulture));
             }
         }
 
-        famous = (ArrayList)e["roadpath"];
+        entries = (ArrayList)e["roadpath"];
         Vector3[] rdPath = new Vector3[0];
-        if (famous != null)
+        if (entries != null)
         {
-            rdPath = new Vector3[famous.Count];
-            for (int i = 0; i < famous.Count; i++)
+            rdPath = new Vector3[entries.Count];
+            for (int i = 0; i < entries.Count; i++)
             {
-                string[] infos = famous[i].ToString().Split('&');
+                string[] infos = entries[i].ToString().Split('&');
                 rdPath[i] = new Vector3(float.Parse(infos[0], CultureInfo.InvariantCulture), float.Parse(infos[1], CultureInfo.InvariantCulture), float.Parse(infos[2], CultureInfo.InvariantCulture));
             }
         }
 
-        famous = (ArrayList)e["obstacles"];
+        entries = (ArrayList)e["obstacles"];
         List<LevProp> propList = new List<LevProp>();
         List<Obs> obsList = new List<Obs>();
         int total = 0;
-        for (int i = 0; i < famous.Count; i++)
+        for (int i = 0; i < entries.Count; i++)
         {
             // Obstacle entries are "name&lane&z&y&angle"; note that index 2 is Z and index 3 is Y.
-            string[] infos = famous[i].ToString().Split('&');
+            string[] infos = entries[i].ToString().Split('&');
             string itemName = infos[0];
             float itemLane = float.Parse(infos[1], CultureInfo.InvariantCulture);
             float itemY = float.Parse(infos[3], CultureInfo.InvariantCulture);

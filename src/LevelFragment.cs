@@ -101,11 +101,11 @@ public class LevelFragment
 
 	private static Obs[] ParseLevelText(string levStr) {
 		Hashtable e = (Hashtable)MiniJSON.jsonDecode(levStr);
-		ArrayList famous = (ArrayList)e["obstacles"];
-		Obs[] obsArr = new Obs[famous.Count];
-		for (int i = 0; i < famous.Count; i++)
+		ArrayList obstacles = (ArrayList)e["obstacles"];
+		Obs[] obsArr = new Obs[obstacles.Count];
+		for (int i = 0; i < obstacles.Count; i++)
 		{
-			string[] infos = famous[i].ToString().Split('&');
+			string[] infos = obstacles[i].ToString().Split('&');
 			// Lane is parsed as float here, as in LevelFileManager, so fractional lanes are accepted.
 			obsArr[i] = new Obs(infos[0], float.Parse(infos[1]), float.Parse(infos[2]), float.Parse(infos[3]),int.Parse(infos[4]));
 		}

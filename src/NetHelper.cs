@@ -363,13 +363,13 @@ public class NetHelper:MonoBehaviour
 		// error.
 		if (respond.responseHeaders.Count > 0) {
 
-			string msg = respond.responseHeaders.ContainsKey("resultCode")?respond.responseHeaders["resultCode"]:string.Empty;
+			string errorCode = respond.responseHeaders.ContainsKey("resultCode")?respond.responseHeaders["resultCode"]:string.Empty;
 			string errormsg = string.Empty;
 			if (respond.responseHeaders.ContainsKey("resultMsg"))
 			{
 				errormsg = WWW.UnEscapeURL(respond.responseHeaders["resultMsg"]);
 			}
-			Debug.Log("respond: errorcode:" + msg + " errorMsg" + errormsg + " url:" + url);
+			Debug.Log("respond: errorcode:" + errorCode + " errorMsg" + errormsg + " url:" + url);
 		}
 		Debug.Log("NO respondHeaders respond: " + respond.error + " url:" + url);
 		if (showRing)

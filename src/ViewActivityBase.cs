@@ -27,7 +27,7 @@ public abstract class ViewActivityBase:MonoBehaviour
 		}
 	}
 
-	UnityEngine.Events.UnityAction AwakeCallBack;
+	UnityEngine.Events.UnityAction rewardCallBack;
 
 	void Awake ()
 	{
@@ -98,13 +98,13 @@ public abstract class ViewActivityBase:MonoBehaviour
     {
         // Only one pending callback is kept, so a second request before the response replaces the
         // first callback.
-        this.AwakeCallBack = callback;
+        this.rewardCallBack = callback;
         DataActiveFallBack.GetRewardReq(activityId, itemId, GetRewardResp);
     }
     
     protected virtual void GetRewardResp()
     {
-        AwakeCallBack();
+        rewardCallBack();
         RefreshRootView();
     }
 }

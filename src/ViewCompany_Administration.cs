@@ -128,12 +128,12 @@ public class ViewCompany_Administration : View
         // "100Gold,5Gems". It is empty when there are no income entries.
         for (int i = 0, count = DataCompany.hourlyInCome.Length; i < count; i++)
         {
-            Prop PromoMarketVal = DataCompany.hourlyInCome[i];
+            Prop income = DataCompany.hourlyInCome[i];
             if (i > 0)
             {
                 outPut += ",";
             }
-            outPut += PromoMarketVal.num + PromoMarketVal.name;
+            outPut += income.num + income.name;
         }
         txt_companyPerProfit.text = outPut;
 

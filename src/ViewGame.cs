@@ -484,8 +484,8 @@ public class ViewGame : View
     static void addPhy(float curValue, int maxValue)
     {
 		// This redraws from HpTransition and schedules itself every 0.01 s with no stop condition.
-		float angle = HpTransition / maxValue;
-        curHP.rectTransform.sizeDelta = new Vector2(15 + 235 * angle, 42);
+		float hpRatio = HpTransition / maxValue;
+        curHP.rectTransform.sizeDelta = new Vector2(15 + 235 * hpRatio, 42);
         hpLabel.text = ((int)HpTransition) + "/" + maxValue;
         CoroutineRunner.DelayRun(() =>
         {

@@ -929,16 +929,16 @@ public class ViewHome : View
     {
         // An owned hero is taken only if its phy is above 0. If no hero qualifies, index -1 is
         // passed to SelectHero.
-        int highestPhyId = 0, highestPhyVal = 0;
+        int i = 0, highestPhyVal = 0;
         int highestPhyIndex = -1;
 
         // Only the first 7 entries of HERO_IDS are scanned.
-        for (highestPhyId = 0; highestPhyId < 7; highestPhyId++)
+        for (i = 0; i < 7; i++)
         {
-            HeroInfo hero = DataHero.GetHero(HeroAgent.HERO_IDS[highestPhyId]);
+            HeroInfo hero = DataHero.GetHero(HeroAgent.HERO_IDS[i]);
             if (hero.IsOwn && hero.phy > highestPhyVal)
             {
-                highestPhyIndex = highestPhyId;
+                highestPhyIndex = i;
                 highestPhyVal = hero.phy;
             }
         }

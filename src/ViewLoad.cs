@@ -51,8 +51,8 @@ public class ViewLoad : View
             lightArr[i].rotation = Quaternion.Euler(new Vector3(0, 0, UnityEngine.Random.Range(65, 115)));
             // Each light starts at a random angle between 65 and 115 and swings to a random target
             // between 50 and 130 every second.
-            int booth = UnityEngine.Random.Range(50, 130);
-            lightArr[i].DORotate(new Vector3(0, 0, booth), 1f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
+            int angle = UnityEngine.Random.Range(50, 130);
+            lightArr[i].DORotate(new Vector3(0, 0, angle), 1f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
         }
     }
 

@@ -307,17 +307,17 @@ public class ViewStationPanel : View
     static void GetInfinityResp()
     {
         Debug.Log("Endless Back");
-        s1 = DataClassic.scoreStatus.score;
-        s2 = DataClassic.scoreStatus.scoreToday;
-        s3 = DataClassic.scoreStatus.scoreYesterday;
+        bestScore = DataClassic.scoreStatus.score;
+        todayScore = DataClassic.scoreStatus.scoreToday;
+        yesterdayScore = DataClassic.scoreStatus.scoreYesterday;
         bool bIsGot = DataClassic.scoreStatus.isTakeYesterdayRewards;
 
-        styleClassic.transform.Find("label1").GetComponent<Text>().text = s1 + "";
-        styleClassic.transform.Find("label2").GetComponent<Text>().text = s2 + "";
-        styleClassic.transform.Find("label3").GetComponent<Text>().text = s3 + "";
+        styleClassic.transform.Find("label1").GetComponent<Text>().text = bestScore + "";
+        styleClassic.transform.Find("label2").GetComponent<Text>().text = todayScore + "";
+        styleClassic.transform.Find("label3").GetComponent<Text>().text = yesterdayScore + "";
 
         // An unclaimed reward for a day with score above zero is claimed without a click.
-        if (bIsGot == false && s3 > 0)
+        if (bIsGot == false && yesterdayScore > 0)
         {
             GetInfinityReward();
         }
@@ -338,9 +338,9 @@ public class ViewStationPanel : View
             GetInfinityRewardResp);
     }
 
-    static int s1;
-    static int s2;
-    static int s3;
+    static int bestScore;
+    static int todayScore;
+    static int yesterdayScore;
     //请求昨天的奖励返回
     static void GetInfinityRewardResp(TakeYesterdayInfinityScoreRewardsResp resp)
     {
@@ -363,7 +363,7 @@ public class ViewStationPanel : View
             }
         }
         // Items are only granted when the award popup calls back, not when the response arrives.
-        ViewAwardInfinity.Open(s3, goldNum, diamondNum, () => {
+        ViewAwardInfinity.Open(yesterdayScore, goldNum, diamondNum, () => {
             DataProp.Obtain(resp.propCounts, "获得");
             DataProp.GetPropInfo();
         });

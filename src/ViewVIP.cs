@@ -183,12 +183,11 @@ public class ViewVIP : View {
 	{
 		for(int i = 0, iMax = tabs.Count; i < iMax; i++)
 		{
-			// Despite its name, this flag is true when the reward has not been taken; an entry
-			// with the value 0 also counts as not taken.
-			bool isTokReward = !DataVip.TookVipRewardsLevels.ContainsKey(i + 1) || DataVip.TookVipRewardsLevels[i+1] == 0;
+			// An entry with the value 0 also counts as not taken.
+			bool isRewardUntaken = !DataVip.TookVipRewardsLevels.ContainsKey(i + 1) || DataVip.TookVipRewardsLevels[i+1] == 0;
 			bool isReach = DataVip.curVipInfo.vipInfo.level >= (i+1);
 
-			tabs[i].Find("redPoint").gameObject.SetActive(isTokReward && isReach);
+			tabs[i].Find("redPoint").gameObject.SetActive(isRewardUntaken && isReach);
 		}
 
 	}

@@ -14,7 +14,7 @@ public class AssetManager : MonoBehaviour
 
 	public string assetServer;   //资源时服务器
 
-	public Dictionary<string, AssetBundle> bundleCache;//缓存从studingasset和服务器下载的assetbundle 
+	public Dictionary<string, AssetBundle> bundleCache;//缓存从StreamingAssets和服务器下载的assetbundle 
 
 	public enum updateAssetStatus { unPacking=0,updating=1,finished =2}
 

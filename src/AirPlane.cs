@@ -15,9 +15,9 @@ public class AirPlane : PowerProp
         this.zPos = (int)HeroAgent.heroPos.z + 10;
         HeroAgent.SetFlyMode(true);
 
-        plane = GameObject.Instantiate(Resources.Load<GameObject>("Scene/Props/powerUp_304_plane")) as GameObject;
+        plane = GameObject.Instantiate(Resources.Load<GameObject>("Scene/Props/powerUp_304_plane"));
 
-        parachute = GameObject.Instantiate(Resources.Load<GameObject>("Scene/Props/powerUp_304_parachute")) as GameObject;
+        parachute = GameObject.Instantiate(Resources.Load<GameObject>("Scene/Props/powerUp_304_parachute"));
 
         plane.transform.SetParent(HeroAgent.tran);
         plane.transform.localScale = Vector3.one * 0.8f;

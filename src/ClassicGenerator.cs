@@ -102,8 +102,8 @@ public class ClassicGenerator
         GameObject tmp = ObjectPool.GetSpeObj("join_special");
         if (join_special[0] == null)
         {
-            join_special[0] = GameObject.Instantiate(tmp) as GameObject;
-            join_special[1] = GameObject.Instantiate(tmp) as GameObject;
+            join_special[0] = GameObject.Instantiate(tmp);
+            join_special[1] = GameObject.Instantiate(tmp);
         }
 
         tmp.SetActive(false);

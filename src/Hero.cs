@@ -135,7 +135,7 @@ public class Hero : MonoBehaviour
         if (isDie)
             return;
 
-        int layer = (int)collider.gameObject.layer;
+        int layer = collider.gameObject.layer;
         if (layer == (int)Layer.OBSTACLE)
         {
             float offest = self.position.x - collider.transform.position.x;

@@ -23,14 +23,14 @@ public class Magnet : PowerProp
         // Attaches one magnet model to each of the normal and super rigs, so it shows whichever
         // model is active.
         Transform con = HeroAgent.tran.Find("model/root/Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1");
-        magnet = GameObject.Instantiate(Resources.Load<GameObject>("Scene/Props/powerUp_203_hero")) as GameObject;
+        magnet = GameObject.Instantiate(Resources.Load<GameObject>("Scene/Props/powerUp_203_hero"));
         magnet.transform.SetParent(con);
         magnet.transform.localScale = Vector3.one;
         magnet.transform.localRotation = Quaternion.identity;
         magnet.transform.localPosition = new Vector3(-0.2f, -0.1f, 0);
 
         con = HeroAgent.tran.Find("modelSurper/root/Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1");
-        magnet_super = GameObject.Instantiate(Resources.Load<GameObject>("Scene/Props/powerUp_203_hero")) as GameObject;
+        magnet_super = GameObject.Instantiate(Resources.Load<GameObject>("Scene/Props/powerUp_203_hero"));
         magnet_super.transform.SetParent(con);
         magnet_super.transform.localScale = Vector3.one;
         magnet_super.transform.localRotation = Quaternion.identity;

@@ -83,7 +83,7 @@ public class PropCollect : Unit
 		}
 		Game.curController.PropCollect ();
 		// Shawn in super mode counts each collectible twice.
-		if (HeroAgent.ID == (int)Hero.Shawn && Game.InGame && HeroAgent.curHero.isSuper) {
+		if (HeroAgent.ID == Hero.Shawn && Game.InGame && HeroAgent.curHero.isSuper) {
 			Game.curController.PropCollect ();
 		}
 		self.localScale = Vector3.one;

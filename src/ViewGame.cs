@@ -137,7 +137,7 @@ public class ViewGame : View
     public static void EnableEvent(bool flag)
     {
         // Turning off the raycaster blocks all taps on the HUD while its graphics stay visible.
-        var gr = ((Transform)Instance.transform).GetComponent<GraphicRaycaster>();
+        var gr = Instance.transform.GetComponent<GraphicRaycaster>();
         gr.enabled = flag;
     }
 
@@ -681,7 +681,7 @@ public class ViewGame : View
     /// 用于关卡开始的时候，添加道具列表图片
     /// </summary>
 	public static void AddPowerUpIcon(int id){
-		GameObject temp = UnityEngine.Object.Instantiate (powerupItem) as GameObject;
+		GameObject temp = UnityEngine.Object.Instantiate (powerupItem);
 		temp.SetActive (true);
 		temp.transform.SetParent (powerupParent);
 		temp.transform.localScale = Vector3.one;

@@ -393,7 +393,7 @@ public class ViewResultClassic : View
                 item = grid_rewards.transform.GetChild(i);
             }
 
-            item.Find("icon").GetComponent<Image>().sprite = GameRes.GetIcon((PropId)propCounts[i].propId);
+            item.Find("icon").GetComponent<Image>().sprite = GameRes.GetIcon(propCounts[i].propId);
             item.Find("txt_num").GetComponent<Text>().text = "x" + propCounts[i].count;
 
             item.gameObject.SetActive(true);

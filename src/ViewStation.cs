@@ -31,7 +31,7 @@ public class ViewStation : View
 	{
 		Instance = this;
 
-		var content_trans = (RectTransform)this.content;
+		var content_trans = this.content;
 		Transform bottom = content_trans.Find("bottom");
 		Button backbtn = bottom.Find("btn_back").GetComponent<Button>();
 		backbtn.onClick.AddListener(Back);
@@ -62,9 +62,9 @@ public class ViewStation : View
 		btn_ready.onClick.AddListener(ReadyFight);
 		btn_readyfightBlack = stylePass.transform.Find("readyBag_black/btn_readyfight").GetComponent<Button>();
 		btn_readyfightBlack.onClick.AddListener(ReadyFightBlack);
-		proccessChest = ((RectTransform)content).Find("proccessChest").gameObject;
-		chestProccess_val = ((RectTransform)content).Find("proccessChest/proccess_val").GetComponent<Image>();
-		Transform PT = ((RectTransform)content).Find("proccessChest/chests");
+		proccessChest = content.Find("proccessChest").gameObject;
+		chestProccess_val = content.Find("proccessChest/proccess_val").GetComponent<Image>();
+		Transform PT = content.Find("proccessChest/chests");
 		chests = new List<Transform>();
 		for (int i = 0, count = PT.childCount; i < count; i++)
 		{

@@ -250,7 +250,7 @@ public class ViewStationPanel : View
 
 		// Scrolls one 155-wide column per two levels, keeping one column before the focus. A
 		// focusID of 7 gives -155 * 2 = -310; offsets above zero are clamped to 0.
-		int offset = -155 * ((int)(focusID / 2) - 1);
+		int offset = -155 * (focusID / 2 - 1);
 		if (offset > 0)
 		{
 			offset = 0;

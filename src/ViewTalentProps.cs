@@ -301,12 +301,12 @@ public class ViewTalentProps : View
 
         // Row order is fixed: helmet, fly, magnet, bottle, rush, double gold. It must match the
         // child order under "skills".
-        RefreshSkill(0, DataHeroPowerUp.helmet, (int)info.helmetLev);
-        RefreshSkill(1, DataHeroPowerUp.fly, (int)info.flyLev);
-        RefreshSkill(2, DataHeroPowerUp.magnet, (int)info.magnetLev);
-        RefreshSkill(3, DataHeroPowerUp.phyBottle, (int)info.phyBottleLev);
-        RefreshSkill(4, DataHeroPowerUp.rush, (int)info.rushLev);
-        RefreshSkill(5, DataHeroPowerUp.doubleGold, (int)info.doubleGoldLev);
+        RefreshSkill(0, DataHeroPowerUp.helmet, info.helmetLev);
+        RefreshSkill(1, DataHeroPowerUp.fly, info.flyLev);
+        RefreshSkill(2, DataHeroPowerUp.magnet, info.magnetLev);
+        RefreshSkill(3, DataHeroPowerUp.phyBottle, info.phyBottleLev);
+        RefreshSkill(4, DataHeroPowerUp.rush, info.rushLev);
+        RefreshSkill(5, DataHeroPowerUp.doubleGold, info.doubleGoldLev);
     }
 
     /// <summary>

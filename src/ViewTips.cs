@@ -110,7 +110,7 @@ public class ViewTips : View
 			{
 				if (i >= grid.transform.childCount)
 				{
-					item = (GameObject.Instantiate(model, grid.transform) as GameObject).transform;
+					item = GameObject.Instantiate(model, grid.transform).transform;
 				}
 				else
 				{

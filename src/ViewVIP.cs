@@ -84,7 +84,7 @@ public class ViewVIP : View {
 			Transform tf_tab = null;
 			if (grid_idx >= chidCount)
 			{
-				tf_tab = (GameObject.Instantiate(model, grid_tabs.transform) as GameObject).transform;
+				tf_tab = GameObject.Instantiate(model, grid_tabs.transform).transform;
 		
 			}
 			else
@@ -230,7 +230,7 @@ public class ViewVIP : View {
 			Transform trans = null;
 			if (i >= childCount)
 			{
-				trans = (GameObject.Instantiate(model, grid_rewards.transform) as GameObject).transform;
+				trans = GameObject.Instantiate(model, grid_rewards.transform).transform;
 
 			}
 			else

@@ -528,8 +528,7 @@ public class DataSign
         {
             // Day 1 is the registration day: registering yesterday gives a difference of 1, so
             // this returns 2.
-            int temp = Util.DateDiffOfDay(Player.RegistTime, NetHelper.SysTime) + 1;
-            return temp;
+            return Util.DateDiffOfDay(Player.RegistTime, NetHelper.SysTime) + 1;
         }
     }
 

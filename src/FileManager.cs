@@ -117,7 +117,7 @@ public class FileManager
         bool exits = Directory.Exists(path);
         if (!exits && autoCreat)
         {
-            DirectoryInfo info = Directory.CreateDirectory(path);
+            Directory.CreateDirectory(path);
         }
         return exits;
     }

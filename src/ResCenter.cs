@@ -82,10 +82,8 @@ public class ResCenter
 
 	public static string FileRead(string fileName)
 	{
-		string js = null;
         // A missing file makes Load return null, and reading .text then throws.
-        js = Resources.Load<TextAsset>("Files/"+fileName).text;
-        return js;
+        return Resources.Load<TextAsset>("Files/"+fileName).text;
 	}
 
 }

@@ -44,11 +44,8 @@ public class Util
 			
 			public static string TranslateNumber(double number)
 			{
-				string num = string.Empty;
-				
 				// Rounds to a whole number with no decimal point, so 12.7 gives "13".
-				num = string.Format("{0:0.}",number);
-				return num;
+				return string.Format("{0:0.}",number);
 			}
 			
 			

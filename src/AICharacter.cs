@@ -275,7 +275,7 @@ public class AICharacter : MonoBehaviour
         TurnUp(2.5f);
         CoroutineRunner.DelayRun(() => { TurnDown(0f); }, 0.5f);
         CoroutineRunner.DelayRun(() => {
-            if (HeroAgent.ID == 206)
+            if (HeroAgent.ID == Consts.HEROID_LINZHILING)
             {
                 animator.Play("run 0");
             }

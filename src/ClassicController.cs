@@ -126,7 +126,7 @@ public class ClassicController : GameController
         score += ((heroPosZ + 1000) / 100f) * (GameAssist.ClassicScorePlus / 100f + 1f);
         CoinAdd(1);
 
-        if (HeroAgent.ID == 206 && HeroAgent.curHero.isSuper)
+        if (HeroAgent.ID == Consts.HEROID_LINZHILING && HeroAgent.curHero.isSuper)
         {
             HeroAgent.curHero.AddHP(5);
         }

@@ -67,7 +67,7 @@ public class GoldRankController : GameController
 
 		// The hero's id is its hero id minus 200, and hero 208 uses 4; the AI runners take the
 		// first other ids.
-		int myID = HeroAgent.ID == 208 ? 4 : HeroAgent.ID - 200;
+		int myID = HeroAgent.ID == Consts.HEROID_WANGPAILITTLESHEEP ? 4 : HeroAgent.ID - 200;
 		rankers.Clear();
 		me = new Ranker { id = myID, name = "我" };
 		rankers.Add(me);
@@ -160,7 +160,7 @@ public class GoldRankController : GameController
 	{
 		CoinAdd(1);
 
-		if (HeroAgent.ID == 206 && HeroAgent.curHero.isSuper)
+		if (HeroAgent.ID == Consts.HEROID_LINZHILING && HeroAgent.curHero.isSuper)
 		{
 			HeroAgent.curHero.AddHP(5);
 		}

@@ -393,7 +393,7 @@ public class Hero : MonoBehaviour
         model.SetActive(false);
         model_super.SetActive(true);
         // Hero 206 uses a different run state name.
-        if (HeroAgent.ID == 206)
+        if (HeroAgent.ID == Consts.HEROID_LINZHILING)
         { model_super.GetComponent<Animator>().Play("run 0"); }
         else { model_super.GetComponent<Animator>().Play("run"); }
     }
@@ -424,7 +424,7 @@ public class Hero : MonoBehaviour
         }
         List_Effects.Clear();
         UnEvo();
-        if (HeroAgent.ID == 206)
+        if (HeroAgent.ID == Consts.HEROID_LINZHILING)
         { model.GetComponent<Animator>().Play("run 0"); }
         else { model.GetComponent<Animator>().Play("run"); }
     }

@@ -141,7 +141,7 @@ public class HeroController : MonoBehaviour
         {
             // Hero 206 uses its own clip set, named with a " 0" suffix; every Play call here
             // follows that rule.
-            if (HeroAgent.ID == 206)
+            if (HeroAgent.ID == Consts.HEROID_LINZHILING)
             {
                 animator.Play(name + " 0");
             }
@@ -179,7 +179,7 @@ public class HeroController : MonoBehaviour
             // Marks the hero airborne, so Run plays the landing clip on touchdown.
             isFly = true;
             SetDefaultSpeed();
-            if (HeroAgent.ID == 206)
+            if (HeroAgent.ID == Consts.HEROID_LINZHILING)
             {
                 animator.Play("fly 0");
             }
@@ -335,7 +335,7 @@ public class HeroController : MonoBehaviour
             {
                 directDown = false;
             }
-            else if (HeroAgent.ID == 206)
+            else if (HeroAgent.ID == Consts.HEROID_LINZHILING)
             {
                 animator.Play("flyToRun 0");
             }
@@ -408,7 +408,7 @@ public class HeroController : MonoBehaviour
             jumpCount++;
             RollCancel();
             isFly = true;
-            if (HeroAgent.ID == 206)
+            if (HeroAgent.ID == Consts.HEROID_LINZHILING)
             {
                 animator.Play("jump" + UnityEngine.Random.Range(1, 5) + " 0");
             }
@@ -460,7 +460,7 @@ public class HeroController : MonoBehaviour
         }
         if (characterController.isGrounded)
         {
-            if (HeroAgent.ID == 206)
+            if (HeroAgent.ID == Consts.HEROID_LINZHILING)
             {
                 animator.Play("roll 0");
             }
@@ -474,7 +474,7 @@ public class HeroController : MonoBehaviour
             // An air roll slams the hero down onto the ground found within 10 units, and the flag
             // stops the landing clip from overriding the rollDown clip.
             directDown = true;
-            if (HeroAgent.ID == 206)
+            if (HeroAgent.ID == Consts.HEROID_LINZHILING)
             {
                 animator.Play("rollDown 0");
             }
@@ -546,7 +546,7 @@ public class HeroController : MonoBehaviour
             RollCancel();
             if (isFly)
             {
-                if (HeroAgent.ID == 206)
+                if (HeroAgent.ID == Consts.HEROID_LINZHILING)
                 {
                     animator.Play("leftFly 0");
                 }
@@ -557,7 +557,7 @@ public class HeroController : MonoBehaviour
             }
             else
             {
-                if (HeroAgent.ID == 206)
+                if (HeroAgent.ID == Consts.HEROID_LINZHILING)
                 {
                     animator.Play("left 0");
                 }
@@ -600,7 +600,7 @@ public class HeroController : MonoBehaviour
         {
             if (isFly)
             {
-                if (HeroAgent.ID == 206)
+                if (HeroAgent.ID == Consts.HEROID_LINZHILING)
                 {
                     animator.Play("rightFly 0");
                 }
@@ -611,7 +611,7 @@ public class HeroController : MonoBehaviour
             }
             else
             {
-                if (HeroAgent.ID == 206)
+                if (HeroAgent.ID == Consts.HEROID_LINZHILING)
                 {
                     animator.Play("right 0");
                 }
@@ -656,7 +656,7 @@ public class HeroController : MonoBehaviour
         SoundManage.PlaySound("hurt");
         if (offest > 0)
         {
-            if (HeroAgent.ID == 206)
+            if (HeroAgent.ID == Consts.HEROID_LINZHILING)
             {
                 animator.Play("leftRebound 0");
             }
@@ -667,7 +667,7 @@ public class HeroController : MonoBehaviour
         }
         else
         {
-            if (HeroAgent.ID == 206)
+            if (HeroAgent.ID == Consts.HEROID_LINZHILING)
             {
                 animator.Play("rightRebound 0");
             }
@@ -695,7 +695,7 @@ public class HeroController : MonoBehaviour
 
     public void FallInWater()
     {
-        if (HeroAgent.ID == 206)
+        if (HeroAgent.ID == Consts.HEROID_LINZHILING)
         {
             animator.Play("dropsWaterA 0");
         }

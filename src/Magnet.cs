@@ -64,7 +64,7 @@ public class Magnet : PowerProp
 
             if (c.GetComponent<PropCollect>() != null)
             {
-                if (HeroAgent.ID == 202 && HeroAgent.curHero.isSuper)
+                if (HeroAgent.ID == Hero.Shawn && HeroAgent.curHero.isSuper)
                 {
                     c.GetComponent<PropCollect>().Fly(HeroAgent.tran);
                 }

@@ -94,12 +94,12 @@ public class RobGoldController : GameController
 
         // Hero 203 in super form earns double coins. Hero 206 in super form earns double coins and
         // heals 5.
-        if(HeroAgent.ID == 203 && HeroAgent.curHero.isSuper)
+        if(HeroAgent.ID == Consts.HEROID_HUANGBO && HeroAgent.curHero.isSuper)
         {
             CoinAdd(1);
         }
 
-        if (HeroAgent.ID == 206)
+        if (HeroAgent.ID == Consts.HEROID_LINZHILING)
         {
             if (HeroAgent.curHero.isSuper)
             {

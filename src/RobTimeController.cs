@@ -292,7 +292,7 @@ public class RobTimeController: GameController
 	{
 		coin++;
 
-        if (HeroAgent.ID == 206)
+        if (HeroAgent.ID == Consts.HEROID_LINZHILING)
         {
             if (HeroAgent.curHero.isSuper)
             {

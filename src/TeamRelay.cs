@@ -98,13 +98,13 @@ public class TeamRelay
 		// hint bubble shows after 1.5 seconds.
 		if (ClassicController.Instance.bGuide && curId != heroId)	//是PV引导情况下
 		{
-			if (curId == 200) {
+			if (curId == Consts.HEROID_WANGXUN) {
                 CoroutineRunner.DelayRun(() => {
                     ViewWidget.ShowBubble("relay_pig");                    
                 }, 1.5f);
 				DataScene.CurrentLevel.obsHurt = 100;
 			}
-			else if (curId == 201)
+			else if (curId == Consts.HEROID_LUOZHIXIANG)
 			{
                 CoroutineRunner.DelayRun(() => {
                     ViewWidget.ShowBubble("relay_ray");

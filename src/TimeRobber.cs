@@ -34,7 +34,7 @@ public class TimeRobber : AICharacter
     public void SetRunning(bool running)
     {
         isRunning = running;
-        if (HeroAgent.ID == 206)
+        if (HeroAgent.ID == Consts.HEROID_LINZHILING)
         {
             animator.Play("run 0");
         }

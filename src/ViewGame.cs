@@ -844,7 +844,7 @@ public class ViewGame : View
 
 			// Rank ids are the hero id minus 200, and head sprites use "head_20" plus the id. Hero
 			// 208 maps to rank id 4 as a special case.
-			if (ranker.id == HeroAgent.ID - 200 || (ranker.id == 4 && HeroAgent.ID == 208))
+			if (ranker.id == HeroAgent.ID - 200 || (ranker.id == 4 && HeroAgent.ID == Consts.HEROID_WANGPAILITTLESHEEP))
 			{
 				rankBars [ranker.index].GetComponent<Image> ().color = Color.red;
 				rankBars [ranker.index].Find ("num").GetComponent<Text> ().text = "我";

@@ -755,7 +755,7 @@ public class ViewGuide : View
                     case 15:
                         CoroutineRunner.DelayRun(() =>
                         {
-                            if (HeroAgent.ID == 206)
+                            if (HeroAgent.ID == Consts.HEROID_LINZHILING)
                             {
                                 HeroAgent.GetCurController().GetAnimator().Play("run 0");
                             }

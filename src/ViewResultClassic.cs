@@ -336,12 +336,12 @@ public class ViewResultClassic : View
         yield return new WaitForSeconds(1f);
         animator.SetInteger("idle", id);
         yield return new WaitForSeconds(5f);
-        if(id == 208)
+        if(id == Consts.HEROID_WANGPAILITTLESHEEP)
         {
             yield return new WaitForSeconds(5f);
         }
         animator.Play(id + "_perform1");
-        if(id == 208)
+        if(id == Consts.HEROID_WANGPAILITTLESHEEP)
         {
             yield return new WaitForSeconds(5f);
         }

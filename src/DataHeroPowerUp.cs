@@ -37,13 +37,13 @@ public class DataHeroPowerUp
             }
             powerUps[id].AddLevel(level, value, cost, des);
         }
-        talent = powerUps[105];
-        rush = powerUps[107];
-        phyBottle = powerUps[100];
-        magnet = powerUps[101];
-        helmet = powerUps[103];
-        fly = powerUps[104];
-        doubleGold = powerUps[106];
+        talent = powerUps[Consts.POWERUP_ID_TALENT];
+        rush = powerUps[Consts.POWERUP_ID_RUSHTIME];
+        phyBottle = powerUps[Consts.POWERUP_ID_PHY];
+        magnet = powerUps[Consts.POWERUP_ID_MAGNET];
+        helmet = powerUps[Consts.POWERUP_ID_HELMET];
+        fly = powerUps[Consts.POWERUP_ID_FLY];
+        doubleGold = powerUps[Consts.POWERUP_ID_DOUBLEGOLD];
         Debug.Log("powerUps:" + powerUps.Count);
     }
 }

@@ -194,31 +194,31 @@ public class GameAssist
 		PowerProp powerProp = null;
 		switch (id)
 		{
-			case 103:
+			case Consts.POWERUP_ID_HELMET:
 				powerProp = new Helmet();
 				break;
-			case 107:
+			case Consts.POWERUP_ID_RUSHTIME:
 				powerProp = new Rush();
 				break;
-			case 106:
+			case Consts.POWERUP_ID_DOUBLEGOLD:
 				powerProp = new DoubleScore();
 				break;
 			case 108:
 				powerProp = new ReBlood();
 				break;
-			case 101:
+			case Consts.POWERUP_ID_MAGNET:
 				powerProp = new Magnet();
 				break;
-			case 105:
+			case Consts.POWERUP_ID_TALENT:
 				powerProp = new Evolve();
 				break;
-			case 100:
+			case Consts.POWERUP_ID_PHY:
 				powerProp = new HPBottle();
 				break;
 			case 102:
 				powerProp = new Super();
 				break;
-			case 104:
+			case Consts.POWERUP_ID_FLY:
 				powerProp = new AirPlane();
 				break;
 			case 401:
@@ -260,25 +260,25 @@ public class GameAssist
 		float curDur = 10;
 		switch (id)
 		{
-			case 103://金盔甲
+			case Consts.POWERUP_ID_HELMET://金盔甲
 				curDur = HelmetTime;
 				break;
-			case 107://超级加速
+			case Consts.POWERUP_ID_RUSHTIME://超级加速
 				curDur = RushTime;
 				break;
-			case 106://双倍时间
+			case Consts.POWERUP_ID_DOUBLEGOLD://双倍时间
 				curDur = DoubleScoreTime;
 				break;
 			case 108:
 				curDur = 5;
 				break;
-			case 101://磁铁
+			case Consts.POWERUP_ID_MAGNET://磁铁
 				curDur = MagnetTime;
 				break;
-			case 105://贝爷
+			case Consts.POWERUP_ID_TALENT://贝爷
 				curDur = TalentTime;
 				break;
-			case 104://飞行器
+			case Consts.POWERUP_ID_FLY://飞行器
 				curDur = FlyTime;
 				break;
 		}

@@ -165,7 +165,7 @@ public class Hero : MonoBehaviour
                 }
                 if (isShield)
                 {
-                    GameAssist.Clear(103);
+                    GameAssist.Clear(Consts.POWERUP_ID_HELMET);
                 }
                 if (collider.name.Contains("City_1_road"))
                 {

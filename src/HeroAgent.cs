@@ -223,12 +223,12 @@ public class HeroAgent
 			Game.curController.PowerUpUse(151);
 			// Called with free left true, so UsePowerUp does not report or deduct this item a
 			// second time.
-			GameAssist.UsePowerUp(107);
+			GameAssist.UsePowerUp(Consts.POWERUP_ID_RUSHTIME);
 		}
 		if (DataProp.GetProp(152).num > 0)
 		{
 			Game.curController.PowerUpUse(152);
-			GameAssist.UsePowerUp(105);
+			GameAssist.UsePowerUp(Consts.POWERUP_ID_TALENT);
 		}
 	}
 	#endregion

@@ -13,9 +13,9 @@ public class SunHongLei : Hero
     {
         // Turns on power-up 101 for the talent duration, removes its icon, and widens the magnet
         // range to 50.
-        GameAssist.UsePowerUp(101, true, GameAssist.TalentTime);
+        GameAssist.UsePowerUp(Consts.POWERUP_ID_MAGNET, true, GameAssist.TalentTime);
         Debug.LogError("TalentTime:" + GameAssist.TalentTime);
-        ViewGame.RemovePowerUpIcon(101);
+        ViewGame.RemovePowerUpIcon(Consts.POWERUP_ID_MAGNET);
 
         Magnet.range = 50f;
     }

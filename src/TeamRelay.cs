@@ -149,7 +149,7 @@ public class TeamRelay
 		if (index > 1) {	//非第一次初始化时，还需运行跑步状态动画
 			HeroAgent.PlayAni ("run", false);
 			Effect.Play ("ui_smoke", new Vector3 (0, 0, 3), Camera.main.transform);
-			GameAssist.UsePowerUp (104,true,5);
+			GameAssist.UsePowerUp (Consts.POWERUP_ID_FLY,true,5);
 			// Flight distance assumes 30 units per second; e.g. 4 seconds gives 120.
 			float flyDist = GameAssist.FlyTime * 30f;
 			Debug.LogError ("flyDist=" + flyDist +" pos.z=" + HeroAgent.tran.position.z +" sec="+GameAssist.FlyTime);

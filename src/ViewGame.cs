@@ -109,7 +109,7 @@ public class ViewGame : View
 		onekeyfull_test.onClick.AddListener (() => {
 			DataHero.TempFullGrade (HeroAgent.ID);
 			HeroAgent.ReadyGo ();
-			GameAssist.UsePowerUp (105, true, 0);
+			GameAssist.UsePowerUp (Consts.POWERUP_ID_TALENT, true, 0);
 			setOneKeyActive (false);
 		});
 
@@ -561,7 +561,7 @@ public class ViewGame : View
 			{
 				Debug.Log("Use Free cd ");
 				val105 = v4;
-				GameAssist.UsePowerUp(105);
+				GameAssist.UsePowerUp(Consts.POWERUP_ID_TALENT);
 
                 // curChangeSec must be set before the refresher starts. The refresher's loop exits
                 // at once while curChangeSec is 0 or less.
@@ -580,16 +580,16 @@ public class ViewGame : View
                 GameAssist.UsePowerUp(curPowerUpID, false);
                 switch (curPowerUpID)
                 {
-                    case 100:
+                    case Consts.POWERUP_ID_PHY:
                         val100 = v1;
                         break;
-                    case 101:
+                    case Consts.POWERUP_ID_MAGNET:
                         val101 = v2;
                         break;
-                    case 103:
+                    case Consts.POWERUP_ID_HELMET:
                         val103 = v3;
                         break;
-                    case 105:
+                    case Consts.POWERUP_ID_TALENT:
                         val105 = v4;
                         break;
                     case 106:break;

@@ -18,7 +18,7 @@ public class ZhangYiXing : Hero
             timer += Time.deltaTime;
             if (timer >= secGap) {
                 timer = 0f;
-                GameAssist.UsePowerUp(103, true, 0);
+                GameAssist.UsePowerUp(Consts.POWERUP_ID_HELMET, true, 0);
             }
         }
     }

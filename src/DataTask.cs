@@ -40,7 +40,7 @@ public class DataTask
         {
             // Returning 0 here makes the comparison non-transitive. Because of that, the stable
             // merge sort is what keeps the result predictable.
-            if (left.missionInfo.missionType == 17 || right.missionInfo.missionType == 17 || left.missionInfo.effectType == 2 || right.missionInfo.effectType == 2)
+            if (left.missionInfo.missionType == 17 || right.missionInfo.missionType == 17 || left.missionInfo.effectType == Consts.MISSION_EFF_TYPE_FOREVER || right.missionInfo.effectType == Consts.MISSION_EFF_TYPE_FOREVER)
             {
                 return 0;
             }
@@ -81,15 +81,15 @@ public class DataTask
         GenTalkInfo();
         // The mission type sent with the request decides which flag gets updated. Type 0 updates
         // both flags, split by missionType 2 or 1.
-        if (curMissionType == 2)
+        if (curMissionType == Consts.MISSION_EFF_TYPE_FOREVER)
         {
             havReward_achive = missions.Find(c => !c.isTakeRewards && c.myProgress >= c.missionInfo.required) != null;
         }
-        else if (curMissionType == 1)
+        else if (curMissionType == Consts.MISSION_EFF_TYPE_DAILY)
         {
             havReward_active = missions.Find(c => !c.isTakeRewards && c.myProgress >= c.missionInfo.required) != null;
         }
-        else if (curMissionType == 0)
+        else if (curMissionType == Consts.MISSION_EFF_TYPE_ALL)
         {
             havReward_achive = missions.Find(c => !c.isTakeRewards && c.myProgress >= c.missionInfo.required && c.missionInfo.missionType == 2) != null;
             havReward_active = missions.Find(c => !c.isTakeRewards && c.myProgress >= c.missionInfo.required && c.missionInfo.missionType == 1) != null;
@@ -118,10 +118,10 @@ public class DataTask
     /// </summary>
     public static void CheckRewardStatus(Action<bool> action)
     {
-        GetMissionInfo(0, () =>
+        GetMissionInfo(Consts.MISSION_EFF_TYPE_ALL, () =>
         {
-            havReward_achive = missions.Find(c => !c.isTakeRewards && c.myProgress >= c.missionInfo.required && c.missionInfo.effectType == 2) != null;
-            havReward_active = missions.Find(c => !c.isTakeRewards && c.myProgress >= c.missionInfo.required && c.missionInfo.effectType == 1) != null;
+            havReward_achive = missions.Find(c => !c.isTakeRewards && c.myProgress >= c.missionInfo.required && c.missionInfo.effectType == Consts.MISSION_EFF_TYPE_FOREVER) != null;
+            havReward_active = missions.Find(c => !c.isTakeRewards && c.myProgress >= c.missionInfo.required && c.missionInfo.effectType == Consts.MISSION_EFF_TYPE_DAILY) != null;
 
             if (action != null) action(havReward_active || havReward_achive);
         });

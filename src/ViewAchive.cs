@@ -79,8 +79,8 @@ public class ViewAchive : View
 //请求任务列表信息
     void GetMissionInfoReq ()
     {
-        // Request argument 2 is passed as given; the callback redraws the list.
-        DataTask.GetMissionInfo (2, GetMissionInfoCallBack);
+        // The callback redraws the list.
+        DataTask.GetMissionInfo (Consts.MISSION_EFF_TYPE_FOREVER, GetMissionInfoCallBack);
     }
 
     void GetMissionInfoCallBack ()
@@ -169,29 +169,29 @@ public class ViewAchive : View
         // Unknown mission types leave every icon hidden.
         switch (missionType)
         {
-            case 1:
-            case 2:
+            case Consts.MISSION_TYPE_COMPANY_LEVEL:
+            case Consts.MISSION_TYPE_COMPANY_VALUES:
                 icons.Find("icon_comp").gameObject.SetActive(true);
                 break;
-            case 4:
-            case 12:
+            case Consts.MISSION_TYPE_COMPLETE_COMPANY_MISSION:
+            case Consts.MISSION_TYPE_CONSUME_TIMES:
                 icons.Find("icon_stroke").gameObject.SetActive(true);
                 break;
-            case 6:
-            case 7:
-            case 8:
-            case 10:
-            case 11:
-            case 14:
-            case 16:
+            case Consts.MISSION_TYPE_COMPLETE_NORMAL_FIGHT_TIMES:
+            case Consts.MISSION_TYPE_COMPLETE_HARD_FIGHT_TIMES:
+            case Consts.MISSION_TYPE_COMPLETE_PASSES:
+            case Consts.MISSION_TYPE_TIME_FIGHT_TIMES:
+            case Consts.MISSION_TYPE_KILL_BLACK_MAN_TIMES:
+            case Consts.MISSION_TYPE_GOLD_FIGHT_TIMES:
+            case Consts.MISSION_TYPE_KILL_BOSS_TIMES:
                 icons.Find("icon_point").gameObject.SetActive(true);
                 break;
-            case 9:
-            case 15:
+            case Consts.MISSION_TYPE_INFINITY_SCORE:
+            case Consts.MISSION_TYPE_INFINITY_FIGHT_TIMES:
                 icons.Find("icon_infinity").gameObject.SetActive(true);
                 break;
-            case 3:
-            case 13:
+            case Consts.MISSION_TYPE_HAVE_HEROS:
+            case Consts.MISSION_TYPE_SOME_HERO_GOT_LEVEL:
                 icons.Find("icon_artist").gameObject.SetActive(true);
                 break;
         }
@@ -243,42 +243,42 @@ public class ViewAchive : View
             case 17:
                 onClickBtnExit ();
                 break;
-            case 1:
+            case Consts.MISSION_TYPE_COMPANY_LEVEL:
                 // Returns without navigating when guideIsLock(7) is false.
                 if (!DataLevel.guideIsLock(7))
                     return;
                 ViewManage.Show("ViewCompany_Administration");
                 break;
-            case 2:
+            case Consts.MISSION_TYPE_COMPANY_VALUES:
                 if (!DataLevel.guideIsLock(7))
                     return;
                 ViewManage.Show("ViewCompany_Administration");
                 break;
-            case 4:
+            case Consts.MISSION_TYPE_COMPLETE_COMPANY_MISSION:
                 if (!DataLevel.guideIsLock(7))
                     return;
                 ViewManage.Show("ViewCompany_Stroke");
                 break;
-            case 7:
+            case Consts.MISSION_TYPE_COMPLETE_HARD_FIGHT_TIMES:
                 ViewCity.Open (true);
                 break;
-            case 6:
-            case 8:
-            case 10:
-            case 11:
-            case 14:
-            case 16:
+            case Consts.MISSION_TYPE_COMPLETE_NORMAL_FIGHT_TIMES:
+            case Consts.MISSION_TYPE_COMPLETE_PASSES:
+            case Consts.MISSION_TYPE_TIME_FIGHT_TIMES:
+            case Consts.MISSION_TYPE_KILL_BLACK_MAN_TIMES:
+            case Consts.MISSION_TYPE_GOLD_FIGHT_TIMES:
+            case Consts.MISSION_TYPE_KILL_BOSS_TIMES:
                 ViewCity.Open (false);
                 break;
-            case 9:
-            case 15:
+            case Consts.MISSION_TYPE_INFINITY_SCORE:
+            case Consts.MISSION_TYPE_INFINITY_FIGHT_TIMES:
                 DataScene.GoToInfinity ();
                 break;
-            case 12:
+            case Consts.MISSION_TYPE_CONSUME_TIMES:
                 ViewManage.Show("ViewShop");
                 break;
-            case 3:
-            case 13:
+            case Consts.MISSION_TYPE_HAVE_HEROS:
+            case Consts.MISSION_TYPE_SOME_HERO_GOT_LEVEL:
                 if (!DataLevel.guideIsLock(7))
                     return;
                 ViewManage.Show("ViewCompany_Artist");

@@ -50,7 +50,7 @@ public class ViewActive : View
 
     private void GetMissionInfoReq()
     {
-        DataTask.GetMissionInfo(1, GetMissionInfoCallBack);
+        DataTask.GetMissionInfo(Consts.MISSION_EFF_TYPE_DAILY, GetMissionInfoCallBack);
     }
     private void GetMissionInfoCallBack()
     {
@@ -230,43 +230,43 @@ public class ViewActive : View
             case 17:
                 onClickBtnExit();
                 break;
-            case 1:
+            case Consts.MISSION_TYPE_COMPANY_LEVEL:
                 // The screens below only open when guideIsLock(7) is true. Otherwise the click
                 // does nothing.
                 if (!DataLevel.guideIsLock(7))
                     return;
                 ViewManage.Show("ViewCompany_Administration", View.ViewType.Undefined);
                 break;
-            case 2:
+            case Consts.MISSION_TYPE_COMPANY_VALUES:
                 if (!DataLevel.guideIsLock(7))
                     return;
                 ViewManage.Show("ViewCompany_Administration", View.ViewType.Undefined);
                 break;
-            case 4:
+            case Consts.MISSION_TYPE_COMPLETE_COMPANY_MISSION:
                 if (!DataLevel.guideIsLock(7))
                     return;
                 ViewManage.Show("ViewCompany_Stroke", View.ViewType.Undefined);
                 break;
-            case 7:
+            case Consts.MISSION_TYPE_COMPLETE_HARD_FIGHT_TIMES:
                 ViewCity.Open(true);
                 break;
-            case 6:
-            case 8:
-            case 10:
-            case 11:
-            case 14:
-            case 16:
+            case Consts.MISSION_TYPE_COMPLETE_NORMAL_FIGHT_TIMES:
+            case Consts.MISSION_TYPE_COMPLETE_PASSES:
+            case Consts.MISSION_TYPE_TIME_FIGHT_TIMES:
+            case Consts.MISSION_TYPE_KILL_BLACK_MAN_TIMES:
+            case Consts.MISSION_TYPE_GOLD_FIGHT_TIMES:
+            case Consts.MISSION_TYPE_KILL_BOSS_TIMES:
                 ViewCity.Open(false);
                 break;
-            case 9:
-            case 15:
+            case Consts.MISSION_TYPE_INFINITY_SCORE:
+            case Consts.MISSION_TYPE_INFINITY_FIGHT_TIMES:
                 DataScene.GoToInfinity();
                 break;
-            case 12:
+            case Consts.MISSION_TYPE_CONSUME_TIMES:
                 ViewManage.Show("ViewShop", View.ViewType.Undefined);
                 break;
-            case 3:
-            case 13:
+            case Consts.MISSION_TYPE_HAVE_HEROS:
+            case Consts.MISSION_TYPE_SOME_HERO_GOT_LEVEL:
                 if (!DataLevel.guideIsLock(7))
                     return;
                 ViewManage.Show("ViewCompany_Artist", View.ViewType.Undefined);

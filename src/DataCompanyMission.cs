@@ -10,7 +10,7 @@ public static class DataCompanyMission
     /// Prop ids used in this class: 1008 is the mission card, 1001 pays the refresh fee, and 1002
     /// is taken off the coupon count when a mission starts.
     /// </summary>
-    public static Prop missionCard { get { return DataProp.GetProp(1008); } }
+    public static Prop missionCard { get { return DataProp.GetProp(Consts.PROP_MISSION_CARD); } }
     public static int refreshFeePropId { get { return 1001; } }
     public static int meanwhileTaskNum { get { return DataCompany.meanwhileTaskNum; } }
     public static int maxTakeHeroNum = 3;

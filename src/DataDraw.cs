@@ -21,7 +21,7 @@ public class DataDraw
     /// <summary>
     /// Prop 1013 is the draw card.
     /// </summary>
-    public static Prop card { get { return DataProp.GetProp(1013); } }
+    public static Prop card { get { return DataProp.GetProp(Consts.PROP_DRAW_CARD); } }
     public static GetLuckyIndianaUserInfoResp DrawStatus { get; private set; }
     public static int DrawFee_Gold_one { get; private set; }
     public static int DrawFee_Gold_ten { get; private set; }

@@ -327,7 +327,7 @@ public class DataProp
             Debug.Log("propId:" + propCounts[i].propId);
             // Id 1002 is also added to the local coupon counter, because coupons are tracked
             // outside myProp.
-            if (propCounts[i].propId == 1002)
+            if (propCounts[i].propId == Consts.PROP_CHALLENG_CARD)
             {
                 ModifyCoupon(propCounts[i].count);
                 ViewCurrency.Refresh();

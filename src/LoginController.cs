@@ -53,7 +53,7 @@ public class LoginController
 	void FastRegist<T>(Action<T> callBack)
 	{
 		RegistReq req = new RegistReq();
-		req.type = 1;
+		req.type = Consts.REGISTER_TYPE_GUEST;
 		req.imei = AndroidInterface.Instance.imei;
 		req.imsi = AndroidInterface.Instance.imsi;
 		req.province = LBS.Province;

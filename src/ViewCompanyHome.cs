@@ -192,7 +192,7 @@ public class ViewCompanyHome : View
             ReGetCompanyInfo();
 
             int type = DataCompany.rewards.Count;
-            bool IsCoin = DataCompany.rewards[0].propId == 1000;
+            bool IsCoin = DataCompany.rewards[0].propId == Consts.PROP_GOLD;
             int iconType = type == 1 ? (IsCoin ? 0 : 1) : 2;
             int cCoinNum = DataCompany.rewards[0].count;
             if (iconType == 2)

@@ -648,19 +648,19 @@ public class ViewFallBack : View
         string name = string.Empty;
         switch (id)
         {
-            case 1000:
+            case Consts.PROP_GOLD:
                 name = "金条";
                 break;
-            case 1001:
+            case Consts.PROP_DIAMOND:
                 name = "钻石";
                 break;
-            case 1013:
+            case Consts.PROP_DRAW_CARD:
                 name = "夺宝券";
                 break;
-            case 1010:
+            case PropId.SCORE:
                 name = "知名度";
                 break;
-            case 1011:
+            case Consts.PROP_VIP_EXP:
                 name = "VIP";
                 break;
         }

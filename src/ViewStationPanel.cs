@@ -84,12 +84,12 @@ public class ViewStationPanel : View
     
     void GetDis()
     {
-        Prop p = new Prop(1000, PropType.PROP, "金币", 0);
+        Prop p = new Prop(Consts.PROP_GOLD, PropType.PROP, "金币", 0);
 
         // Preview only: 3000 points today shows 2000 gold.
         p.num = (int)(DataClassic.scoreStatus.scoreToday / 1.5f);
 
-        Prop p2 = new Prop(1001, PropType.PROP, "钻石", 0);
+        Prop p2 = new Prop(Consts.PROP_DIAMOND, PropType.PROP, "钻石", 0);
         if (DataClassic.scoreStatus.scoreToday == 0)
         {
             p2.num = 0;
@@ -353,11 +353,11 @@ public class ViewStationPanel : View
         int diamondNum = 0;
         for (int i = 0; i < resp.propCounts.Count; i++)
         { 
-            if (resp.propCounts[i].propId == 1000)
+            if (resp.propCounts[i].propId == Consts.PROP_GOLD)
             {
                 goldNum = resp.propCounts[i].count;
             }
-            if (resp.propCounts[i].propId == 1001)
+            if (resp.propCounts[i].propId == Consts.PROP_DIAMOND)
             {
                 diamondNum = resp.propCounts[i].count;
             }

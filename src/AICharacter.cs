@@ -143,15 +143,15 @@ public class AICharacter : MonoBehaviour
                 else
                 {
                     RaycastHit neighborBarrier1, neighborBarrier2;
-                    bool barrier1 = Physics.Linecast(this.tran.position + new Vector3(-2.6f, 1.5f, 0), this.tran.position + new Vector3(-2.6f, 1.5f, 19f), out neighborBarrier1);
-                    bool barrier2 = Physics.Linecast(this.tran.position + new Vector3(2.6f, 1.5f, 0), this.tran.position + new Vector3(2.6f, 1.5f, 19f), out neighborBarrier2);
+                    bool barrier1 = Physics.Linecast(this.tran.position + new Vector3(-Game.roadWidth, 1.5f, 0), this.tran.position + new Vector3(-Game.roadWidth, 1.5f, 19f), out neighborBarrier1);
+                    bool barrier2 = Physics.Linecast(this.tran.position + new Vector3(Game.roadWidth, 1.5f, 0), this.tran.position + new Vector3(Game.roadWidth, 1.5f, 19f), out neighborBarrier2);
                     if (barrier1 && !barrier2)
                     {
-                        TurnRight(2.6f);
+                        TurnRight(Game.roadWidth);
                     }
                     if (barrier2 && !barrier1)
                     {
-                        TurnLeft(-2.6f);
+                        TurnLeft(-Game.roadWidth);
                     }
                     Debug.LogError("b1=" + barrier1 + " br=" + barrier2 + " tran=" + tran.position);
                 }
@@ -202,11 +202,11 @@ public class AICharacter : MonoBehaviour
                 if (x < -0.1f)
                 {
                     // Path x values are lane numbers, so lane -1 gives a world x of -2.6.
-                    TurnLeft(curPoint.x * 2.6f);
+                    TurnLeft(curPoint.x * Game.roadWidth);
                 }
                 else if (x > 0.1f)
                 {
-                    TurnRight(curPoint.x * 2.6f);
+                    TurnRight(curPoint.x * Game.roadWidth);
                 }
 
                 // A point higher than both its neighbours is a peak, and it triggers a jump

@@ -147,7 +147,7 @@ public class AirPlane : PowerProp
                 }
                 else
                 {
-                    lane = Random.Range(-1, 2) * 2.6f;
+                    lane = Random.Range(-1, 2) * Game.roadWidth;
                 }
             }
             index++;

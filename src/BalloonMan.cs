@@ -297,7 +297,7 @@ public partial class BalloonMan : AICharacter
 
 	private void GenDart(float z) {
 		// Lane x is -2.6, 0 or 2.6, cast from 40.5 high so a brick below sets the landing height.
-		Vector3 pos = new Vector3 (2.6f * Random.Range (-1, 2), 40.5f, z);
+		Vector3 pos = new Vector3 (Game.roadWidth * Random.Range (-1, 2), 40.5f, z);
 		RaycastHit hit,hit1,hit2;
 		bool b = Physics.Raycast (pos, new Vector3(0,-1,0), out hit, 40);
 		bool b1 = Physics.Raycast (pos + new Vector3(0,0,1.4f), new Vector3(0,-1,0), out hit1, 40);
@@ -332,7 +332,7 @@ public partial class BalloonMan : AICharacter
 		} while (lane == last_tornado_lane);
 		last_tornado_lane = lane;
 
-		tran.DOMoveX (2.6f * last_tornado_lane, 0.3f);
+		tran.DOMoveX (Game.roadWidth * last_tornado_lane, 0.3f);
 		// Waits scale with tornado_freq: 0.6 gives 0.4s and 0.2s, 1.2 doubles both.
 		yield return new WaitForSeconds (0.4f * (tornado_freq/0.6f));
 
@@ -353,7 +353,7 @@ public partial class BalloonMan : AICharacter
 	}
 
 	private void InstantiateTornado(int lane) {
-		float f = 2.6f * lane;
+		float f = Game.roadWidth * lane;
 		GameObject t = GameObject.Instantiate (tornado);
 		t.SetActive (true);
 		all_gen_list.Add (t);
@@ -502,7 +502,7 @@ public partial class BalloonMan : AICharacter
 		} while (lane == last_tornado_lane);
 		last_tornado_lane = lane;
 
-		tran.DOMoveX (2.6f * last_tornado_lane, 0.3f);
+		tran.DOMoveX (Game.roadWidth * last_tornado_lane, 0.3f);
 
 		if ( !isPlaying ) {
 			isPlaying = true;
@@ -624,7 +624,7 @@ public partial class BalloonMan : AICharacter
 			if (obj != null) {
 				obj.SetActive (true);
 				// Entry i goes to lane -2.6, 0 or 2.6. Values: 0 brick, 1 dart, -1 empty.
-				obj.transform.position = new Vector3(2.6f * (i - 1), 15, tran.position.z + 10);
+				obj.transform.position = new Vector3(Game.roadWidth * (i - 1), 15, tran.position.z + 10);
 				// SetUpdate(true) runs the drop on unscaled time, so it still plays when timeScale
 				// is 0.
 				obj.transform.DOMoveY (0, 0.2f).SetUpdate(true);

@@ -24,10 +24,10 @@ public partial class BalloonMan
 		Vector3[] arr = new Vector3[type * count];
 		for (int row = 0; row < type; row++) {
 			for (int k = 0; k < count; k++) {
-				arr [row * count + k] = new Vector3 (2.6f * lanes [k], 0, row * 2.7f);
+				arr [row * count + k] = new Vector3 (Game.roadWidth * lanes [k], 0, row * 2.7f);
 			}
 		}
-		pos = new Vector3 (2.6f * lanes [Random.Range (0, count)], 1.9f, (type / 2) * 2.7f);
+		pos = new Vector3 (Game.roadWidth * lanes [Random.Range (0, count)], 1.9f, (type / 2) * 2.7f);
 		return arr;
 	}
 }

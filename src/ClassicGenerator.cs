@@ -496,7 +496,7 @@ public class ClassicGenerator
             LevProp po = propList[prop_index];
             GameObject obj = ObjectPool.GetPropObj(po.name);
             // Lanes are 2.6 apart: lane -1 sits at x -2.6.
-            obj.transform.position = new Vector3(po.lane * 2.6f, po.posY, po.posZ);
+            obj.transform.position = new Vector3(po.lane * Game.roadWidth, po.posY, po.posZ);
             obj.transform.localRotation = Quaternion.Euler(new Vector3(0, po.angle, 0));
             prop_index++;
         }
@@ -590,7 +590,7 @@ public class ClassicGenerator
                     obj = ObjectPool.GetObsObj(ob.name);
                 }
 
-                pos = new Vector3(ob.lane * 2.6f, ob.posY, ob.posZ);
+                pos = new Vector3(ob.lane * Game.roadWidth, ob.posY, ob.posZ);
                 quaternion = Quaternion.Euler(new Vector3(0, ob.angle, 0));
 
                 obj.transform.position = pos;

@@ -103,7 +103,7 @@ public class GoldRobber : AICharacter {
 				height = hit.transform.position.y + 0.2f;
 			}
 
-			Vector3 pos = new Vector3(direction * 2.6f, height , tran.position.z + 2);
+			Vector3 pos = new Vector3(direction * Game.roadWidth, height , tran.position.z + 2);
 			power.transform.position = pos;
 			power.transform.DOMoveY (pos.y + 4, 0.2f).SetLoops (2, LoopType.Yoyo);
 
@@ -117,7 +117,7 @@ public class GoldRobber : AICharacter {
 
 	void OnTriggerEnter( Collider collider ) {
 		int layer = collider.gameObject.layer;
-		if ( layer == 11 ) {
+		if ( layer == (int)Layer.COIN ) {
 			if (collider.GetComponent<Coin> () != null) {
 				collider.GetComponent<Coin> ().Eat (tran);
 				eatCount++;

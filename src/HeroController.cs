@@ -539,7 +539,7 @@ public class HeroController : MonoBehaviour
         // The early return above keeps the lane within -1..1.
         curLane += (int)Lane.Left;
 
-        self.DOMoveX(2.6f * (int)curLane, 0.2f);
+        self.DOMoveX(Game.roadWidth * (int)curLane, 0.2f);
         SoundManage.PlaySound("hero_slide");
         if (!isFlyMode)
         {
@@ -593,7 +593,7 @@ public class HeroController : MonoBehaviour
         RollCancel();
         preLane = curLane;
         curLane += (int)Lane.Right;
-        self.DOMoveX(2.6f * (int)curLane, 0.2f);
+        self.DOMoveX(Game.roadWidth * (int)curLane, 0.2f);
         SoundManage.PlaySound("hero_slide");
 
         if (!isFlyMode)
@@ -652,7 +652,7 @@ public class HeroController : MonoBehaviour
         Lane temp = curLane;
         curLane = preLane;
         preLane = temp;
-        impactTweener = self.DOMoveX(2.6f * (int)curLane, 0.3f);
+        impactTweener = self.DOMoveX(Game.roadWidth * (int)curLane, 0.3f);
         SoundManage.PlaySound("hurt");
         if (offest > 0)
         {

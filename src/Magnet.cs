@@ -54,7 +54,7 @@ public class Magnet : PowerProp
 
         // Layer 11 only. Coins in range always fly to the runner; pickups fly only for hero 202 in
         // super form.
-        Collider[] cols = Physics.OverlapSphere(HeroAgent.heroPos, range, 1 << 11);
+        Collider[] cols = Physics.OverlapSphere(HeroAgent.heroPos, range, 1 << (int)Layer.COIN);
         foreach (Collider c in cols)
         {
             if (c.GetComponent<Coin>() != null)

@@ -146,7 +146,7 @@ public class PassGenerator
 			{
 				GameObject obj = ObjectPool.GetPropObj(prop.name);
 
-				obj.transform.position = new Vector3(prop.lane * 2.6f, prop.posY, prop.posZ);
+				obj.transform.position = new Vector3(prop.lane * Game.roadWidth, prop.posY, prop.posZ);
 				obj.transform.localRotation = Quaternion.Euler(new Vector3(0, prop.angle, 0));
 
 				if (prop.name.Contains("prop_5"))
@@ -310,7 +310,7 @@ public class PassGenerator
 					{
 						temp = ObjectPool.GetObsObj(obj.name);
 					}
-					temp.transform.position = new Vector3(2.6f * obj.lane, obj.posY, obj.posZ);
+					temp.transform.position = new Vector3(Game.roadWidth * obj.lane, obj.posY, obj.posZ);
 					temp.transform.localRotation = Quaternion.Euler(new Vector3(0, obj.angle, 0));
 
 					// Listed buses have a 50% chance of getting five prop_5 placed 4.5 above, from
@@ -321,7 +321,7 @@ public class PassGenerator
 						for (int i = 0; i < 5; i++)
 						{
 							Transform prop = ObjectPool.GetPropObj("prop_5").transform;
-							prop.position = new Vector3(2.6f * obj.lane, obj.posY + 4.5f, obj.posZ + i * 1.8f - 3);
+							prop.position = new Vector3(Game.roadWidth * obj.lane, obj.posY + 4.5f, obj.posZ + i * 1.8f - 3);
 							prop.localRotation = Quaternion.identity;
 							prop.SetParent(temp.transform);
 

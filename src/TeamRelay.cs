@@ -118,9 +118,9 @@ public class TeamRelay
 			// Snaps the x position to the nearest of the three lanes: -2.6, 0 or 2.6, with a dead
 			// zone of ±0.2 around the middle.
 			if (relayPos.x < -0.2f)
-				relayPos.x = -2.6f;
+				relayPos.x = -Game.roadWidth;
 			else if (relayPos.x > 0.2f)
-				relayPos.x = 2.6f;
+				relayPos.x = Game.roadWidth;
 			else
 				relayPos.x = 0;
 			// The lane is read before Stop and DirectSelect replace the current hero.

@@ -114,6 +114,11 @@ public class PassRunTests
 		string won = After(o, "tapped " + Start.Substring(4));
 		Assert.Contains("Umeng finish level 5", won);
 		Assert.Contains("ViewResult/content/levelLabel: 1-5", won);
+
+		// A jump and a roll in the air, again and again: a roll over a brick (a collider with no parent) lands without an error.
+		game.Play(Seq(GameRun.ToHome, ToStation, new[] { Point(4), "wait 1", Start },
+			Enumerable.Repeat(new[] { "wait 0.7", "click 400 400", "swipe U", "wait 0.25", "swipe D" }, 60).SelectMany(c => c).ToArray()));
+		Assert.DoesNotContain("Exception", game.Errors);
 	}
 
 	[Fact]

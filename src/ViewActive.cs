@@ -107,9 +107,17 @@ public class ViewActive : View
         totalActVal = status[status.Count - 1].missionInfo.required;
     }
 
+    /// <summary>
+    /// The missions the rows show, in row order: all but the type-17 chest missions.
+    /// </summary>
+    static List<MissionStatus> RowMissions()
+    {
+        return DataTask.missions.FindAll((MissionStatus c) => { return !(c.missionInfo.missionType == 17); });
+    }
+
     private void InitAndCacheMissionItems()
     {
-        List<MissionStatus> status = DataTask.missions.FindAll((MissionStatus c) => { return !(c.missionInfo.missionType == 17); });
+        List<MissionStatus> status = RowMissions();
         if (items == null)
         {
             items = new List<RectTransform>();
@@ -155,7 +163,7 @@ public class ViewActive : View
             needRefreshMissions = new List<int>();
         }
         needRefreshMissions.Clear();
-        List<MissionStatus> status = DataTask.missions.FindAll((MissionStatus c) => { return !(c.missionInfo.missionType == 17); });
+        List<MissionStatus> status = RowMissions();
         for (int i = 0, length = items.Count; i < length; i++)
         {
             var info = status[i].missionInfo;
@@ -223,7 +231,7 @@ public class ViewActive : View
         // The row's sibling index is used as an index into the mission list without type-17
         // missions, which is the same list the rows are built from.
         int missionIndex = obj.transform.parent.GetSiblingIndex();
-        MissionInfo info = DataTask.missions.FindAll((MissionStatus c) => { return !(c.missionInfo.missionType == 17); })[missionIndex].missionInfo;
+        MissionInfo info = RowMissions()[missionIndex].missionInfo;
         Debug.Log("MissionType " + info.missionType);
         switch (info.missionType)
         {
@@ -310,7 +318,7 @@ public class ViewActive : View
         int missionIndex = obj.transform.GetSiblingIndex();
         // Same index mapping as onClickBtnGetMission: the sibling index is taken against the
         // mission list without type-17 missions.
-        MissionInfo info = DataTask.missions.FindAll((MissionStatus c) => { return !(c.missionInfo.missionType == 17); })[missionIndex].missionInfo;
+        MissionInfo info = RowMissions()[missionIndex].missionInfo;
         Prop[] rewards = new Prop[info.rewards.Count];
         for (int i = 0, length = rewards.Length; i < length; i++)
         {

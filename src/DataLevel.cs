@@ -138,7 +138,6 @@ public class DataLevel
         { 
             this.totleStar = 0;
             targetLevID = 0;
-            var incr = 0;
              
             for (int i = 0; i < resp.userPassList.Count; i++)
             { 
@@ -148,7 +147,6 @@ public class DataLevel
                 if (resp.userPassList[i].passId % 100 - 1 == i)
                 { 
                     leveList[i].star = resp.userPassList[i].starCount;
-                    incr++;
                     totleStar += leveList[i].star;
                     // targetLevID ends as the highest matched position plus one. For example,
                     // matches at 0, 1 and 2 give 3.

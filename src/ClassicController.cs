@@ -25,8 +25,8 @@ public class ClassicController : GameController
 		curLevel = DataScene.CurrentLevel;
 		isEnd = false;
 
-        // Difficulty and speed rise each time the truncated hero z lands exactly on a multiple of
-        // this (1050, 2100, …).
+        // Difficulty and speed rise each time the truncated hero z reaches a multiple of this
+        // (1050, 2100, …).
         mapLength = 1050;
 
         TeamRelay.SetDefaultTeam();
@@ -140,6 +140,7 @@ public class ClassicController : GameController
         }
 
         // z is truncated to an int, and score is added only when it passes the previous maximum.
+        int lastPosZ = prePosZ;
         heroPosZ = (int)posZ;
 
         if (heroPosZ > prePosZ)
@@ -147,25 +148,26 @@ public class ClassicController : GameController
             prePosZ = heroPosZ;
             ScoreAddInClassic(heroPosZ);
 
-            // The check runs only on frames that set a new maximum. A frame whose truncated z
-            // jumps past a multiple does not trigger it.
-            if (heroPosZ % mapLength == 0)
+            // The check runs only on frames that set a new maximum, and fires on each multiple
+            // that the frame reaches or steps over.
+            if (heroPosZ / mapLength > lastPosZ / mapLength)
             {
                 Game.LevelHardUP(); //地图难度增加
                 HeroAgent.SpeedAdd(3f); //地图长度达到一定距离的时候才会加速
             }
         }
 
-        // Exact equality on the truncated z; these values stay on the level object once set.
-        if (heroPosZ == 3201)
+        // Each value is set on the frame whose truncated z reaches or steps over its point; these
+        // values stay on the level object once set.
+        if (lastPosZ < 3201 && heroPosZ >= 3201)
         {
             DataScene.CurrentLevel.obsHurt = 100;
         }
-        else if (heroPosZ == 7201)
+        else if (lastPosZ < 7201 && heroPosZ >= 7201)
         {
             DataScene.CurrentLevel.obsHurt = 200;
         }
-        else if (heroPosZ == 16001)
+        else if (lastPosZ < 16001 && heroPosZ >= 16001)
         {
             DataScene.CurrentLevel.obsHurt = 3000;
         }

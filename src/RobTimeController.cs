@@ -209,19 +209,20 @@ public class RobTimeController: GameController
 
 		ViewGame.UpdateTimeCount(0f, hasRobed);
 
+		int lastPosZ = prePosZ;
 		heroPosZ = (int)posZ;
 		if (heroPosZ > prePosZ)
 		{
 			prePosZ = heroPosZ;
 
-			// Both checks need the whole-metre position to hit these exact values. A frame that
-			// advances more than 1 m skips them.
-			if (isCatch && prePosZ + 1 == (int)rob_point)
+			// Each check fires on the frame whose whole-metre position reaches or steps over its
+			// value.
+			if (isCatch && lastPosZ + 1 < (int)rob_point && prePosZ + 1 >= (int)rob_point)
 			{
 				robber.ModifyPos();
 			}
 
-			if (isCatch && prePosZ == (int)rob_point)
+			if (isCatch && lastPosZ < (int)rob_point && prePosZ >= (int)rob_point)
 			{
 				robber.SetRunning(false);
                 robber.SetEnable();

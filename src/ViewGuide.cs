@@ -596,8 +596,10 @@ public class ViewGuide : View
             HeroAgent.SetInputEnable(false);
         }
         // A step starts only when the hero passes its keyPosZ and the previous step has been
-        // passed; isPassLevelGuide acts as the lock between steps.
-        if (posZ > curLevelSteps[curLevelStepIndex].keyPosZ && isPassLevelGuide)
+        // passed; isPassLevelGuide acts as the lock between steps. A step with a button waits,
+        // a frame per attempt, until its path resolves.
+        if (posZ > curLevelSteps[curLevelStepIndex].keyPosZ && isPassLevelGuide
+            && (string.IsNullOrEmpty(curLevelSteps[curLevelStepIndex].btnPath) || ViewManage.GetTransformByPath(curLevelSteps[curLevelStepIndex].btnPath) != null))
         {
             inputUp = false;
             if (curLevelStepIndex == 0)
@@ -650,8 +652,7 @@ public class ViewGuide : View
             if (!string.IsNullOrEmpty(step.btnPath))
             {
                 Transform targetBtn = null;
-                // Unlike ShowStep, this loop does not yield, so it spins within one frame until
-                // the path resolves.
+                // The step started only once the path resolved, so this finds it at once.
                 while (targetBtn == null)
                 {
                     targetBtn = ViewManage.GetTransformByPath(step.btnPath);

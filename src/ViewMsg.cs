@@ -54,29 +54,27 @@ public class ViewMsg : View
 
         btn_yes.onClick.AddListener(() =>
         {
-            // Back runs before the callback, so a callback that opens another message box is not
-            // hidden straight away.
+            // Back and the restore of the single-button layout that OpenYesNo replaced run before
+            // the callback, so a callback that opens another message box keeps its layout.
             Back();
+            yes_no_obj.SetActive(false);
+            btn_confirm.gameObject.SetActive(true);
             if (callback_yes != null)
             {
                 callback_yes();
             }
-
-            // This restores the single-button layout that OpenYesNo replaced.
-            yes_no_obj.SetActive(false);
-            btn_confirm.gameObject.SetActive(true);
         });
 
         btn_no.onClick.AddListener(() =>
         {
 
             Back();
+            yes_no_obj.SetActive(false);
+            btn_confirm.gameObject.SetActive(true);
             if (callback_no != null)
             {
                 callback_no();
             }
-            yes_no_obj.SetActive(false);
-            btn_confirm.gameObject.SetActive(true);
         });
     }
 
